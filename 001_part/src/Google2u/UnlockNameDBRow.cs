@@ -1,0 +1,6 @@
+namespace Google2u
+{
+	public class UnlockNameDBRow : NameRow
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SessionDataBig : MonoBehaviour
+{
+	public int totalDeaths;
+}

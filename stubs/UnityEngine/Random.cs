@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.Random: the engine's random numbers; the host may seed them.
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static System.Random rnd = new System.Random();
+
+		public static void InitState(int seed)
+		{
+			rnd = new System.Random(seed);
+		}
+
+		// Integer range: min inclusive, max exclusive (min when max <= min).
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : rnd.Next(min, max);
+		}
+
+		// Float range: both ends inclusive.
+		public static float Range(float min, float max)
+		{
+			return min + (float)rnd.NextDouble() * (max - min);
+		}
+
+		public static float value { get { return (float)rnd.NextDouble(); } }
+	}
+}

@@ -1,0 +1,104 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Google2u;
+using SoRLoader;
+using UnityEngine;
+using Xunit;
+
+// Section A: the boot, and the translation mod joined to it.
+public class TranslationModTests
+{
+	[Fact]
+	public void TheExampleBootsRunsItsFramesAndEnds()
+	{
+		EngineLoop.Reset();
+
+		Assert.Equal(0, Program.Main(new[] { "30", Path.Combine(Path.GetTempPath(), "sor-no-data") }));
+
+		GameController gc = GameController.gameController;
+		Assert.NotNull(gc.nameDB);
+		Assert.NotNull(gc.mainGUI.proTip);
+		Assert.Equal(30, Time.frameCount);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void BootLoadsTheTranslationsInTheDataFolder()
+	{
+		string data = Boot.TempFolder();
+		string tl = Directory.CreateDirectory(Path.Combine(data, "tl")).FullName;
+		GameController gc = Boot.Game();
+		DBDump<AgentNameDB, AgentNameDBRow>.Dump(gc.AgentNames, Path.Combine(tl, "AgentNames"));
+		DBDump<DescriptionNameDB, DescriptionNameDBRow>.Dump(gc.DescriptionNames, Path.Combine(tl, "DescriptionNames"));
+		DBDump<DialogueNameDB, DialogueNameDBRow>.Dump(gc.DialogueNames, Path.Combine(tl, "DialogueNames"));
+		DBDump<InterfaceNameDB, InterfaceNameDBRow>.Dump(gc.InterfaceNames, Path.Combine(tl, "InterfaceNames"));
+		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, Path.Combine(tl, "ItemNames"));
+		DBDump<ObjectNameDB, ObjectNameDBRow>.Dump(gc.ObjectNames, Path.Combine(tl, "ObjectNames"));
+		DBDump<StatusEffectNameDB, StatusEffectNameDBRow>.Dump(gc.StatusEffectNames, Path.Combine(tl, "StatusEffectNames"));
+		DBDump<UnlockNameDB, UnlockNameDBRow>.Dump(gc.UnlockNames, Path.Combine(tl, "UnlockNames"));
+		Translate(Path.Combine(tl, "ItemNames.xml"), "Syringe", "注射器");
+		Translate(Path.Combine(tl, "AgentNames.xml"), "Soldier", "士兵");
+
+		gc = Boot.Game(data);
+
+		Assert.Equal("注射器", gc.nameDB.GetName("Syringe", "Item"));
+		Assert.Equal("士兵", gc.nameDB.GetName("Soldier", "Agent"));
+		Assert.Equal("Cop", gc.nameDB.GetName("Cop", "Agent"));
+	}
+
+	[Fact]
+	public void ADumpHoldsEveryRowAndLoadsBack()
+	{
+		GameController gc = Boot.Game();
+		string path = Path.Combine(Boot.TempFolder(), "ItemNames");
+
+		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, path);
+
+		XDocument dump = XDocument.Load(path + ".xml");
+		Assert.Equal(gc.ItemNames.rowNames.Length, dump.Root.Element("rows").Elements("RowDump").Count());
+		Assert.Equal("Laptop", dump.Root.Element("rows").Elements("RowDump").Single(r => (string)r.Attribute("id") == "Laptop").Element("text").Value);
+
+		Translate(path + ".xml", "Laptop", "Portable");
+		DBDump<ItemNameDB, ItemNameDBRow>.Load(gc.ItemNames, path + ".xml");
+
+		Assert.Equal("Portable", gc.nameDB.GetName("Laptop", "Item"));
+		Assert.Equal("Fist", gc.nameDB.GetName("Fist", "Item"));
+	}
+
+	[Fact]
+	public void AMissingRowShowsAsAnError()
+	{
+		GameController gc = Boot.Game();
+
+		Assert.Equal("E_NoSuchThing", gc.nameDB.GetName("NoSuchThing", "Item"));
+		Assert.Equal("E_Syringe", gc.nameDB.GetName("Syringe", "Agent"));
+	}
+
+	[Fact]
+	public void TheLevelEndShowsOneOfTheTranslatedTips()
+	{
+		GameController gc = Boot.Game();
+		ProTip proTip = gc.mainGUI.proTip;
+
+		proTip.StartCoroutine(proTip.SetProTipLevelEnd());
+		Assert.Equal(8, proTip.proTips.Count);
+		Assert.Contains(proTip.proTipText.text, proTip.proTips);
+
+		gc.sessionDataBig.totalDeaths = 1;
+		proTip.StartCoroutine(proTip.SetProTipLevelEnd());
+		Assert.Equal(39, proTip.proTips.Count);
+		Assert.Contains(proTip.proTipText.text, proTip.proTips);
+	}
+
+	static void Translate(string file, string id, string text)
+	{
+		XDocument dump = XDocument.Load(file);
+		foreach (XElement row in dump.Root.Element("rows").Elements("RowDump"))
+		{
+			if ((string)row.Attribute("id") == id)
+				row.Element("text").Value = text;
+		}
+		dump.Save(file);
+	}
+}
