@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Security.Cryptography;
 
-using Captcha;
+//using Captcha;
 
 using MessageHelper;
 

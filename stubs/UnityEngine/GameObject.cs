@@ -13,6 +13,7 @@ namespace UnityEngine
 		public bool activeSelf { get; internal set; }
 		public string tag = "Untagged";
 		public int layer;
+		public bool isStatic;
 
 		public GameObject() : this("New Game Object")
 		{
@@ -32,6 +33,21 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return tr; } }
+
+		// The object's Transform becomes a RectTransform in the same place of the hierarchy (the old one is gone).
+		internal RectTransform UseRectTransform()
+		{
+			RectTransform rt = tr as RectTransform;
+			if (rt != null)
+				return rt;
+			rt = new RectTransform();
+			rt.gameObject = this;
+			tr.MoveTo(rt);
+			components[components.IndexOf(tr)] = rt;
+			tr.destroyed = true;
+			tr = rt;
+			return rt;
+		}
 		public GameObject gameObject { get { return this; } }
 
 		public bool activeInHierarchy
@@ -56,14 +72,24 @@ namespace UnityEngine
 
 		internal Component AttachComponent(Type type)
 		{
+			if (type == typeof(RectTransform))
+				return UseRectTransform();
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
+			Physics2D.Attached(c);
 			return c;
 		}
 
 		public Component AddComponent(Type type)
 		{
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				if (GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
+			}
+			if (type == typeof(RectTransform) && tr is RectTransform)
+				return tr;
 			Component c = AttachComponent(type);
 			if (inScene)
 				EngineLoop.Added(c);
@@ -83,6 +109,31 @@ namespace UnityEngine
 					return c;
 			}
 			return null;
+		}
+
+		// A component by the name of its type.
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+			{
+				if (c.GetType().Name == type && !c.destroyed)
+					return c;
+			}
+			return null;
+		}
+
+		// The component on this object or the nearest ancestor that has one (active objects only, as in Unity).
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				if (!t.gameObject.activeInHierarchy && inScene)
+					continue;
+				T found = t.gameObject.GetComponent<T>();
+				if (found != null)
+					return found;
+			}
+			return default(T);
 		}
 
 		public T GetComponent<T>()

@@ -62,6 +62,13 @@ namespace UnityEngine
 			invokes.Add(new EngineLoop.Timer(methodName, Time.time + time));
 		}
 
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			EngineLoop.Timer t = new EngineLoop.Timer(methodName, Time.time + time);
+			t.repeatRate = repeatRate;
+			invokes.Add(t);
+		}
+
 		public void CancelInvoke(string methodName)
 		{
 			invokes.RemoveAll(t => t.methodName == methodName);

@@ -87,10 +87,17 @@ namespace UnityEngine
 			return Instantiate<Object>(original, position, rotation);
 		}
 
-		// A copy of the object's tree: its components' public fields (all fields of the engine's own) are copied, references inside the tree
-		// point at the copies, and the copy wakes as a new scene object.
+		// An asset (a material...) is copied field by field. An object gives a copy of its tree: its components' public
+		// fields (all fields of the engine's own) are copied, references inside the tree point at the copies, and the
+		// copy wakes as a new scene object.
 		static Object Clone(Object original, Transform parent)
 		{
+			if (!(original is GameObject) && !(original is Component))
+			{
+				Object asset = (Object)original.MemberwiseClone();
+				asset.name = original.name + "(Clone)";
+				return asset;
+			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(source, map);
@@ -112,6 +119,13 @@ namespace UnityEngine
 			copy.activeSelf = source.activeSelf;
 			copy.tag = source.tag;
 			copy.layer = source.layer;
+			RectTransform rect = source.transform as RectTransform;
+			if (rect != null)
+			{
+				RectTransform rectCopy = copy.UseRectTransform();
+				rectCopy.sizeDelta = rect.sizeDelta;
+				rectCopy.pivot = rect.pivot;
+			}
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			copy.transform.localPosition = source.transform.localPosition;
@@ -146,6 +160,8 @@ namespace UnityEngine
 					Object o = v as Object;
 					if (o != null && map.ContainsKey(o))
 						v = map[o];
+					else if (v is Events.UnityEvent)
+						v = Activator.CreateInstance(v.GetType());	// listeners added in code stay with the original
 					f.SetValue(to, v);
 				}
 			}

@@ -43,6 +43,11 @@ namespace UnityEngine
 			return asset;
 		}
 
+		internal static void Reset()
+		{
+			loaded.Clear();
+		}
+
 		static Type ScriptType(string name)
 		{
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())

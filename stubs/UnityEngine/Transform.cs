@@ -13,6 +13,22 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
+		// Hands this transform's place (parent, children, local position, rotation, scale) to another.
+		internal void MoveTo(Transform other)
+		{
+			other.localPosition = localPosition;
+			other.localRotation = localRotation;
+			other.localScale = localScale;
+			other.parentTr = parentTr;
+			if (parentTr != null)
+				parentTr.children[parentTr.children.IndexOf(this)] = other;
+			parentTr = null;
+			foreach (Transform child in children)
+				child.parentTr = other;
+			other.children = children;
+			children = new List<Transform>();
+		}
+
 		public Transform parent
 		{
 			get { return parentTr; }
@@ -79,6 +95,13 @@ namespace UnityEngine
 		{
 			get { return localRotation.eulerAngles; }
 			set { localRotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 right { get { return rotation * new Vector3(1f, 0f, 0f); } }
+
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position += relativeTo == Space.World ? translation : rotation * translation;
 		}
 
 		public Vector3 TransformPoint(Vector3 p)

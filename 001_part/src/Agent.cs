@@ -1,0 +1,733 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+// A person in the level: a player (isPlayer 1 or 2) or an NPC (0). Its parts are built here when it wakes.
+public class Agent : PlayfieldObject
+{
+	// Parts
+	public InvDatabase inventory;
+	public InvDatabase agentInvDatabase;
+	public StatusEffects statusEffects;
+	public Movement movement;
+	public SkillPoints skillPoints;
+	public Relationships relationships;
+	public AgentInteractions agentInteractions;
+	public InteractionHelper interactionHelper;
+	public AgentHitbox agentHitboxScript;
+	public Collider2D agentHitbox;
+	public Collider2D myCollider2D;
+	public Collider2D agentItemCollider;
+	public Target target;
+	public TargetImage targetImage;
+	public TargetImage targetImageThrow;
+	public PlayerIndicator playerIndicator;
+	public Combat combat;
+	public Gun gun;
+	public Brain brain;
+	public Melee melee;
+	public Rigidbody2D rb;
+	public Transform agentHelperTr;
+	public Transform agentSpriteTransform;
+	public Shader defaultShader;
+
+	// Player links
+	public int isPlayer;
+	public CameraScript agentCamera;
+	public string controllerType = "Keyboard";
+	public string controllerTypeSpecific = "Keyboard";
+
+	// Who it is
+	public string agentName = "Hobo";
+	public string agentRealName;
+	public int ownerID;
+	public bool enforcer;
+	public bool inhuman;
+	public string playerDir = "E";
+
+	// Health and death
+	public float health = 100f;
+	public float healthMax = 100f;
+	public float healthBeforeKnockout;
+	public bool dead;
+	public bool justDied;
+	public bool fakeDead;
+	public bool ghost;
+	public bool knockedOut;
+	public bool disappeared;
+	public bool fellInHole;
+	public bool bodyVanished;
+	public int damagedAmount;
+	public Agent justHitByAgent2;
+	public Vector3 hitByRocket = Vector3.zero;
+	public string deathMethod = string.Empty;
+	public string deathKiller = string.Empty;
+	public string deathMethodItem = string.Empty;
+	public string deathMethodObject = string.Empty;
+
+	// State
+	public bool isOperating;
+	public bool teleporting;
+	public bool finishedLevel;
+	public bool stopTime;
+	public bool underBox;
+	public bool invisible;
+	public bool possessing;
+	public bool wasPossessing;
+	public bool preventsMindControl;
+	public bool haterated;
+	public bool canGoBetweenLevels;
+	public bool sleeping;
+	public bool cantSleep;
+	public bool outOfControl;
+	public bool addedEndLevelTrait;
+	public float weaponCooldown;
+	public PlayfieldObject hoistingObject;
+	public InvItem interactingUsingItem;
+	public int debt;
+
+	// Relations and orders
+	public Agent opponent;
+	public Agent employer;
+	public List<Agent> slaveOwners = new List<Agent>();
+	public string job = string.Empty;
+	public string jobBig = string.Empty;
+	public string defaultGoal = string.Empty;
+	public Vector3 assignedPos;
+
+	// Stat levels (armour and effects add to them)
+	public int speedStatMod;
+	public int enduranceStatMod;
+	public int accuracyStatMod;
+	public int strengthStatMod;
+	public float baseHealthMax = 100f;
+
+	// What the agent said last (the speech bubble's text) and when
+	public string dialogueText = string.Empty;
+	public float dialogueTime;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		playfieldObjectType = "Agent";
+		slaveOwners = new List<Agent>();
+
+		// The body: a physics body and its collider
+		rb = Part<Rigidbody2D>(go);
+		CircleCollider2D bodyCollider = Part<CircleCollider2D>(go);
+		bodyCollider.radius = 0.16f;
+		myCollider2D = bodyCollider;
+
+		// Child 0: the agent's sprite, hit by melee and explosions (tag "AgentSprite"), with the hands
+		GameObject spriteObject = Child(tr, "AgentSprite");
+		spriteObject.tag = "AgentSprite";
+		spr = spriteObject.AddComponent<tk2dSprite>();
+		BoxCollider2D spriteCollider = spriteObject.AddComponent<BoxCollider2D>();
+		spriteCollider.isTrigger = true;
+		spriteCollider.size = new Vector2(0.32f, 0.48f);
+		agentHitbox = spriteCollider;
+		objectSprite = spriteObject.AddComponent<ObjectSprite>();
+		objectSprite.agent = this;
+		agentSpriteTransform = spriteObject.transform;
+		agentHitboxScript = spriteObject.AddComponent<AgentHitbox>();
+		agentHitboxScript.agent = this;
+		agentHitboxScript.arm1 = Child(spriteObject.transform, "Arm1");
+		agentHitboxScript.arm1.AddComponent<tk2dSprite>();
+		agentHitboxScript.arm2 = Child(spriteObject.transform, "Arm2");
+		agentHitboxScript.arm2.AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItem = Child(spriteObject.transform, "HeldItem").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItem2 = Child(spriteObject.transform, "HeldItem2").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItemWB = Child(spriteObject.transform, "HeldItemWB").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItemRenderer = agentHitboxScript.heldItem.GetComponent<Renderer>();
+		agentHitboxScript.heldItem2Renderer = agentHitboxScript.heldItem2.GetComponent<Renderer>();
+		agentHitboxScript.heldItemWBRenderer = agentHitboxScript.heldItemWB.GetComponent<Renderer>();
+		agentHitboxScript.heldItemTR = agentHitboxScript.heldItem.transform;
+		agentHitboxScript.heldItem2TR = agentHitboxScript.heldItem2.transform;
+		agentHitboxScript.heldItemRenderer.enabled = false;
+		agentHitboxScript.heldItem2Renderer.enabled = false;
+		agentHitboxScript.heldItemWBRenderer.enabled = false;
+
+		// Helpers: a probe moved around the agent, and the collider that meets items
+		agentHelperTr = Child(tr, "AgentHelper").transform;
+		CircleCollider2D itemCollider = Child(tr, "AgentItemCollider").AddComponent<CircleCollider2D>();
+		itemCollider.radius = 0.16f;
+		itemCollider.isTrigger = true;
+		agentItemCollider = itemCollider;
+
+		// The parts on the agent itself
+		inventory = Part<InvDatabase>(go);
+		agentInvDatabase = inventory;
+		movement = Part<Movement>(go);
+		statusEffects = Part<StatusEffects>(go);
+		skillPoints = Part<SkillPoints>(go);
+		relationships = Part<Relationships>(go);
+		agentInteractions = Part<AgentInteractions>(go);
+		interactionHelper = Part<InteractionHelper>(go);
+		combat = Part<Combat>(go);
+		gun = Part<Gun>(go);
+		brain = Part<Brain>(go);
+		brain.active = true;
+		defaultShader = Resources.Load<Shader>("DefaultShader");
+
+		BuildMelee();
+
+		// The player's marker and its aim: the target the reticle follows, and the reticles
+		GameObject indicatorObject = Child(tr, "PlayerIndicator");
+		indicatorObject.transform.localPosition = new Vector3(0f, 0.64f, 0f);
+		indicatorObject.AddComponent<MeshRenderer>().enabled = false;
+		playerIndicator = indicatorObject.AddComponent<PlayerIndicator>();
+
+		GameObject targetObject = new GameObject("Target");
+		targetObject.transform.position = tr.position;
+		targetObject.AddComponent<Movement>();
+		target = targetObject.AddComponent<Target>();
+		target.agent = this;
+
+		GameObject targetImageObject = new GameObject("TargetImage");
+		targetImageObject.transform.position = new Vector3(tr.position.x, tr.position.y, -8f);
+		targetImage = targetImageObject.AddComponent<TargetImage>();
+		targetImage.spr.SetSprite("Target");
+
+		GameObject targetImageThrowObject = new GameObject("TargetImageThrow");
+		targetImageThrowObject.transform.position = new Vector3(tr.position.x, tr.position.y, -8f);
+		targetImageThrow = targetImageThrowObject.AddComponent<TargetImage>();
+		targetImageThrow.meshRenderer.enabled = false;
+	}
+//---
+
+	// The melee parts, as the melee looks them up: Agent/MeleeHelper/MeleeContainer/MeleeHolder/Melee, with the
+	// arms (the first holding the weapon sprite and the hit particles) and the hitbox. They wake together.
+	private void BuildMelee()
+	{
+		GameObject meleeHelper = Child(tr, "MeleeHelper");
+		meleeHelper.SetActive(false);
+
+		GameObject meleeContainerObject = Child(meleeHelper.transform, "MeleeContainer");
+		meleeContainerObject.AddComponent<Animator>();
+		meleeContainerObject.AddComponent<Movement>();
+		meleeContainerObject.AddComponent<MeleeContainer>();
+		GameObject meleeHolder = Child(meleeContainerObject.transform, "MeleeHolder");
+
+		GameObject meleeObject = Child(meleeHolder.transform, "Melee");
+		meleeObject.transform.localPosition = new Vector3(0.16f, 0f, 0f);
+		GameObject arm1 = Child(meleeObject.transform, "Arm1");
+		arm1.AddComponent<tk2dSprite>();
+		Child(arm1.transform, "MeleeSprite").AddComponent<tk2dSprite>();
+		Child(arm1.transform, "HitParticles");
+		Child(meleeObject.transform, "Arm2").AddComponent<tk2dSprite>();
+
+		GameObject hitboxHolder = Child(meleeObject.transform, "MeleeHitboxHolder");
+		GameObject hitboxObject = Child(hitboxHolder.transform, "MeleeHitbox");
+		hitboxObject.transform.localPosition = new Vector3(0.24f, 0f, 0f);
+		hitboxObject.tag = "MeleeHitbox";
+		BoxCollider2D hitboxCollider = hitboxObject.AddComponent<BoxCollider2D>();
+		hitboxCollider.isTrigger = true;
+		hitboxCollider.size = new Vector2(0.16f, 0.16f);
+		hitboxCollider.enabled = false;
+		hitboxObject.AddComponent<tk2dSprite>();
+		MeleeHitbox meleeHitbox = hitboxObject.AddComponent<MeleeHitbox>();
+		meleeHitbox.myLayerMask = Physics2D.DefaultRaycastLayers;
+
+		meleeObject.AddComponent<Movement>();
+		melee = meleeObject.AddComponent<Melee>();
+
+		meleeHelper.SetActive(true);
+	}
+//---
+
+	private static T Part<T>(GameObject owner) where T : Component
+	{
+		T part = owner.GetComponent<T>();
+		if (part == null)
+			part = owner.AddComponent<T>();
+		return part;
+	}
+//---
+
+	private static GameObject Child(Transform parentTr, string childName)
+	{
+		GameObject child = new GameObject(childName);
+		child.transform.SetParent(parentTr, false);
+		return child;
+	}
+//---
+
+	void Start()
+	{
+		agentRealName = gc.nameDB.GetName(agentName, "Agent");
+		if (agentName == "Robot" || agentName == "Zombie" || agentName == "Gorilla" || agentName == "Hologram")
+			inhuman = true;
+		if (agentName == "Cop")
+			enforcer = true;
+		if (agentName == "Hologram")
+		{
+			ghost = true;
+			preventsMindControl = true;
+		}
+
+		// Everyone knows everyone else
+		for (int i = 0; i < gc.agentList.Count; i++)
+		{
+			Agent otherAgent = gc.agentList[i];
+			if (otherAgent != this && otherAgent != null)
+			{
+				relationships.GetRelationship(otherAgent);
+				otherAgent.relationships.GetRelationship(this);
+			}
+		}
+	}
+//---
+
+	void Update()
+	{
+		if (weaponCooldown > 0f)
+			weaponCooldown = Mathf.Max(weaponCooldown - Time.deltaTime, 0f);
+
+		// The facing as one of eight directions
+		float angle = tr.eulerAngles.z;
+		string[] dirs = { "E", "NE", "N", "NW", "W", "SW", "S", "SE" };
+		playerDir = dirs[(int)(((angle % 360f + 360f + 22.5f) % 360f) / 45f) % 8];
+	}
+//---
+
+	void OnDestroy()
+	{
+		if (gc != null && gc.agentList != null)
+			gc.agentList.Remove(this);
+		if (target != null)
+			Destroy(target.gameObject);
+		if (targetImage != null)
+			Destroy(targetImage.gameObject);
+		if (targetImageThrow != null)
+			Destroy(targetImageThrow.gameObject);
+	}
+//---
+
+	public void SayDialogue(string myMessage)
+	{
+		dialogueText = gc.nameDB.GetName(myMessage, "Dialogue");
+		dialogueTime = Time.time;
+		gc.spawnerMain.SpawnStatusText(this, "Dialogue", dialogueText);
+	}
+//---
+
+	// Another agent (a player) interacts with this one: they are linked until one of them stops.
+	public void Interact(Agent otherAgent)
+	{
+		if (dead || otherAgent == this || relationships.GetRel(otherAgent) == "Hateful")
+		{
+			otherAgent.interactionHelper.interactionAgent = null;
+			return;
+		}
+		interactingAgent = otherAgent;
+		otherAgent.interactionHelper.interactionAgent = this;
+		otherAgent.interactionHelper.interactionObjectReal = null;
+		if (otherAgent.interactionHelper.interactionObject == null)
+			otherAgent.interactionHelper.interactionObject = objectSprite.gameObject;
+		movement.RotateToObject(otherAgent.go);
+	}
+//---
+
+	public override void StopInteraction()
+	{
+		Agent otherAgent = interactingAgent;
+		interactingAgent = null;
+		if (otherAgent != null && otherAgent.interactionHelper.interactionAgent == this)
+		{
+			otherAgent.interactionHelper.interactionAgent = null;
+			otherAgent.interactionHelper.interactionObject = null;
+			otherAgent.interactionHelper.interactingFar = false;
+			otherAgent.interactionHelper.interactingCounter = false;
+		}
+	}
+//---
+
+	// The agents following this one (hired, cloned, summoned).
+	public int FollowerCount()
+	{
+		int count = 0;
+		for (int i = 0; i < gc.agentList.Count; i++)
+		{
+			Agent otherAgent = gc.agentList[i];
+			if (otherAgent != this && otherAgent.employer == this && !otherAgent.dead)
+				count++;
+		}
+		return count;
+	}
+//---
+
+	public bool CanHaveMoreFollowers(bool showRefusal)
+	{
+		int maxFollowers = 3;
+		if (statusEffects.hasTrait("MoreFollowers"))
+			maxFollowers++;
+		if (FollowerCount() < maxFollowers)
+			return true;
+		if (showRefusal)
+			gc.audioHandler.Play(this, "CantDo");
+		return false;
+	}
+//---
+
+	// A player may send someone to stand guard when it leads them: their employer or their commander.
+	public bool CanCommandStandGuard(Agent myAgent, Agent commandingAgent)
+	{
+		if (myAgent == null || commandingAgent == null || myAgent.dead || myAgent.isPlayer > 0)
+			return false;
+		return myAgent.employer == commandingAgent || myAgent.commander == commandingAgent;
+	}
+//---
+
+	public int CalculateDebt()
+	{
+		return debt;
+	}
+//---
+
+	// The damage this agent's melee attack does: the weapon, the agent's strength, effects and size.
+	public int FindDamage(Melee myMelee, bool testOnly)
+	{
+		InvItem weapon = myMelee.invItem;
+		if (weapon == null)
+			weapon = inventory.equippedWeapon;
+		float dam = weapon != null ? weapon.meleeDamage : myMelee.defaultDamage;
+		dam += strengthStatMod;
+		if (statusEffects.hasStatusEffect("Strength"))
+			dam *= 1.5f;
+		if (statusEffects.hasStatusEffect("Enraged"))
+			dam *= 1.5f;
+		if (statusEffects.hasStatusEffect("AlwaysCrit"))
+			dam *= 2f;
+		if (agentSpriteTransform.localScale.x > 1f)
+			dam *= 1.5f;
+		else if (agentSpriteTransform.localScale.x <= 0.34f)
+			dam *= 0.5f;
+		if (!testOnly && statusEffects.hasStatusEffect("AlwaysCrit"))
+			statusEffects.CreateBuffText("AlwaysCrit");
+		return Mathf.Max((int)dam, 1);
+	}
+//---
+
+	// What an attack from that melee would do to this agent, nothing applied.
+	public int FindDamageTestOnly(Melee myMelee)
+	{
+		return DamageTaken(myMelee.agent.FindDamage(myMelee, true));
+	}
+//---
+
+	// This agent's resistances applied to an amount of damage.
+	private int DamageTaken(int dam)
+	{
+		float taken = dam;
+		if (statusEffects.hasStatusEffect("ResistDamageSmall"))
+			taken *= 0.8f;
+		if (agentSpriteTransform.localScale.x > 1f)
+			taken *= 0.5f;
+		return Mathf.Max((int)taken, 1);
+	}
+//---
+
+	public void Damage(Melee myMelee)
+	{
+		Agent damagerAgent = myMelee.agent;
+		justDied = false;
+		myMelee.successfullyBackstabbed = false;
+		int dam = DamageTaken(damagerAgent.FindDamage(myMelee, false));
+
+		// Hit from behind by an agent it didn't see: a backstab does double
+		if (!dead && !movement.HasLOSObjectBehind(damagerAgent) && damagerAgent.invisible)
+		{
+			dam *= 2;
+			myMelee.successfullyBackstabbed = true;
+		}
+
+		string weaponName = myMelee.invItem != null ? myMelee.invItem.invItemName : "Fist";
+		if (!dead)
+		{
+			lastHitByAgent = damagerAgent;
+			justHitByAgent2 = damagerAgent;
+			deathMethod = weaponName;
+			deathMethodItem = weaponName;
+			deathMethodObject = weaponName;
+			deathKiller = damagerAgent.agentName;
+		}
+		damagedAmount = dam;
+
+		if (myMelee.invItem != null && myMelee.invItem.itemType == "WeaponMelee" && myMelee.invItem.invItemName != "Fist")
+			damagerAgent.inventory.DepleteMelee(Mathf.Max(dam / 2, 1));
+
+		if (!dead && damagerAgent != this)
+		{
+			string rel = relationships.GetRel(damagerAgent);
+			if (rel != "Aligned" && rel != "Submissive")
+			{
+				relationships.SetRel(damagerAgent, "Hateful");
+				relationships.SetRelHate(damagerAgent, 5);
+			}
+		}
+
+		TakeDamage(dam, myMelee.nonLethal);
+	}
+//---
+
+	public void Damage(Explosion myExplosion)
+	{
+		justDied = false;
+		int dam = DamageTaken(myExplosion.damage);
+		if (!dead)
+		{
+			lastHitByAgent = myExplosion.agent;
+			justHitByAgent2 = myExplosion.agent;
+			deathMethod = "Explosion";
+			deathMethodItem = string.Empty;
+			deathMethodObject = "Explosion";
+			deathKiller = myExplosion.agent != null ? myExplosion.agent.agentName : "Nature";
+			if (myExplosion.agent != null && myExplosion.agent != this)
+			{
+				string rel = relationships.GetRel(myExplosion.agent);
+				if (rel != "Aligned" && rel != "Submissive")
+				{
+					relationships.SetRel(myExplosion.agent, "Hateful");
+					relationships.SetRelHate(myExplosion.agent, 5);
+				}
+			}
+		}
+		damagedAmount = dam;
+		TakeDamage(dam, false);
+	}
+//---
+
+	// Health lost to an attack; a non-lethal one knocks out instead of killing.
+	private void TakeDamage(int dam, bool nonLethalHit)
+	{
+		if (dead)
+			return;
+		if (nonLethalHit && health - dam <= 0f)
+		{
+			knockedOut = true;
+			healthBeforeKnockout = health;
+		}
+		statusEffects.ChangeHealth(-dam);
+	}
+//---
+
+	// Health is gone: the agent dies (or is knocked out), its killer is credited, a player's death sequence begins.
+	public void Die()
+	{
+		if (dead)
+			return;
+		if (!knockedOut && statusEffects.hasStatusEffect("Resurrection"))
+		{
+			statusEffects.RemoveStatusEffect("Resurrection", false);
+			health = healthMax;
+			gc.spawnerMain.SpawnParticleEffect("Spawn", tr.position, 0f);
+			return;
+		}
+
+		dead = true;
+		justDied = true;
+		brain.active = false;
+		opponent = null;
+		isOperating = false;
+		if (interactingAgent != null)
+			StopInteraction();
+		if (underBox)
+			statusEffects.ExitBox(false);
+
+		Agent killer = lastHitByAgent;
+		if (killer != null && killer != this && gc.stats != null && gc.stats.killed != null)
+		{
+			int playerNum = killer.isPlayer;
+			if (playerNum == 0 && killer.employer != null && killer.employer.isPlayer > 0)
+			{
+				if (!knockedOut)
+					gc.stats.indirectlyKilled[killer.employer.isPlayer]++;
+			}
+			else if (playerNum > 0)
+			{
+				if (knockedOut)
+					gc.stats.knockedOut[playerNum]++;
+				else
+				{
+					gc.stats.killed[playerNum]++;
+					if (statusEffects.IsInnocent(killer))
+						gc.stats.innocentsKilled[playerNum]++;
+				}
+				killer.skillPoints.AddPoints(knockedOut ? "KnockOutPoints" : "KillPoints");
+			}
+		}
+
+		if (isPlayer > 0 && !fakeDead)
+			StartCoroutine(DeathSequence());
+	}
+//---
+
+	// A player's death: after the fall, the death notice and the death stats; then it waits for continue.
+	private IEnumerator DeathSequence()
+	{
+		yield return new WaitForSecondsRealtime(1f);
+		if (mainGUI != null && mainGUI.questNotification != null)
+		{
+			if (!mainGUI.questNotification.deathSequenceBegan)
+				gc.sessionDataBig.totalDeaths++;
+			mainGUI.questNotification.deathSequenceBegan = true;
+			mainGUI.statsScreen.GetComponent<CanvasGroup>().alpha = 1f;
+		}
+		yield return new WaitForSecondsRealtime(2f);
+		if (mainGUI != null && mainGUI.questNotification != null)
+			mainGUI.questNotification.deathAnimationComplete = true;
+	}
+//---
+
+	public void Suicide()
+	{
+		if (dead)
+			return;
+		lastHitByAgent = this;
+		deathKiller = "Self";
+		deathMethod = "Suicide";
+		statusEffects.ChangeHealth(-(health + 1f));
+	}
+//---
+
+	// The remote tied to a slave helmet goes, wherever it is.
+	public void DestroySlaveHelmetRemote(InvItem helmet)
+	{
+		for (int i = 0; i < gc.agentList.Count; i++)
+		{
+			InvDatabase database = gc.agentList[i].inventory;
+			for (int j = 0; j < database.InvItemList.Count; j++)
+			{
+				InvItem item = database.InvItemList[j];
+				if (item != null && item.invItemName == "SlaveHelmetRemote" && item.tiedToItemCode == helmet.tiedToItemCode)
+				{
+					database.DestroyItem(item);
+					return;
+				}
+			}
+		}
+		foreach (Item worldItem in new List<Item>(gc.itemDic.Values))
+		{
+			if (worldItem.invItem != null && worldItem.invItem.invItemName == "SlaveHelmetRemote" && worldItem.invItem.tiedToItemCode == helmet.tiedToItemCode)
+			{
+				worldItem.DestroyMe();
+				return;
+			}
+		}
+	}
+//---
+
+	// The marker over a player, shown for a while.
+	public IEnumerator DisplayPlayerIndicator(float myTime)
+	{
+		MeshRenderer indicatorRenderer = playerIndicator.GetComponent<MeshRenderer>();
+		playerIndicator.tr.position = new Vector3(tr.position.x, tr.position.y + 0.64f, playerIndicator.tr.position.z);
+		indicatorRenderer.enabled = true;
+		yield return new WaitForSecondsRealtime(myTime);
+		indicatorRenderer.enabled = false;
+	}
+//---
+
+	public void SetSpeed(int amount)
+	{
+		speedStatMod = amount;
+	}
+//---
+
+	public void SetEndurance(int amount)
+	{
+		enduranceStatMod = amount;
+		float oldHealthMax = healthMax;
+		healthMax = Mathf.Max(baseHealthMax + enduranceStatMod * 20f, 1f);
+		if (healthMax > oldHealthMax && !dead)
+			health += healthMax - oldHealthMax;
+		health = Mathf.Min(health, healthMax);
+	}
+//---
+
+	public void SetAccuracy(int amount)
+	{
+		accuracyStatMod = amount;
+	}
+//---
+
+	public void SetStrength(int amount)
+	{
+		strengthStatMod = amount;
+	}
+//---
+
+	public void Teleport(Vector3 newPos)
+	{
+		Teleport(newPos, true, false);
+	}
+//---
+
+	public void Teleport(Vector3 newPos, bool showEffect, bool keepZ)
+	{
+		tr.position = new Vector3(newPos.x, newPos.y, tr.position.z);
+		rb.velocity = Vector2.zero;
+		if (target != null)
+			target.tr.position = new Vector3(newPos.x, newPos.y, target.tr.position.z);
+		if (showEffect)
+			gc.spawnerMain.SpawnParticleEffect("Spawn", tr.position, 0f);
+		if (isPlayer > 0)
+			gc.tileInfo.DirtyWalls();
+	}
+//---
+
+	// The objective is the one the quest sheet shows: its quest giver.
+	public void TeleportToObjective()
+	{
+		if (teleporting || dead || mainGUI == null || mainGUI.questSheetScript == null)
+			return;
+		Agent questAgent = mainGUI.questSheetScript.otherAgent;
+		if (questAgent == null || questAgent == this)
+			return;
+		StartCoroutine(TeleportingTo(questAgent.tr.position));
+	}
+//---
+
+	private IEnumerator TeleportingTo(Vector3 newPos)
+	{
+		teleporting = true;
+		gc.spawnerMain.SpawnParticleEffect("Spawn", tr.position, 0f);
+		gc.audioHandler.Play(this, "Spawn");
+		yield return new WaitForSeconds(0.2f);
+		Vector3 landingPos = gc.tileInfo.FindLocationNearLocation(newPos, this, 0.32f, 0.96f, true, false);
+		Teleport(landingPos, true, false);
+		if (agentCamera != null)
+			agentCamera.fastLerpTime = 1f;
+		teleporting = false;
+	}
+//---
+
+	// Co-op in "Full" screen mode: player 2 is brought back beside player 1.
+	public void TeleportToOtherPlayer()
+	{
+		Agent otherPlayer = isPlayer == 2 ? gc.playerAgent : gc.playerAgent2;
+		if (otherPlayer == null || otherPlayer == this)
+			return;
+		teleporting = true;
+		Vector3 newPos = gc.tileInfo.FindLocationNearLocation(otherPlayer.tr.position, this, 0.32f, 0.96f, true, false);
+		Teleport(newPos, true, false);
+		if (agentCamera != null)
+			agentCamera.fastLerpTime = 1f;
+		teleporting = false;
+	}
+//---
+
+	// What a seller is paid for an item: its value, times the count, less the trader's cut (GoodTrader keeps more).
+	public int determineMoneyCostSelling(InvItem item, int itemValue, string sellingType)
+	{
+		float value = itemValue;
+		if (item.stackable && item.itemType != "WeaponMelee" && item.itemType != "WeaponProjectile")
+			value *= item.invItemCount;
+		float cut = 0.5f;
+		if (sellingType == "PortableSellOMatic")
+			cut = 0.4f;
+		if (statusEffects.hasTrait("GoodTrader"))
+			cut *= 1.5f;
+		return Mathf.Max((int)(value * cut), 1);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+// Where a player aims: the gamepad reticle's anchor, which the camera turns and moves out from the player.
+public class Target : MonoBehaviour
+{
+	public Transform tr;
+	public Movement movement;
+	public Agent agent;
+	public PlayfieldObject playfieldObject;
+	public string targetType = string.Empty;
+	public float targetOffset;
+	public float magnitude;
+	public float curTargetDistance;
+	public float curTargetDistanceItem;
+
+	void Awake()
+	{
+		tr = transform;
+		movement = GetComponent<Movement>();
+	}
+//---
+
+	// A gamepad attack goes toward the target while the aim stick is held.
+	public bool AttackTowardTarget()
+	{
+		return agent != null && agent.controllerType != "Keyboard" && magnitude > 0f;
+	}
+}

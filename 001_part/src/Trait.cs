@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Trait
+{
+	public string traitName;
+	public bool addedInGame;
+}

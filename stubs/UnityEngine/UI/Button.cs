@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.UI.Button: a control whose onClick event runs its listeners when it is clicked.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+}
