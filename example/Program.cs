@@ -3,6 +3,7 @@
 //   dotnet run --project example [frames] [data folder]
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Program
 {
@@ -12,7 +13,9 @@ public static class Program
 		if (args.Length > 1)
 			Application.dataPath = args[1];
 
-		new GameObject("GameController").AddComponent<GameController>();
+		// The game's one scene holds the GameController, which builds the rest.
+		SceneManager.scenes["MainGame"] = () => new GameObject("GameController").AddComponent<GameController>();
+		SceneManager.scenes["MainGame"]();
 		EngineLoop.Run(frames);
 
 		Console.WriteLine("Ran " + frames + " frames, " + EngineLoop.errors.Count + " errors.");

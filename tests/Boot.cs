@@ -10,7 +10,7 @@ public static class Boot
 	public static GameController Game(string dataPath = null)
 	{
 		EngineLoop.Reset();
-		Application.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "sor-no-data");
+		Application.dataPath = dataPath ?? TempFolder();
 		new GameObject("GameController").AddComponent<GameController>();
 		EngineLoop.Frame();
 		return GameController.gameController;

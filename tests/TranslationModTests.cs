@@ -10,16 +10,24 @@ using Xunit;
 public class TranslationModTests
 {
 	[Fact]
-	public void TheExampleBootsRunsItsFramesAndEnds()
+	public void TheExampleBootsSpawnsPlayerOneRunsItsFramesAndEnds()
 	{
 		EngineLoop.Reset();
 
-		Assert.Equal(0, Program.Main(new[] { "30", Path.Combine(Path.GetTempPath(), "sor-no-data") }));
+		Assert.Equal(0, Program.Main(new[] { "300", Boot.TempFolder() }));
 
 		GameController gc = GameController.gameController;
-		Assert.NotNull(gc.nameDB);
-		Assert.NotNull(gc.mainGUI.proTip);
-		Assert.Equal(30, Time.frameCount);
+		Agent player = gc.playerAgent;
+		Assert.Equal(1, player.isPlayer);
+		Assert.Contains(player, gc.agentList);
+		Assert.Same(player.inventory, player.GetComponent<InvDatabase>());
+		Assert.NotNull(player.statusEffects);
+		Assert.Same(player, player.mainGUI.agent);
+		Assert.Same(player.mainGUI, gc.mainGUI);
+		Assert.NotNull(player.mainGUI.proTip);
+		Assert.NotNull(player.worldSpaceGUI);
+		Assert.NotNull(player.agentCamera);
+		Assert.Equal(300, Time.frameCount);
 		Assert.Empty(EngineLoop.errors);
 	}
 

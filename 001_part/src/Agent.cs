@@ -102,9 +102,8 @@ public class Agent : PlayfieldObject
 	public int strengthStatMod;
 	public float baseHealthMax = 100f;
 
-	// What the agent said last (the speech bubble's text) and when
+	// What the agent said last: the speech bubble's text
 	public string dialogueText = string.Empty;
-	public float dialogueTime;
 
 	protected override void Awake()
 	{
@@ -290,23 +289,9 @@ public class Agent : PlayfieldObject
 	}
 //---
 
-	void OnDestroy()
-	{
-		if (gc != null && gc.agentList != null)
-			gc.agentList.Remove(this);
-		if (target != null)
-			Destroy(target.gameObject);
-		if (targetImage != null)
-			Destroy(targetImage.gameObject);
-		if (targetImageThrow != null)
-			Destroy(targetImageThrow.gameObject);
-	}
-//---
-
 	public void SayDialogue(string myMessage)
 	{
 		dialogueText = gc.nameDB.GetName(myMessage, "Dialogue");
-		dialogueTime = Time.time;
 		gc.spawnerMain.SpawnStatusText(this, "Dialogue", dialogueText);
 	}
 //---
@@ -325,20 +310,6 @@ public class Agent : PlayfieldObject
 		if (otherAgent.interactionHelper.interactionObject == null)
 			otherAgent.interactionHelper.interactionObject = objectSprite.gameObject;
 		movement.RotateToObject(otherAgent.go);
-	}
-//---
-
-	public override void StopInteraction()
-	{
-		Agent otherAgent = interactingAgent;
-		interactingAgent = null;
-		if (otherAgent != null && otherAgent.interactionHelper.interactionAgent == this)
-		{
-			otherAgent.interactionHelper.interactionAgent = null;
-			otherAgent.interactionHelper.interactionObject = null;
-			otherAgent.interactionHelper.interactingFar = false;
-			otherAgent.interactionHelper.interactingCounter = false;
-		}
 	}
 //---
 
@@ -384,7 +355,8 @@ public class Agent : PlayfieldObject
 	}
 //---
 
-	// The damage this agent's melee attack does: the weapon, the agent's strength, effects and size.
+	// The damage this agent's melee attack does: the weapon, the agent's strength, effects and size. A real hit (not
+	// testOnly) also wears the weapon down.
 	public int FindDamage(Melee myMelee, bool testOnly)
 	{
 		InvItem weapon = myMelee.invItem;
@@ -402,9 +374,12 @@ public class Agent : PlayfieldObject
 			dam *= 1.5f;
 		else if (agentSpriteTransform.localScale.x <= 0.34f)
 			dam *= 0.5f;
-		if (!testOnly && statusEffects.hasStatusEffect("AlwaysCrit"))
-			statusEffects.CreateBuffText("AlwaysCrit");
-		return Mathf.Max((int)dam, 1);
+		int damage = Mathf.Max((int)dam, 1);
+
+		// A real hit wears the weapon
+		if (!testOnly && weapon != null && weapon.itemType == "WeaponMelee" && weapon.invItemName != "Fist")
+			inventory.DepleteMelee(Mathf.Max(damage / 2, 1));
+		return damage;
 	}
 //---
 
@@ -453,18 +428,8 @@ public class Agent : PlayfieldObject
 		}
 		damagedAmount = dam;
 
-		if (myMelee.invItem != null && myMelee.invItem.itemType == "WeaponMelee" && myMelee.invItem.invItemName != "Fist")
-			damagerAgent.inventory.DepleteMelee(Mathf.Max(dam / 2, 1));
-
-		if (!dead && damagerAgent != this)
-		{
-			string rel = relationships.GetRel(damagerAgent);
-			if (rel != "Aligned" && rel != "Submissive")
-			{
-				relationships.SetRel(damagerAgent, "Hateful");
-				relationships.SetRelHate(damagerAgent, 5);
-			}
-		}
+		if (!dead)
+			TurnOn(damagerAgent);
 
 		TakeDamage(dam, myMelee.nonLethal);
 	}
@@ -482,18 +447,25 @@ public class Agent : PlayfieldObject
 			deathMethodItem = string.Empty;
 			deathMethodObject = "Explosion";
 			deathKiller = myExplosion.agent != null ? myExplosion.agent.agentName : "Nature";
-			if (myExplosion.agent != null && myExplosion.agent != this)
-			{
-				string rel = relationships.GetRel(myExplosion.agent);
-				if (rel != "Aligned" && rel != "Submissive")
-				{
-					relationships.SetRel(myExplosion.agent, "Hateful");
-					relationships.SetRelHate(myExplosion.agent, 5);
-				}
-			}
+			TurnOn(myExplosion.agent);
 		}
 		damagedAmount = dam;
 		TakeDamage(dam, false);
+	}
+//---
+
+	// Attacked, the agent turns on its attacker (friends let it pass); provoked, it stays innocent of the fight.
+	private void TurnOn(Agent attacker)
+	{
+		if (attacker == null || attacker == this)
+			return;
+		Relationship rel = relationships.GetRelationship(attacker);
+		if (rel.relType == "Aligned" || rel.relType == "Submissive")
+			return;
+		if (rel.relType != "Hateful")
+			rel.provoked = true;
+		relationships.SetRel(attacker, "Hateful");
+		relationships.SetRelHate(attacker, 5);
 	}
 //---
 
@@ -659,12 +631,15 @@ public class Agent : PlayfieldObject
 
 	public void Teleport(Vector3 newPos)
 	{
-		Teleport(newPos, true, false);
+		Teleport(newPos, false, false);
 	}
 //---
 
-	public void Teleport(Vector3 newPos, bool showEffect, bool keepZ)
+	// The agent is put there at once (not into a wall when checkWalls).
+	public void Teleport(Vector3 newPos, bool showEffect, bool checkWalls)
 	{
+		if (checkWalls && gc.tileInfo.IsOverlapping(newPos, "Wall"))
+			return;
 		tr.position = new Vector3(newPos.x, newPos.y, tr.position.z);
 		rb.velocity = Vector2.zero;
 		if (target != null)

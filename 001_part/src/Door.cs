@@ -216,20 +216,4 @@ public class Door : ObjectReal
 			DestroyMe(damagerObject);
 		}
 	}
-//---
-
-	// A broken door leaves an open doorway.
-	public override void DestroyMe(PlayfieldObject damagerObject)
-	{
-		if (destroyed)
-		{
-			return;
-		}
-		TileData tileData = gc.tileInfo.GetTileData(tr.position);
-		if (tileData != null && tileData.wallMaterial == "Door")
-		{
-			tileData.wallMaterial = string.Empty;
-		}
-		base.DestroyMe(damagerObject);
-	}
 }

@@ -93,6 +93,7 @@ public class GameController : MonoBehaviour
 	public int freezeFrame;
 	private float secondaryTimeScale;
 	private int secondaryTimeScaleNum;
+	private bool soundsPaused;
 
 	// Settings and modes
 	public bool coopMode;
@@ -142,6 +143,7 @@ public class GameController : MonoBehaviour
 		sessionData = gameObject.AddComponent<SessionData>();
 		saveLoad = gameObject.AddComponent<SaveLoad>();
 		musicVolume = sessionDataBig.musicVolume;
+		challenges = sessionDataBig.challenges;
 		splitScreenMode = sessionDataBig.splitScreenMode;
 
 		// Game-wide services
@@ -185,7 +187,6 @@ public class GameController : MonoBehaviour
 		objectModifyEnvironmentList = new List<PlayfieldObject>();
 		soundHelperList = new List<SoundHelper>();
 		floorPenaltiesDic = new Dictionary<int, GameObject>();
-		challenges = new List<string>();
 		syringesIdentified = new List<string>();
 		syringeReferences = new List<SyringeReference>();
 		syringeColorsAvailable = new List<string>();
@@ -215,6 +216,32 @@ public class GameController : MonoBehaviour
 		else if (freezeFrame == 0)
 			freezeFrame = -1;
 		SetTimeScale();
+
+		// The game's sounds hold while it is paused.
+		if (mainTimeScale == 0f && !soundsPaused)
+		{
+			soundsPaused = true;
+			audioHandler.PauseAllSounds();
+		}
+		else if (mainTimeScale != 0f && soundsPaused)
+		{
+			soundsPaused = false;
+			audioHandler.UnPauseAllSounds();
+		}
+
+		// In co-op, the player who is a ghost or has already left the level, if one is
+		if (coopMode)
+		{
+			ghostPlayer = null;
+			finishedLevelPlayer = null;
+			foreach (Agent player in playerAgentList)
+			{
+				if (player.ghost)
+					ghostPlayer = player;
+				if (player.finishedLevel)
+					finishedLevelPlayer = player;
+			}
+		}
 
 		if (loadComplete)
 			timeSinceLoad += Time.deltaTime;

@@ -35,7 +35,9 @@ public class InvDatabase : MonoBehaviour
 
 		for (int i = 0; i < playerInvSlots + toolbarSlots; i++)
 		{
-			InvItemList.Add(new InvItem());
+			InvItem empty = new InvItem();
+			empty.slotNum = i;
+			InvItemList.Add(empty);
 		}
 		sortedItemList.AddRange(InvItemList);
 
@@ -46,6 +48,13 @@ public class InvDatabase : MonoBehaviour
 	void Start()
 	{
 		FindOwner();
+		for (int i = 0; i < InvItemList.Count; i++)
+		{
+			if (!IsEmpty(InvItemList[i]))
+			{
+				TakeItem(InvItemList[i], i);
+			}
+		}
 	}
 //---
 
@@ -71,13 +80,6 @@ public class InvDatabase : MonoBehaviour
 			if (equippedWeapon == null)
 			{
 				equippedWeapon = fist;
-			}
-		}
-		foreach (InvItem item in InvItemList)
-		{
-			if (item.invItemName != null)
-			{
-				TakeItem(item, item.slotNum);
 			}
 		}
 	}
@@ -259,13 +261,23 @@ public class InvDatabase : MonoBehaviour
 	}
 //---
 
+	// Puts an item (back) in: with putBack into the box it came from when that is still free, else as AddItem does.
 	public bool AddItemAtEmptySlot(InvItem item, bool playSound, bool putBack)
 	{
 		if (IsEmpty(item) || !hasEmptySlotForItem(item))
 		{
 			return false;
 		}
-		AddItem(item);
+		int slot = item.slotNum;
+		if (putBack && FindStack(item) == null && slot >= 0 && slot < InvItemList.Count && IsEmpty(InvItemList[slot]))
+		{
+			InvItemList[slot] = item;
+			TakeItem(item, slot);
+		}
+		else
+		{
+			AddItem(item);
+		}
 		if (playSound && agent != null)
 		{
 			gc.audioHandler.Play(agent, "SelectItem");
@@ -371,6 +383,10 @@ public class InvDatabase : MonoBehaviour
 		}
 		RemoveFromList(item);
 		gc.spawnerMain.SpillItem(transform.position, item);
+		if (agent != null)
+		{
+			gc.audioHandler.Play(agent, "DropItem");
+		}
 	}
 //---
 
@@ -471,6 +487,7 @@ public class InvDatabase : MonoBehaviour
 		}
 		equippedArmor = item;
 		item.equipped = true;
+		gc.audioHandler.Play(agent, "EquipArmor");
 		item.itemFunctions.EquipArmor(item, agent);
 	}
 //---
@@ -500,6 +517,7 @@ public class InvDatabase : MonoBehaviour
 		}
 		equippedArmorHead = item;
 		item.equipped = true;
+		gc.audioHandler.Play(agent, "EquipArmor");
 		item.itemFunctions.EquipArmor(item, agent);
 	}
 //---
@@ -609,9 +627,15 @@ public class InvDatabase : MonoBehaviour
 	}
 //---
 
-	// Quick heal: uses the healing item that gives the most health without going over, else the biggest one.
+	// Quick heal: uses the healing item that best fills the missing health (the smallest one that fills it, else the
+	// biggest), when health is missing.
 	public void ChooseHealthItem()
 	{
+		if (agent == null || agent.health >= agent.healthMax)
+		{
+			return;
+		}
+		float missing = agent.healthMax - agent.health;
 		InvItem best = null;
 		int bestChange = 0;
 		foreach (InvItem item in InvItemList)
@@ -621,7 +645,20 @@ public class InvDatabase : MonoBehaviour
 				continue;
 			}
 			int change = item.itemFunctions.DetermineHealthChange(item, agent);
-			if (best == null || change > bestChange)
+			bool better;
+			if (best == null)
+			{
+				better = true;
+			}
+			else if (bestChange >= missing)
+			{
+				better = change >= missing && change < bestChange;
+			}
+			else
+			{
+				better = change > bestChange;
+			}
+			if (better)
 			{
 				best = item;
 				bestChange = change;

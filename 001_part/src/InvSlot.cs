@@ -203,6 +203,7 @@ public class InvSlot : MonoBehaviour
 		{
 			return;
 		}
+		SetOverInterface(true);
 		if (item != null && mainGUI.targetItem != null && mainGUI.targetItem != item)
 		{
 			invInterface.cursorHighlight = mainGUI.targetItem.CombineItems(item, slotNumber, string.Empty, MyAgent());
@@ -238,9 +239,24 @@ public class InvSlot : MonoBehaviour
 		{
 			return;
 		}
+		SetOverInterface(false);
 		invInterface.cursorHighlight = false;
 		invInterface.tooltipInvslot = null;
 		invInterface.HideTooltip();
+	}
+//---
+
+	// The pointer is over the GUI the box is on (the world-space one for chest, shop and use-on boxes).
+	void SetOverInterface(bool over)
+	{
+		if (slotType == "Chest" || slotType == "NPCChest" || slotType == "UseOn")
+		{
+			invInterface.worldSpaceGUI.overInterface = over;
+		}
+		else
+		{
+			mainGUI.overInterface = over;
+		}
 	}
 //---
 
@@ -250,6 +266,10 @@ public class InvSlot : MonoBehaviour
 		if (invInterface == null)
 		{
 			return;
+		}
+		foreach (InvSlot slot in invInterface.Slots)
+		{
+			slot.overSlot = false;
 		}
 		mainGUI.curSelected = selectable;
 		if (slotType != "CharacterSelect")
@@ -424,7 +444,7 @@ public class InvSlot : MonoBehaviour
 		database.DestroyItem(takenItem);
 		playerDatabase.AddItem(takenItem);
 		takenItem.ShowPickingUpText(agent);
-		gc.audioHandler.Play(agent, "PickUpItem");
+		gc.audioHandler.Play(agent, "PickUp");
 		item = null;
 	}
 //---

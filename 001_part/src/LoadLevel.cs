@@ -95,14 +95,7 @@ public class LoadLevel : MonoBehaviour
 	// players.
 	public void RestartGame(int restartType)
 	{
-		foreach (Agent player in gc.playerAgentList)
-		{
-			if (player.dead && !player.fakeDead)
-			{
-				gc.sessionDataBig.totalDeaths++;
-				break;
-			}
-		}
+		// The deaths so far are kept with the unlocks
 		gc.unlocks.SaveUnlockData();
 
 		ClearLevel();
@@ -228,7 +221,10 @@ public class LoadLevel : MonoBehaviour
 	{
 		new KeyValuePair<string, Vector2>("Chair", new Vector2(6.08f, 4.16f)),
 		new KeyValuePair<string, Vector2>("ChestBasic", new Vector2(8.8f, 8.8f)),
-		new KeyValuePair<string, Vector2>("Crate", new Vector2(1.44f, 8.8f)),
+		new KeyValuePair<string, Vector2>("Computer", new Vector2(4.8f, 9.28f)),
+		new KeyValuePair<string, Vector2>("AmmoDispenser", new Vector2(0.96f, 6.08f)),
+		new KeyValuePair<string, Vector2>("CapsuleMachine", new Vector2(9.28f, 4.8f)),
+		new KeyValuePair<string, Vector2>("Bed", new Vector2(1.6f, 8.8f)),
 	};
 
 	private void AddWallSpawner(Chunk chunk, List<Spawner> spawners, List<string> spawnNames, string wallName, Vector3 center, Vector3 size)
@@ -293,6 +289,8 @@ public class LoadLevel : MonoBehaviour
 		{
 			gc.agentList.Remove(player);
 			gc.playfieldObjectDic.Remove(player.UID);
+			if (player.target != null)
+				DestroyImmediate(player.target.gameObject);
 			DestroyImmediate(player.gameObject);
 		}
 		foreach (GameObject playerObject in playerObjects)
@@ -366,6 +364,15 @@ public class LoadLevel : MonoBehaviour
 		{
 			Agent player2 = gc.spawnerMain.SpawnAgent(playerStartPositions[1], null, "Hobo");
 			SetUpPlayer(player2, 2);
+		}
+
+		// Each player starts the run with the loadout chosen for them
+		foreach (string loadout in gc.sessionDataBig.loadouts1)
+			player1.inventory.AddItem(loadout, 1);
+		if (gc.coopMode)
+		{
+			foreach (string loadout in gc.sessionDataBig.loadouts2)
+				gc.playerAgent2.inventory.AddItem(loadout, 1);
 		}
 
 		// The pause and main menu, one for both players

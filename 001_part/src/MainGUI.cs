@@ -203,7 +203,9 @@ public class MainGUI : MonoBehaviour
 			cursorTexts[i].SetActive(false);
 		}
 
+		// Behind the boxes while an item is dragged: a click there drops the item
 		GameObject invBackground = NewImage("InvBackground", invObject.transform).gameObject;
+		invBackground.AddComponent<Button>().onClick.AddListener(() => invInterface.ThrowDraggedItem());
 		invBackground.SetActive(false);
 
 		GameObject itemButtons = NewPart("ItemButtons", invObject.transform);
@@ -326,8 +328,7 @@ public class MainGUI : MonoBehaviour
 		FeedbackForm feedbackForm = feedbackObject.AddComponent<FeedbackForm>();
 		feedbackForm.mainMenu = menuObject;
 		sendButton.AddComponent<Button>().onClick.AddListener(feedbackForm.SubmitFeedback);
-		closeButton.AddComponent<Button>().onClick.AddListener(() => feedbackObject.SetActive(false));
-		feedbackObject.SetActive(false);
+		closeButton.AddComponent<Button>().onClick.AddListener(HideMainMenu);
 
 		menuObject.SetActive(false);
 		if (gc.menuGUI == null)
@@ -490,7 +491,6 @@ public class MainGUI : MonoBehaviour
 		nonClickableGUI.gameObject.SetActive(true);
 		statsScreenScript.agent = agent;
 		statsScreen.SetActive(true);
-		invInterface.HideItemButtons();
 	}
 //---
 
@@ -578,6 +578,7 @@ public class MainGUI : MonoBehaviour
 		invInterface.canvasGroup.alpha = 1f;
 		RefreshShowingInterface();
 		SlowTime();
+		gc.audioHandler.Play(agent, "ShowInterface");
 		if (agent.controllerType != "Keyboard")
 		{
 			curSelected = invInterface.Slots[0].selectable;
@@ -615,6 +616,7 @@ public class MainGUI : MonoBehaviour
 		overInterface = false;
 		RefreshShowingInterface();
 		RestoreTime();
+		gc.audioHandler.Play(agent, "HideInterface");
 	}
 //---
 
@@ -710,12 +712,12 @@ public class MainGUI : MonoBehaviour
 	}
 //---
 
-	// A full-screen picture with its text (a newspaper, a note).
+	// A full-screen picture of the given kind (a newspaper) with its text.
 	public void ShowBigImage(string bigImageType, string bigImageName, PlayfieldObject otherObject, Agent otherAgent)
 	{
 		openedBigImage = true;
 		bigImage.SetActive(true);
-		bigImage.GetComponent<Image>().sprite = Resources.Load<Sprite>(bigImageName);
+		bigImage.GetComponent<Image>().sprite = Resources.Load<Sprite>(bigImageType);
 		bigImageText.text = gc.nameDB.GetName(bigImageName, "Description");
 		RefreshShowingInterface();
 		SlowTime();

@@ -614,10 +614,6 @@ public class ObjectReal : PlayfieldObject
 		{
 			damagedAmount = (int)damageAmount;
 		}
-		if (damageAmount > 0f)
-		{
-			gc.audioHandler.Play(this, "ObjectHit");
-		}
 	}
 //---
 
@@ -668,6 +664,12 @@ public class ObjectReal : PlayfieldObject
 		if (chestReal)
 		{
 			SpillChest();
+		}
+		// A door or window taken out leaves a gap in its wall.
+		TileData tileData = gc.tileInfo.GetTileData(tr.position);
+		if (tileData != null && tileData.wallMaterial == objectName && (objectName == "Door" || objectName == "Window"))
+		{
+			tileData.wallMaterial = string.Empty;
 		}
 		DestroyLightReal();
 		if (stateIndicator != null)
@@ -903,7 +905,7 @@ public class ObjectReal : PlayfieldObject
 		yield return null;
 		foreach (ObjectReal other in new List<ObjectReal>(gc.objectRealList))
 		{
-			if (other == this || other == null || other.notRealObject || other.destroyed || other.objectName.Contains("Helper"))
+			if (other == this || other == null || other.notRealObject || other.OnFloor || other.destroyed)
 			{
 				continue;
 			}

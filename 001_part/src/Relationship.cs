@@ -7,4 +7,5 @@ public class Relationship
 	public string relType = "Neutral";
 	public int relHate;
 	public int strikes;
+	public bool provoked;
 }

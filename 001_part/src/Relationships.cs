@@ -48,6 +48,8 @@ public class Relationships : MonoBehaviour
 		if (rel.relType == relType)
 			return;
 		rel.relType = relType;
+		if (relType != "Hateful")
+			rel.provoked = false;
 		if (relType == "Hateful")
 		{
 			if (otherAgent.isPlayer > 0 && !agent.dead && gc.stats != null && gc.stats.angered != null)

@@ -133,9 +133,8 @@ public class SpawnerMain : MonoBehaviour
 
 		GameObject particles = particlePrefab.Spawn(particlePos, Quaternion.Euler(0f, 0f, particleAngle));
 		particles.name = particleType;
+		particles.transform.SetParent(parentTr, true);
 		particles.transform.localScale = Vector3.one;
-		if (parentTr != null)
-			particles.transform.SetParent(parentTr, true);
 		particles.GetComponent<ParticleSystem>().Play();
 
 		// The melee trail is stopped and recycled by its melee; the others go when they have played

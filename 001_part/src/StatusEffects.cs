@@ -352,7 +352,8 @@ public class StatusEffects : MonoBehaviour
 		}
 		if (viewer != null && viewer != agent)
 		{
-			if (agent.relationships.GetRel(viewer) == "Hateful" || agent.opponent == viewer)
+			Relationship rel = agent.relationships.GetRelationship(viewer);
+			if (rel.relType == "Hateful" && !rel.provoked)
 				return false;
 		}
 		return true;

@@ -20,6 +20,23 @@ public class Target : MonoBehaviour
 	}
 //---
 
+	// The aim goes with its agent (and so do the reticles).
+	void Update()
+	{
+		if (agent == null)
+		{
+			if (!ReferenceEquals(agent, null))
+			{
+				if (!ReferenceEquals(agent.targetImage, null))
+					Destroy(agent.targetImage.gameObject);
+				if (!ReferenceEquals(agent.targetImageThrow, null))
+					Destroy(agent.targetImageThrow.gameObject);
+			}
+			Destroy(gameObject);
+		}
+	}
+//---
+
 	// A gamepad attack goes toward the target while the aim stick is held.
 	public bool AttackTowardTarget()
 	{

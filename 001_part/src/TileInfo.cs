@@ -197,7 +197,7 @@ public class TileInfo : MonoBehaviour
 		for (int i = 0; i < gc.objectRealList.Count; i++)
 		{
 			ObjectReal objectReal = gc.objectRealList[i];
-			if (objectReal == null)
+			if (objectReal == null || objectReal.destroyed)
 				continue;
 			if (objectName != null && objectReal.objectName != objectName)
 				continue;

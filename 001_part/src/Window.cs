@@ -46,20 +46,4 @@ public class Window : ObjectReal
 			DestroyMe(damagerObject);
 		}
 	}
-//---
-
-	// A window taken out leaves a gap in the wall.
-	public override void DestroyMe(PlayfieldObject damagerObject)
-	{
-		if (destroyed)
-		{
-			return;
-		}
-		TileData tileData = gc.tileInfo.GetTileData(tr.position);
-		if (tileData != null && tileData.wallMaterial == "Window")
-		{
-			tileData.wallMaterial = string.Empty;
-		}
-		base.DestroyMe(damagerObject);
-	}
 }

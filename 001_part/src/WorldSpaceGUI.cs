@@ -11,7 +11,6 @@ public class WorldSpaceGUI : MonoBehaviour
 
 	public Agent agent;
 
-	public GameObject scaler;
 	public GameObject objectButtons;
 	public GameObject npcChest;
 	public GameObject chest;
@@ -39,7 +38,7 @@ public class WorldSpaceGUI : MonoBehaviour
 	{
 		gc = GameController.gameController;
 
-		scaler = NewPart("Scaler", transform);
+		GameObject scaler = NewPart("Scaler", transform);
 		NewPart("SelectionBox", scaler.transform).AddComponent<Image>();
 		scaler.transform.FindChild("SelectionBox").gameObject.SetActive(false);
 		BuildTooltip(scaler.transform);
@@ -66,6 +65,12 @@ public class WorldSpaceGUI : MonoBehaviour
 		objectNameDisplay = NewPart("ObjectNameDisplay", transform);
 		objectNameDisplayText = objectNameDisplay.AddComponent<Text>();
 		objectNameDisplay.SetActive(false);
+
+		// The prompt over the agent or object the player's special ability would act on
+		GameObject indicator = NewPart("SpecialAbilityIndicator", transform);
+		indicator.AddComponent<Animator>();
+		NewPart("SpecialAbilityImage", indicator.transform).AddComponent<Image>();
+		indicator.AddComponent<SpecialAbilityIndicator>();
 	}
 //---
 
@@ -259,7 +264,7 @@ public class WorldSpaceGUI : MonoBehaviour
 			agent.inventory.AddItem(item);
 			item.ShowPickingUpText(agent);
 		}
-		gc.audioHandler.Play(agent, "PickUpItem");
+		gc.audioHandler.Play(agent, "PickUp");
 	}
 //---
 

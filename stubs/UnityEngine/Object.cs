@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: the base of everything the engine owns. A destroyed object compares equal to null.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -70,11 +71,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T copy = (T)Clone(original, null);
-			Transform tr = copy is GameObject ? ((GameObject)(Object)copy).transform : ((Component)(Object)copy).transform;
-			tr.position = position;
-			tr.rotation = rotation;
-			return copy;
+			return (T)Clone(original, null, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
@@ -90,7 +87,7 @@ namespace UnityEngine
 		// An asset (a material...) is copied field by field. An object gives a copy of its tree: its components' public
 		// fields (all fields of the engine's own) are copied, references inside the tree point at the copies, and the
 		// copy wakes as a new scene object.
-		static Object Clone(Object original, Transform parent)
+		static Object Clone(Object original, Transform parent, Vector3? position = null, Quaternion? rotation = null)
 		{
 			if (!(original is GameObject) && !(original is Component))
 			{
@@ -109,6 +106,11 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			if (parent != null)
 				copy.transform.SetParent(parent, false);
+			if (position != null)
+			{
+				copy.transform.position = position.Value;
+				copy.transform.rotation = rotation.Value;
+			}
 			EngineLoop.AddToScene(copy);
 			return map[original];
 		}
@@ -157,14 +159,34 @@ namespace UnityEngine
 					if (!f.IsPublic && t.Assembly != typeof(Object).Assembly)
 						continue;
 					object v = f.GetValue(from);
-					Object o = v as Object;
-					if (o != null && map.ContainsKey(o))
-						v = map[o];
-					else if (v is Events.UnityEvent)
+					if (v is Events.UnityEvent)
 						v = Activator.CreateInstance(v.GetType());	// listeners added in code stay with the original
-					f.SetValue(to, v);
+					else if (v is Array || v is IList && v.GetType().IsGenericType)
+						v = CopyList((IList)v, map);	// serialized lists and arrays: each copy has its own
+					else if (v is IDictionary || v is Delegate || v != null && !v.GetType().IsSerializable)
+						continue;	// not serialized: the copy keeps its own
+					f.SetValue(to, Remap(v, map));
 				}
 			}
+		}
+
+		static object Remap(object v, Dictionary<Object, Object> map)
+		{
+			Object o = v as Object;
+			return o != null && map.ContainsKey(o) ? map[o] : v;
+		}
+
+		static IList CopyList(IList list, Dictionary<Object, Object> map)
+		{
+			IList copy = list is Array ? Array.CreateInstance(list.GetType().GetElementType(), list.Count) : (IList)Activator.CreateInstance(list.GetType());
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (list is Array)
+					copy[i] = Remap(list[i], map);
+				else
+					copy.Add(Remap(list[i], map));
+			}
+			return copy;
 		}
 	}
 }

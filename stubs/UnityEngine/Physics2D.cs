@@ -50,10 +50,11 @@ namespace UnityEngine
 				bodies.Add((Rigidbody2D)c);
 		}
 
+		// After the scene is emptied: only the colliders and bodies of live scene objects stay.
 		internal static void Reset()
 		{
-			colliders.RemoveAll(c => c.destroyed);
-			bodies.RemoveAll(b => b.destroyed);
+			colliders.RemoveAll(c => c.destroyed || !c.gameObject.inScene);
+			bodies.RemoveAll(b => b.destroyed || !b.gameObject.inScene);
 			ignored.Clear();
 			contacts.Clear();
 		}
@@ -149,12 +150,17 @@ namespace UnityEngine
 
 		static float Angle(Collider2D c)
 		{
-			Vector3 right = c.transform.rotation * new Vector3(1f, 0f, 0f);
+			Quaternion q = c.transform.rotation;
+			if (q.x == 0f && q.y == 0f && q.z == 0f)
+				return 0f;
+			Vector3 right = q * new Vector3(1f, 0f, 0f);
 			return (float)Math.Atan2(right.y, right.x);
 		}
 
 		static Vector2 Rotate(Vector2 v, float angle)
 		{
+			if (angle == 0f)
+				return v;
 			float cs = (float)Math.Cos(angle);
 			float sn = (float)Math.Sin(angle);
 			return new Vector2(v.x * cs - v.y * sn, v.x * sn + v.y * cs);
@@ -249,26 +255,31 @@ namespace UnityEngine
 			}
 			colliders.RemoveAll(c => c.destroyed && !Touching(c));
 			List<Collider2D> live = colliders.FindAll(c => c.InWorld);
-			Rect[] area = new Rect[live.Count];
-			Rigidbody2D[] body = new Rigidbody2D[live.Count];
-			for (int i = 0; i < live.Count; i++)
+			int n = live.Count;
+			Rect[] area = new Rect[n];
+			object[] owner = new object[n];
+			object[] body = new object[n];
+			bool[] trigger = new bool[n];
+			for (int i = 0; i < n; i++)
 			{
 				area[i] = Area(live[i]);
+				owner[i] = live[i].gameObject;
 				body[i] = live[i].GetComponentInParent<Rigidbody2D>();
+				trigger[i] = live[i].isTrigger;
 			}
 			HashSet<Pair> now = new HashSet<Pair>();
-			for (int i = 0; i < live.Count; i++)
+			for (int i = 0; i < n; i++)
 			{
-				if (!live[i].isTrigger)
+				if (!trigger[i])
 					continue;
-				for (int j = 0; j < live.Count; j++)
+				Rect a = area[i];
+				for (int j = 0; j < n; j++)
 				{
-					// Two triggers meet once; colliders of one object or of one body do not meet.
-					if (j == i || live[j].isTrigger && j < i || live[i].gameObject == live[j].gameObject || body[i] != null && body[i] == body[j])
-						continue;
-					Rect a = area[i];
 					Rect b = area[j];
 					if (a.x + a.width <= b.x || b.x + b.width <= a.x || a.y + a.height <= b.y || b.y + b.height <= a.y)
+						continue;
+					// Two triggers meet once; colliders of one object or of one body do not meet.
+					if (j == i || trigger[j] && j < i || owner[i] == owner[j] || body[i] != null && body[i] == body[j])
 						continue;
 					if (Overlap(live[i], live[j]))
 					{

@@ -29,7 +29,7 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || type == typeof(Object))
 			{
 				GameObject prefab = new GameObject(name, false);
-				Type script = ScriptType(name);
+				Type script = ScriptType(name) ?? ScriptType(name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'));	// a variant ("Chair2") carries its base's script
 				if (script != null)
 					prefab.AttachComponent(script);
 				asset = prefab;
@@ -50,6 +50,8 @@ namespace UnityEngine
 
 		static Type ScriptType(string name)
 		{
+			if (name.Length == 0)
+				return null;
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type t = a.GetType(name, false);

@@ -8,7 +8,7 @@ namespace Google2u
 			"AugmentationBoothNoCanister", "AugmentationBoothSuccess", "BedWontSleep", "CantRemoveSlaveHelmet",
 			"CantRemoveSlaveHelmet2", "CantUseAirConditioner", "CantUseAmmoDispenser", "CantUseAmmoProcessor", "CantUseTech",
 			"CigaretteNeedLighter", "CigaretteSmoked", "CloneMachineAgent", "CloneMachineItem", "ComputerCheckEmail",
-			"DrankDrink", "OnlyBloodGivesHealth", "OnlyBloodGivesHealth2", "Yoink")
+			"DrankDrink", "InventoryFull", "NeedCash", "OnlyBloodGivesHealth", "OnlyBloodGivesHealth2", "Yoink")
 		{
 		}
 	}

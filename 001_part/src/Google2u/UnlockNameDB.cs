@@ -4,7 +4,8 @@ namespace Google2u
 	public class UnlockNameDB : NameTable<UnlockNameDBRow>
 	{
 		public UnlockNameDB() : base(
-			"Floor1", "Floor2", "Floor3", "Floor4", "Floor5")
+			"CompleteFloor1", "CompleteFloor2", "CompleteFloor3", "CompleteFloor4", "CompleteFloor5", "ExplodingBodies",
+			"Floor1", "Floor2", "Floor3", "Floor4", "Floor5", "HighCost", "NoLimits", "QuickGame", "ZombieMutator")
 		{
 		}
 	}
