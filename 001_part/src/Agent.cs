@@ -194,15 +194,26 @@ public class Agent : PlayfieldObject
 	}
 //---
 
+	// The melee helper does not turn with the body: the container alone aims the swing.
+	private Transform meleeHelperTr;
+
+	protected override void LateUpdate()
+	{
+		base.LateUpdate();
+		meleeHelperTr.rotation = Quaternion.identity;
+	}
+//---
+
 	// The melee parts, as the melee looks them up: Agent/MeleeHelper/MeleeContainer/MeleeHolder/Melee, with the
 	// arms (the first holding the weapon sprite and the hit particles) and the hitbox. They wake together.
 	private void BuildMelee()
 	{
 		GameObject meleeHelper = Child(tr, "MeleeHelper");
+		meleeHelperTr = meleeHelper.transform;
 		meleeHelper.SetActive(false);
 
 		GameObject meleeContainerObject = Child(meleeHelper.transform, "MeleeContainer");
-		meleeContainerObject.AddComponent<Animator>();
+		meleeContainerObject.AddComponent<Animator>().runtimeAnimatorController = MeleeAnimations();
 		meleeContainerObject.AddComponent<Movement>();
 		meleeContainerObject.AddComponent<MeleeContainer>();
 		GameObject meleeHolder = Child(meleeContainerObject.transform, "MeleeHolder");
@@ -225,12 +236,41 @@ public class Agent : PlayfieldObject
 		hitboxCollider.enabled = false;
 		hitboxObject.AddComponent<tk2dSprite>();
 		MeleeHitbox meleeHitbox = hitboxObject.AddComponent<MeleeHitbox>();
-		meleeHitbox.myLayerMask = Physics2D.DefaultRaycastLayers;
+		// Line of sight: walls (layer 8) and objects (doors, bars) block; a broken wall (layer 1) no longer does
+		meleeHitbox.myLayerMask = ~(1 << 1);
 
 		meleeObject.AddComponent<Movement>();
 		melee = meleeObject.AddComponent<Melee>();
 
 		meleeHelper.SetActive(true);
+	}
+//---
+
+	// The swings the melee container plays, each with the events its MeleeContainer hears: the hit window opens and
+	// closes (movement back), the next swing may be queued, and the swing ends.
+	private static RuntimeAnimatorController MeleeAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.animationClips = new AnimationClip[] { MeleeClip("Melee-Punch"), MeleeClip("Melee-SwingShort"), MeleeClip("Melee-Knife") };
+		return controller;
+	}
+//---
+
+	private static AnimationClip MeleeClip(string clipName)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = clipName;
+		clip.length = 1f;
+		string[] functionNames = { "SetCanDamage", "SetCantDamage", "SetCanMove", "SetCanAttackAgain", "stopMeleeAnim" };
+		float[] times = { 0.1f, 0.6f, 0.65f, 0.7f, 1f };
+		for (int i = 0; i < functionNames.Length; i++)
+		{
+			AnimationEvent clipEvent = new AnimationEvent();
+			clipEvent.functionName = functionNames[i];
+			clipEvent.time = times[i];
+			clip.AddEvent(clipEvent);
+		}
+		return clip;
 	}
 //---
 
@@ -281,6 +321,10 @@ public class Agent : PlayfieldObject
 	{
 		if (weaponCooldown > 0f)
 			weaponCooldown = Mathf.Max(weaponCooldown - Time.deltaTime, 0f);
+
+		// The player's attack press swings a melee weapon
+		if (isPlayer > 0 && !dead && inventory.equippedWeapon != null && inventory.equippedWeapon.itemType == "WeaponMelee" && gc.playerControl.keyCheck("Attack", this))
+			melee.CheckAttack(false);
 
 		// The facing as one of eight directions
 		float angle = tr.eulerAngles.z;

@@ -134,15 +134,15 @@ public class AugmentationBooth : ObjectReal
 		Text tooltipAP;
 		if (interactingAgent.controllerType == "Keyboard")
 		{
-			tooltipTitle = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(0).GetComponent<Text>();
-			tooltipDescrip = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(1).GetComponent<Text>();
-			tooltipAP = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(2).GetComponent<Text>();
+			tooltipTitle = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(1).GetComponent<Text>();
+			tooltipDescrip = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(2).GetComponent<Text>();
+			tooltipAP = interactingAgent.mainGUI.invInterface.tooltip.transform.GetChild(3).GetComponent<Text>();
 		}
 		else
 		{
-			tooltipTitle = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(0).GetComponent<Text>();
-			tooltipDescrip = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(1).GetComponent<Text>();
-			tooltipAP = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(2).GetComponent<Text>();
+			tooltipTitle = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(1).GetComponent<Text>();
+			tooltipDescrip = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(2).GetComponent<Text>();
+			tooltipAP = interactingAgent.mainGUI.invInterface.tooltipWorldSpace.transform.GetChild(3).GetComponent<Text>();
 		}
 		if (buttonText == "Done")
 		{

@@ -133,7 +133,7 @@ public class CapsuleMachine : ObjectReal
 		{
 			InvItem InvItem1 = new InvItem();
 			InvItem1.invItemName = gc.randomSelection.RandomSelect("DefaultChallenge","Items");
-			InvItem1.ItemSetup(true);
+			InvItem1.ItemSetup(false);
 			InvItem1.invItemCount = InvItem1.rewardCount;
 			InvItem1.ShowPickingUpText(interactingAgent);
 			interactingAgent.inventory.AddItem(InvItem1);

@@ -101,6 +101,10 @@ public class Computer : ObjectReal
 		{
 			buttons.Add("OpenDoors");
 		}
+		if (foundUnlockedDoor)
+		{
+			buttons.Add("CloseDoors");
+		}
 		
 		// Find any gas vent in our chunk
 		foreach (KeyValuePair<int, ObjectReal> pair in gc.objectRealDic)

@@ -188,7 +188,8 @@ public class InvDatabase : MonoBehaviour
 		{
 			InvItem empty = new InvItem();
 			empty.slotNum = slot;
-			InvItemList[slot] = empty;
+			// In place: ItemFunctions drops and destroys items while walking the list with foreach
+			System.Runtime.InteropServices.CollectionsMarshal.AsSpan(InvItemList)[slot] = empty;
 		}
 		if (item == equippedWeapon)
 		{

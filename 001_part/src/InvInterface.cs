@@ -1321,6 +1321,7 @@ public class InvInterface : MonoBehaviour {
 			if (draggedInvItem != null) {
 				if (!database.AddItemAtEmptySlot (draggedInvItem, false, true)) {
 					database.DropItem (draggedInvItem);
+					HideDraggedItem ();
 				} else {
 					HideDraggedItem ();
 				}
@@ -1757,10 +1758,12 @@ public class InvInterface : MonoBehaviour {
 
 	public void ThrowDraggedItem () {
 		if (gc.playerControl.mouseButtonDown (0) && mainGUI.agent.controllerType == "Keyboard") {
-			string itemName = draggedInvItem.invItemName;
+			InvItem myItem = draggedInvItem;
 			gc.audioHandler.preventPlaying.Add ("SelectItem");
 			PutDraggedItemBack ();
-			database.DropItem (database.FindItem (itemName));
+			if (database.InvItemList.Contains (myItem)) {	// a full inventory has dropped it already
+				database.DropItem (myItem);
+			}
 			HideCursorText ();
 			HideDraggedItem ();
 			justThrewItem = true;

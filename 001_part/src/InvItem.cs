@@ -1979,6 +1979,8 @@ public class InvItem : System.IComparable<InvItem> {
 			break;
 		case "Handcuffs":
 			LoadItemSprite("Handcuffs");
+			itemType = "WeaponMelee";
+			meleeNoHit = true;
 			break;
 		case "Knife":
 			LoadItemSprite("Knife");

@@ -142,7 +142,7 @@ public class InvSlot : MonoBehaviour
 		if (slotType == "UseOn")
 		{
 			ObjectReal useOnObject = UseOnObject();
-			if (item != null && useOnObject != null && useOnObject.playerHasUsableItem(item))
+			if (item != null && useOnObject != null && useOnObject.UseItemOnObject(item, slotNumber, string.Empty, invInterface.useOnType))
 			{
 				myImage.sprite = invBoxCanUse;
 			}

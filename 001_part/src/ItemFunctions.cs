@@ -910,7 +910,7 @@ public class ItemFunctions {
 				}
 			return true;
 			}
-		if (item.invItemName == "AmmoProcessor" && item.itemType != "WeaponProjectile" && !otherItem.questItem && otherItem.invItemName != "Money" && item != otherItem && !otherItem.cantDrop && otherItem.itemValue != 0){
+		if (item.invItemName == "AmmoProcessor" && otherItem.itemType != "WeaponProjectile" && !otherItem.questItem && otherItem.invItemName != "Money" && item != otherItem && !otherItem.cantDrop && otherItem.itemValue != 0){
 			if (combineType == "Combine"){
 				InvItem newItem = null;
 				bool hasAmmoItem = false;

@@ -86,6 +86,10 @@ public class LoadLevel : MonoBehaviour
 			player.finishedLevel = false;
 			player.tr.position = playerStartPositions[i];
 			player.mainGUI.statsScreen.GetComponent<CanvasGroup>().alpha = 0f;
+			// As in a newly loaded level: no menu open, and the (hidden) stats screen follows the level's numbers again
+			player.mainGUI.HideScrollingMenu();
+			player.mainGUI.statsScreen.SetActive(true);
+			player.mainGUI.statsScreenScript.dontChangeStats = false;
 		}
 		gc.loadComplete = true;
 	}
@@ -186,6 +190,20 @@ public class LoadLevel : MonoBehaviour
 		AddWallSpawner(chunk, spawners, spawnNames, "Border", new Vector3(5.12f, 9.92f, 0f), new Vector3(10.24f, 0.64f, 0f));
 		AddWallSpawner(chunk, spawners, spawnNames, "Border", new Vector3(0.32f, 5.12f, 0f), new Vector3(0.64f, 8.96f, 0f));
 		AddWallSpawner(chunk, spawners, spawnNames, "Border", new Vector3(9.92f, 5.12f, 0f), new Vector3(0.64f, 8.96f, 0f));
+
+		// Two empty rooms east of it, walled the same way: floor far from the start, where teleporters land
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject roomObject = new GameObject("Chunk");
+			roomObject.transform.position = new Vector3(5.12f + i * 10.24f, 5.12f, 0f);
+			Chunk room = roomObject.AddComponent<Chunk>();
+			levelObjects.Add(roomObject);
+			Vector3 offset = new Vector3(i * 10.24f, 0f, 0f);
+			AddWallSpawner(room, spawners, spawnNames, "Border", new Vector3(5.12f, 0.32f, 0f) + offset, new Vector3(10.24f, 0.64f, 0f));
+			AddWallSpawner(room, spawners, spawnNames, "Border", new Vector3(5.12f, 9.92f, 0f) + offset, new Vector3(10.24f, 0.64f, 0f));
+			AddWallSpawner(room, spawners, spawnNames, "Border", new Vector3(0.32f, 5.12f, 0f) + offset, new Vector3(0.64f, 8.96f, 0f));
+			AddWallSpawner(room, spawners, spawnNames, "Border", new Vector3(9.92f, 5.12f, 0f) + offset, new Vector3(0.64f, 8.96f, 0f));
+		}
 
 		// The objects
 		foreach (KeyValuePair<string, Vector2> levelObject in levelObjectPlaces)

@@ -765,6 +765,7 @@ public class MainGUI : MonoBehaviour
 	public void ShowMainMenu()
 	{
 		menuGUI.gameObject.SetActive(true);
+		menuGUI.onMenu = true;
 		gc.mainTimeScale = 0f;
 	}
 //---
@@ -772,6 +773,7 @@ public class MainGUI : MonoBehaviour
 	public void HideMainMenu()
 	{
 		menuGUI.gameObject.SetActive(false);
+		menuGUI.onMenu = false;
 		RestoreTime();
 	}
 //---

@@ -1899,6 +1899,10 @@ public class PlayerControl : MonoBehaviour
 						}
 						StartCoroutine(gc.mainGUI.ClosingMenu());
 					}
+					if (keyboardPlayer == null)
+					{
+						pressedItem1[j] = pressedItem2[j] = pressedItem3[j] = pressedItem4[j] = pressedItem5[j] = false;
+					}
 					if (pressedItem1[j] || pressedItem2[j] || pressedItem3[j] || pressedItem4[j] || pressedItem5[j])
 					{
 						if (keyboardPlayer.worldSpaceGUI.openedObjectButtons)

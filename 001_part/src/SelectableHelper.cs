@@ -45,7 +45,7 @@ public class SelectableHelper : MonoBehaviour {
 		{
 			agent = worldSpaceGUI.agent;
 		}
-		if (transform.parent.transform.parent.transform.parent.name=="Player1") {
+		if (agent == gc.playerAgent || transform.parent.transform.parent.transform.parent.name=="Player1") {
 			agent=gc.playerAgent;
 		} 
 		else {

@@ -290,7 +290,7 @@ public class SpawnerWall : Spawner {
                 }
 
                 //Alter box corresponding to region, cut off edges, move box of hole
-                if(gc.holeLevel && wallChunk == true){
+                if(gc.holeLevel && wallChunk == true && hole != null){
                     if(chunkE == true){
                         holeCol.size = new Vector2(holeCol.size.x - .64f, holeCol.size.y);
                         holeCol.transform.position = new Vector2(holeCol.transform.position.x - .32f, holeCol.transform.position.y);

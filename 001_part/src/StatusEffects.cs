@@ -257,12 +257,6 @@ public class StatusEffects : MonoBehaviour
 			case "Slow":
 				agent.SetSpeed(agent.speedStatMod - 2);
 				break;
-			case "SpeedPlus1":
-				agent.SetSpeed(agent.speedStatMod + 1);
-				break;
-			case "StrengthPlus1":
-				agent.SetStrength(agent.strengthStatMod + 1);
-				break;
 			case "Giant":
 				agent.agentSpriteTransform.localScale = new Vector3(3f, 3f, 1f);
 				break;
@@ -286,12 +280,6 @@ public class StatusEffects : MonoBehaviour
 				break;
 			case "Slow":
 				agent.SetSpeed(agent.speedStatMod + 2);
-				break;
-			case "SpeedPlus1":
-				agent.SetSpeed(agent.speedStatMod - 1);
-				break;
-			case "StrengthPlus1":
-				agent.SetStrength(agent.strengthStatMod - 1);
 				break;
 			case "Giant":
 			case "Shrunk":

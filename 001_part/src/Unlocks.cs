@@ -227,6 +227,7 @@ public class Unlocks : MonoBehaviour
 		Add(sdb.traitUnlocks, "Trait", "LongLunge", false, 3, "MeleeMobility");
 		Add(sdb.traitUnlocks, "Trait", "ChanceToKnockWeapons", false, 3, "FastMelee");
 		Add(sdb.traitUnlocks, "Trait", "MoreTraitChoices", false, 5);
+		Add(sdb.traitUnlocks, "Trait", "KillerThrower", false, 4, "LongLunge");
 	}
 
 	private Unlock Add(List<Unlock> list, string unlockType, string unlockName, bool unlocked, int cost, params string[] prerequisites)

@@ -284,7 +284,7 @@ public class WorldSpaceGUI : MonoBehaviour
 	}
 //---
 
-	// Closes every menu here.
+	// Closes every menu here. The object stays known (intObject), so that whoever closed them can end its use.
 	public void HideEverything()
 	{
 		HideObjectButtons();
@@ -294,8 +294,6 @@ public class WorldSpaceGUI : MonoBehaviour
 		openedNPCChest = false;
 		objectNameDisplay.SetActive(false);
 		overInterface = false;
-		intObject = null;
-		intPlayfieldObject = null;
 	}
 //---
 

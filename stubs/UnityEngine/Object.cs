@@ -163,8 +163,8 @@ namespace UnityEngine
 						v = Activator.CreateInstance(v.GetType());	// listeners added in code stay with the original
 					else if (v is Array || v is IList && v.GetType().IsGenericType)
 						v = CopyList((IList)v, map);	// serialized lists and arrays: each copy has its own
-					else if (v is IDictionary || v is Delegate || v != null && !v.GetType().IsSerializable)
-						continue;	// not serialized: the copy keeps its own
+					else if (v is IDictionary || v is Delegate || v != null && !v.GetType().IsSerializable && !(v is Object) && !(v is ValueType && v.GetType().Assembly == typeof(Object).Assembly))
+						continue;	// not serialized (engine objects and the engine's values, as LayerMask, are): the copy keeps its own
 					f.SetValue(to, Remap(v, map));
 				}
 			}

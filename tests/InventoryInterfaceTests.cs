@@ -1,0 +1,519 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Google2u;
+using SoRLoader;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Section C: the inventory interface (InvInterface), driven through the slots' own handlers and the input device.
+public class InventoryInterfaceTests
+{
+	[Fact]
+	public void TheBootBuildsEverySlotGridWithLabelsFromTheTables()
+	{
+		string data = Boot.TempFolder();
+		Translate(data, ("InvInstr1", "Clic droit : lâcher"), ("Hateful", "Haineux"));
+
+		GameController gc = Boot.Game(data);
+
+		MainGUI mainGUI = gc.playerAgent.mainGUI;
+		InvInterface inv = mainGUI.invInterface;
+		WorldSpaceGUI worldSpaceGUI = gc.playerAgent.worldSpaceGUI;
+		Assert.Equal(20, Grid(inv, "Player").Count(s => s.transform.parent == inv.transform.GetChild(0).GetChild(0)));
+		Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Grid(inv, "Toolbar").Select(s => s.transform.FindChild("ToolbarSlotNum").GetComponent<Text>().text));
+		Assert.All(Grid(inv, "Toolbar"), s => Assert.Same(mainGUI.toolbar.transform, s.transform.parent));
+		Assert.Equal(gc.playerAgent.inventory.npcInvSlots, Grid(inv, "NPCChest").Count(s => s.transform.parent == worldSpaceGUI.npcChest.transform.GetChild(0)));
+		Assert.Equal(gc.playerAgent.inventory.chestInvSlots, Grid(inv, "Chest").Count(s => s.transform.parent == worldSpaceGUI.chest.transform.GetChild(0)));
+		Assert.Equal(20, Grid(inv, "UseOn").Count(s => s.transform.parent == worldSpaceGUI.useOn.transform));
+		Assert.Equal(48, Grid(inv, "CharacterSelect").Count(s => s.transform.parent == mainGUI.characterSelect.transform.FindChild("CharacterBoxes")));
+		Assert.Equal("NPCChest", inv.Slots[inv.firstNPCChestSlot].slotType);
+		Assert.Equal("Chest", inv.Slots[inv.firstChestSlot].slotType);
+		Assert.Equal("UseOn", inv.Slots[inv.firstUseOnSlot].slotType);
+		Assert.Equal("CharacterSelect", inv.Slots[inv.firstCharacterSelectSlot].slotType);
+		Assert.Equal(inv.Slots, mainGUI.AllSlots);
+		Assert.Equal("Clic droit : lâcher", inv.instructionText1.text);
+		Assert.Equal("Clic droit : lâcher", inv.dropItem);
+		Assert.Equal("Haineux", InvInterface.hatefulName);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void HoveringASlotShowsItsItemsTooltipAndLeavingHidesIt()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		player.inventory.AddItem("Pistol", 12);
+		player.inventory.AddItem("Banana", 2);
+		player.inventory.AddItem("Syringe", 1);
+		player.health = 50f;
+		OpenInventory(player);
+
+		inv.Slots[0].EnterSlot();
+		Assert.True(inv.tooltip.activeSelf);
+		Assert.Equal("Pistol", inv.tooltipText0[0].text);
+		Assert.Contains("Ammo:</color> 12/30", inv.tooltipText1[0].text);
+		Assert.Equal("TooltipEquipKey", inv.tooltipText2[0].text);
+		Assert.Equal(inv.dropItem, inv.tooltipText4[0].text);
+		inv.Slots[0].ExitSlot();
+		Assert.False(inv.tooltip.activeSelf);
+
+		inv.Slots[1].EnterSlot();
+		Assert.Contains("+15 Health", inv.tooltipText1[0].text);
+		Assert.Equal("TooltipUseKey", inv.tooltipText2[0].text);
+		inv.Slots[1].ExitSlot();
+
+		inv.Slots[2].EnterSlot();
+		Assert.Equal("Syringe (????)", inv.tooltipText0[0].text);
+		inv.Slots[2].ExitSlot();
+		gc.syringesIdentified.Add(player.inventory.InvItemList[2].contents[0]);
+		inv.Slots[2].EnterSlot();
+		Assert.Equal("Syringe (" + gc.nameDB.GetName(player.inventory.InvItemList[2].contents[0], "StatusEffect") + ")", inv.tooltipText0[0].text);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ChestAndUseOnSlotsOfferTakeAndMarkOnlyTheItemsTheObjectTakes()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		player.inventory.AddItem("Pistol", 12);
+		player.inventory.AddItem("Banana", 1);
+		EngineLoop.Frame();
+
+		Level(gc, "ChestBasic").Interact(player);
+		EngineLoop.Frame();
+		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
+		string chestItem = chestSlot.item.invItemRealName;
+		chestSlot.EnterSlot();
+		Assert.Equal(chestItem, inv.tooltipText0[0].text);
+		Assert.Equal("TooltipTakeKey", inv.tooltipText2[0].text);
+		Assert.Equal(string.Empty, inv.tooltipText4[0].text);
+		chestSlot.ExitSlot();
+		player.worldSpaceGUI.HideEverything();
+
+		ObjectReal dispenser = Level(gc, "AmmoDispenser");
+		dispenser.Interact(player);
+		EngineLoop.Frame();
+		player.worldSpaceGUI.PressedButton(1);
+		EngineLoop.Frame();
+		InvSlot pistolSlot = inv.Slots[inv.firstUseOnSlot];
+		InvSlot bananaSlot = inv.Slots[inv.firstUseOnSlot + 1];
+		Assert.Same(pistolSlot.invBoxCanUse, pistolSlot.myImage.sprite);
+		Assert.Same(bananaSlot.invBox, bananaSlot.myImage.sprite);
+		pistolSlot.EnterSlot();
+		Assert.Equal(inv.clickTo + " RefillGun", inv.tooltipText2[0].text);
+		pistolSlot.ExitSlot();
+		bananaSlot.EnterSlot();
+		Assert.Equal(string.Empty, inv.tooltipText2[0].text);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void HoverTextNamesTheAgentWithOwnerColourRelationshipAndGuiltFollowingTheMouse()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Agent thief = gc.spawnerMain.SpawnAgent(player.tr.position + new Vector3(2f, 0f, 0f), null, "Thief");
+		thief.ownerID = 1;
+		EngineLoop.Frame();
+		player.enforcer = true;
+		Cursor.visible = true;
+
+		inv.ShowCursorText(thief.agentRealName, "Hateful", thief);
+		HostInput.mousePosition = new Vector3(300f, 200f, 0f);
+		EngineLoop.Frame();
+
+		Assert.True(inv.cursorText.activeSelf);
+		Assert.Equal(gc.nameDB.GetName("Thief", "Agent"), inv.cursorTextString.text);
+		Assert.Equal((Color)new Color32(255, 225, 0, 255), inv.cursorTextString.color);
+		Assert.True(inv.cursorText2.activeSelf);
+		Assert.Equal("\n(" + InvInterface.hatefulName + ")", inv.cursorTextString2.text);
+		Assert.Equal(Color.red, inv.cursorTextString2.color);
+		Assert.True(inv.cursorText4.activeSelf);
+		Assert.Equal("\n\n(" + InvInterface.guiltyName + ")", inv.cursorTextString4.text);
+		Assert.Equal(325f, inv.cursorTextHolder.position.x);
+
+		thief.ownerID = 0;
+		inv.ShowCursorText(thief.agentRealName, "Neutral", thief);
+		Assert.Equal(Color.white, inv.cursorTextString.color);
+		Assert.False(inv.cursorText2.activeSelf);
+		inv.HideCursorText();
+		Assert.False(inv.cursorText.activeSelf);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ADraggedItemGoesToTheSlotItIsDroppedOnButNotIntoAChest()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		InvItem banana = player.inventory.AddItem("Banana", 2);
+		EngineLoop.Frame();
+		Level(gc, "ChestBasic").Interact(player);
+		OpenInventory(player);
+		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
+		InvItem chestItem = chestSlot.item;
+
+		inv.Slots[0].DragSlot();
+		Assert.Same(banana, inv.draggedInvItem);
+		Assert.True(inv.draggedItem.activeSelf);
+		Assert.Equal(0.2f, gc.mainTimeScale);
+
+		chestSlot.PressedSlot();
+		Assert.Same(banana, inv.draggedInvItem);
+		Assert.Same(chestItem, inv.chestDatabase.InvItemList[0]);
+
+		Grid(inv, "Toolbar")[0].PressedSlot();
+		EngineLoop.Frame();
+		Assert.Null(inv.draggedInvItem);
+		Assert.False(inv.draggedItem.activeSelf);
+		Assert.Same(banana, player.inventory.InvItemList[20]);
+		Assert.Null(player.inventory.InvItemList[0].invItemName);
+		Assert.Same(banana, Grid(inv, "Toolbar").First().item);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ALeftClickOffTheSlotsThrowsTheDraggedItemNotAnotherOfItsName()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		InvItem wornVest = player.inventory.AddItem("BulletproofVest", 100);
+		InvItem tornVest = player.inventory.AddItem("BulletproofVest", 30);
+		OpenInventory(player);
+
+		inv.Slots[1].DragSlot();
+		HostInput.PressMouseButton(0);
+		EngineLoop.Frame();
+		inv.invBackground.GetComponent<Button>().onClick.Invoke();
+		HostInput.ReleaseMouseButton(0);
+		EngineLoop.Frame();
+
+		Assert.Same(wornVest, player.inventory.InvItemList[0]);
+		Assert.False(player.inventory.InvItemList.Contains(tornVest));
+		Assert.Same(tornVest, gc.itemDic.Values.Single().invItem);
+		Assert.Null(inv.draggedInvItem);
+		Assert.True(inv.justThrewItem);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ARightClickPutsTheDraggedItemBackOrDropsItOnceWhenTheInventoryIsFull()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		InvItem hat = player.inventory.AddItem("HardHat", 100);
+		OpenInventory(player);
+
+		inv.Slots[0].DragSlot();
+		RightClick();
+		Assert.Same(hat, player.inventory.InvItemList[0]);
+		Assert.Null(inv.draggedInvItem);
+
+		inv.Slots[0].DragSlot();
+		while (player.inventory.hasEmptySlot())
+			player.inventory.AddItem("BulletproofVest", 100);
+		RightClick();
+		EngineLoop.Frame();
+
+		Assert.Same(hat, gc.itemDic.Values.Single().invItem);
+		Assert.False(player.inventory.InvItemList.Contains(hat));
+		Assert.Null(inv.draggedInvItem);
+		Assert.False(inv.draggedItem.activeSelf);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ATargetingItemMarksWhatItCanActOnSlowsTimeAndARightClickCancels()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		player.inventory.AddItem("HackingTool", 1);
+		OpenInventory(player);
+
+		inv.Slots[0].PressedSlot();
+		EngineLoop.Frame();
+
+		Assert.True(player.mainGUI.showingTarget);
+		Assert.Equal("HackingTool", player.mainGUI.targetItem.invItemName);
+		Assert.False(player.mainGUI.openedInventory);
+		Assert.Equal("VerbHackingTool", inv.cursorTextString3.text);
+		Assert.Equal("Target", Level(gc, "Computer").objectSprite.bigHighlight[0]);
+		Assert.Equal("BigHighlightOff", Level(gc, "Chair").objectSprite.bigHighlight[0]);
+		Assert.Equal(0.2f, Time.timeScale);
+
+		RightClick();
+		EngineLoop.Frame();
+
+		Assert.False(player.mainGUI.showingTarget);
+		Assert.Null(player.mainGUI.targetItem);
+		Assert.Equal("BigHighlightOff", Level(gc, "Computer").objectSprite.bigHighlight[0]);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void AFollowerSentToAReachableSpotGoesThere()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Agent follower = Follower(gc, player);
+		Vector3 wall = new Vector3(0.32f, 5.12f, 0f);
+		Vector3 floor = new Vector3(5.12f, 5.12f, 0f);
+
+		inv.ShowTarget(follower, "GoHere");
+		EngineLoop.Frame();
+		Assert.Equal("GoHere", inv.cursorTextString3.text);
+		Assert.Equal(0.2f, Time.timeScale);
+
+		ClickAt(player, wall);
+		Assert.False(inv.cursorHighlight);
+		Assert.True(player.mainGUI.showingTarget);
+		Assert.NotEqual("GoHere", follower.job);
+
+		ClickAt(player, floor);
+		Assert.Equal("GoHere", follower.job);
+		Assert.Equal("GoHere", follower.jobBig);
+		Assert.True(Vector2.Distance(floor, follower.assignedPos) < 0.2f);
+		Assert.False(player.mainGUI.showingTarget);
+		Assert.Null(player.mainGUI.targetObject);
+		EngineLoop.Frame();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void AllGoHereSendsEveryFollowerAndCauseRuckusStartsARuckus()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Agent first = Follower(gc, player);
+		Agent second = Follower(gc, player);
+		Agent stranger = gc.spawnerMain.SpawnAgent(player.tr.position + new Vector3(1f, 1f, 0f), null, "Goon");
+		EngineLoop.Frame();
+		Vector3 floor = new Vector3(5.12f, 5.12f, 0f);
+
+		inv.ShowTarget(first, "AllGoHere");
+		ClickAt(player, floor);
+		Assert.Equal("GoHere", first.job);
+		Assert.Equal("GoHere", second.job);
+		Assert.NotEqual("GoHere", stranger.job);
+
+		inv.ShowTarget(second, "CauseRuckus");
+		ClickAt(player, new Vector3(3.52f, 5.12f, 0f));
+		Assert.Equal("Ruckus", second.job);
+		Assert.True(Vector2.Distance(new Vector3(3.52f, 5.12f, 0f), second.assignedPos) < 0.2f);
+		Assert.False(player.mainGUI.showingTarget);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void TargetingAFollowerIsCancelledWhenItIsMoreThanEightUnitsAway()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Agent follower = Follower(gc, player);
+
+		inv.ShowTarget(follower, "StandGuard");
+		follower.tr.position = player.tr.position + new Vector3(7.9f, 0f, 0f);
+		EngineLoop.Frame();
+		Assert.Same(follower, player.mainGUI.targetObject);
+
+		follower.tr.position = player.tr.position + new Vector3(8.1f, 0f, 0f);
+		EngineLoop.Frame();
+
+		Assert.False(player.mainGUI.showingTarget);
+		Assert.Null(player.mainGUI.targetObject);
+		Assert.Null(follower.commander);
+		Assert.NotEqual("GoHere", follower.job);
+		EngineLoop.Frame();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void TheGamepadItemMenuEquipsUsesDropsThrowsAndCombinesTheChosenItem()
+	{
+		GameController gc = GamepadGame();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Assert.Equal(25, Grid(inv, "Player").Count());
+		Assert.Equal(2000f, Grid(inv, "Toolbar").Last().transform.localPosition.x);
+		InvItem pistol = player.inventory.AddItem("Pistol", 12);
+		InvItem banana = player.inventory.AddItem("Banana", 3);
+		InvItem vest = player.inventory.AddItem("BulletproofVest", 100);
+		InvItem rock = player.inventory.AddItem("Rock", 3);
+		player.health = 50f;
+		OpenInventory(player);
+
+		ChooseItemButton(inv, 0, 1);
+		Assert.Same(pistol, player.inventory.equippedWeapon);
+		Assert.False(player.mainGUI.openedItemButtons);
+
+		Assert.Equal(new[] { "Use", "Drop", "Throw", "Combine" }, ItemButtonTexts(inv, 1));
+		ChooseItemButton(inv, 1, 1);
+		Assert.Equal(65f, player.health);
+		Assert.Equal(2, banana.invItemCount);
+
+		ChooseItemButton(inv, 2, 1);
+		Assert.Same(vest, player.inventory.equippedArmor);
+
+		ChooseItemButton(inv, 1, 4);
+		Assert.Equal("Banana", inv.draggedInvItem.invItemName);
+		Assert.Equal(1, inv.draggedInvItem.invItemCount);
+		Assert.Equal(2, banana.invItemCount);
+		inv.Slots[1].SelectSlot();
+		inv.Slots[1].PressedSlot();
+
+		ChooseItemButton(inv, 1, 2);
+		Assert.False(player.inventory.InvItemList.Contains(banana));
+		Assert.Same(banana, gc.itemDic.Values.Single().invItem);
+
+		ChooseItemButton(inv, 3, 3);
+		Assert.Same(rock, inv.thrownItem);
+		Assert.False(player.mainGUI.openedInventory);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void EachFrameTheInterfaceRelabelsTakeAllAndMovesTheSelectionBox()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Text takeAll = player.worldSpaceGUI.takeAllButton.GetComponentInChildren<Text>();
+		Level(gc, "ChestBasic").Interact(player);
+		EngineLoop.Frame();
+		Assert.Equal("TakeAll <color=yellow>(E)</color>", takeAll.text);
+		Assert.False(player.worldSpaceGUI.takeAllClose);
+
+		player.worldSpaceGUI.takeAllButton.GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Frame();
+		Assert.Equal("Close <color=yellow>(E)</color>", takeAll.text);
+		Assert.True(player.worldSpaceGUI.takeAllClose);
+
+		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
+		chestSlot.EnterSlot();
+		EngineLoop.Frame();
+		Assert.True(inv.selectionBoxWorldSpace.activeSelf);
+		Assert.Equal(chestSlot.tr.position, inv.selectionBoxWorldSpaceTr.position);
+		chestSlot.ExitSlot();
+		EngineLoop.Frame();
+		Assert.False(inv.selectionBoxWorldSpace.activeSelf);
+
+		player.worldSpaceGUI.takeAllButton.GetComponent<Button>().onClick.Invoke();
+		Assert.False(player.worldSpaceGUI.openedChest);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	static GameController GamepadGame()
+	{
+		string data = Boot.TempFolder();
+		GameController gc = Boot.Game(data);
+		gc.sessionDataBig.player1Controller = "Gamepad";
+		gc.saveLoad.SaveSettings();
+		return Boot.Game(data);
+	}
+
+	static void Translate(string data, params (string id, string text)[] rows)
+	{
+		GameController gc = Boot.Game();
+		string tl = Directory.CreateDirectory(Path.Combine(data, "tl")).FullName;
+		DBDump<AgentNameDB, AgentNameDBRow>.Dump(gc.AgentNames, Path.Combine(tl, "AgentNames"));
+		DBDump<DescriptionNameDB, DescriptionNameDBRow>.Dump(gc.DescriptionNames, Path.Combine(tl, "DescriptionNames"));
+		DBDump<DialogueNameDB, DialogueNameDBRow>.Dump(gc.DialogueNames, Path.Combine(tl, "DialogueNames"));
+		DBDump<InterfaceNameDB, InterfaceNameDBRow>.Dump(gc.InterfaceNames, Path.Combine(tl, "InterfaceNames"));
+		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, Path.Combine(tl, "ItemNames"));
+		DBDump<ObjectNameDB, ObjectNameDBRow>.Dump(gc.ObjectNames, Path.Combine(tl, "ObjectNames"));
+		DBDump<StatusEffectNameDB, StatusEffectNameDBRow>.Dump(gc.StatusEffectNames, Path.Combine(tl, "StatusEffectNames"));
+		DBDump<UnlockNameDB, UnlockNameDBRow>.Dump(gc.UnlockNames, Path.Combine(tl, "UnlockNames"));
+		string file = Path.Combine(tl, "InterfaceNames.xml");
+		XDocument dump = XDocument.Load(file);
+		foreach (XElement row in dump.Root.Element("rows").Elements("RowDump"))
+		{
+			foreach ((string id, string text) in rows)
+			{
+				if ((string)row.Attribute("id") == id)
+					row.Element("text").Value = text;
+			}
+		}
+		dump.Save(file);
+	}
+
+	static InvSlot[] Grid(InvInterface inv, string slotType)
+	{
+		return inv.Slots.Where(s => s.slotType == slotType).ToArray();
+	}
+
+	static ObjectReal Level(GameController gc, string objectName)
+	{
+		return gc.objectRealList.First(o => o.objectName == objectName);
+	}
+
+	static void OpenInventory(Agent player)
+	{
+		EngineLoop.Frame();
+		player.mainGUI.ShowInventory();
+		EngineLoop.Frame();
+	}
+
+	// The game takes one right click in a tenth of a second.
+	static void RightClick()
+	{
+		HostInput.PressMouseButton(1);
+		EngineLoop.Frame();
+		HostInput.ReleaseMouseButton(1);
+		for (int i = 0; i < 10; i++)
+			EngineLoop.Frame();
+	}
+
+	static void ClickAt(Agent player, Vector3 worldPos)
+	{
+		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(worldPos);
+		HostInput.PressMouseButton(0);
+		EngineLoop.Frame();
+		HostInput.ReleaseMouseButton(0);
+		EngineLoop.Frame();
+	}
+
+	static Agent Follower(GameController gc, Agent player)
+	{
+		Agent follower = gc.spawnerMain.SpawnAgent(player.tr.position + new Vector3(1.5f, 0f, 0f), null, "Goon");
+		follower.employer = player;
+		EngineLoop.Frame();
+		return follower;
+	}
+
+	static string[] ItemButtonTexts(InvInterface inv, int slot)
+	{
+		inv.Slots[slot].SelectSlot();
+		inv.Slots[slot].PressedSlot();
+		string[] texts = Enumerable.Range(1, 4).Select(i => inv.itemButtons.transform.GetChild(i).GetComponentInChildren<Text>().text).ToArray();
+		inv.HideItemButtons();
+		EngineLoop.Frame();
+		return texts;
+	}
+
+	// The pad's A on a slot opens its item menu; A on button n presses it.
+	static void ChooseItemButton(InvInterface inv, int slot, int button)
+	{
+		inv.Slots[slot].SelectSlot();
+		inv.Slots[slot].PressedSlot();
+		Assert.True(inv.mainGUI.openedItemButtons);
+		inv.itemButtons.transform.GetChild(button).GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Frame();
+		EngineLoop.Frame();
+	}
+}

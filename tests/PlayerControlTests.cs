@@ -1,0 +1,451 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using XInputDotNetPure;
+using Xunit;
+
+// Section G: player control (input through the device stand-in), the fader, the camera and the sound.
+public class PlayerControlTests
+{
+	static void Tap(string button, int player = 0)
+	{
+		HostInput.PressButton(button, player);
+		EngineLoop.Frame();
+		HostInput.ReleaseButton(button, player);
+		EngineLoop.Frame();
+	}
+
+	// The game booted again with player 1 on a gamepad, as the settings file saved by the game says.
+	static GameController BootWithGamepad()
+	{
+		string data = Boot.TempFolder();
+		GameController gc = Boot.Game(data);
+		gc.sessionDataBig.player1Controller = "Gamepad";
+		gc.saveLoad.SaveSettings();
+		return Boot.Game(data);
+	}
+
+	[Fact]
+	public void EachControllerGetsItsSchemeActionNamesAndMaps()
+	{
+		GameController gc = Boot.Game();
+		PlayerControl pc = gc.playerControl;
+		Assert.Equal("Keyboard", gc.playerAgent.controllerType);
+		Assert.Same(gc.playerAgent, pc.keyboardPlayer);
+		Assert.Equal("AttackK", pc.attackStr[0]);
+		Assert.True(pc.rewiredPlayer[0].controllers.maps.enabled["Keyboard/Keyboard/Default"]);
+		Assert.False(pc.rewiredPlayer[1].controllers.maps.enabled["Joystick/Gamepad/Default"]);
+		Assert.Equal("Mouse0", gc.sessionDataBig.player1Keyboard.attack);
+
+		gc = BootWithGamepad();
+		pc = gc.playerControl;
+		Assert.Equal("Gamepad", gc.playerAgent.controllerType);
+		Assert.Equal("Xbox", pc.controller1);
+		Assert.Null(pc.keyboardPlayer);
+		Assert.Equal("AttackJ", pc.attackStr[0]);
+		Assert.False(pc.rewiredPlayer[0].controllers.maps.enabled["Keyboard/Keyboard/Default"]);
+		Assert.True(pc.rewiredPlayer[0].controllers.maps.enabled["Joystick/Gamepad/Default"]);
+	}
+
+	[Fact]
+	public void TheTitleScreenGivesEachPlayerAPad()
+	{
+		GameController gc = Boot.Game();
+		HostInput.joystickCount = 2;
+		gc.playerControl.SetTitleControllers();
+		Assert.Equal(0, gc.playerControl.rewiredPlayer[0].controllers.assigned.Single().id);
+		Assert.Equal(1, gc.playerControl.rewiredPlayer[1].controllers.assigned.Single().id);
+	}
+
+	[Fact]
+	public void KeysOpenTheInventoryCharacterSheetAndQuestSheet()
+	{
+		GameController gc = Boot.Game();
+		MainGUI gui = gc.playerAgent.mainGUI;
+
+		Tap("InventoryK");
+		Assert.True(gui.openedInventory);
+		Tap("InventoryK");
+		Assert.False(gui.openedInventory);
+		Tap("StatsK");
+		Assert.True(gui.openedCharacterSheet);
+		Tap("QuestsK");
+		Assert.True(gui.openedQuestSheet);
+		Assert.Same(gc.playerAgent, gui.questSheetScript.openedByPlayer);
+	}
+
+	[Fact]
+	public void TheWheelCyclesWeaponsAndNumberKeysUseTheToolbar()
+	{
+		GameController gc = Boot.Game();
+		InvDatabase inv = gc.playerAgent.inventory;
+		inv.AddItem("Knife", 1);
+		inv.AddItem("Crowbar", 1);
+
+		Tap("SelectNextK");
+		Assert.Equal("Knife", inv.equippedWeapon.invItemName);
+		Tap("SelectNextK");
+		Assert.Equal("Crowbar", inv.equippedWeapon.invItemName);
+		Tap("SelectPrevK");
+		Assert.Equal("Knife", inv.equippedWeapon.invItemName);
+
+		inv.MoveItemToToolbarSlot(inv.FindItem("Crowbar").slotNum, inv.playerInvSlots + 2);
+		Tap("Item3K");
+		Assert.Equal("Crowbar", inv.equippedWeapon.invItemName);
+	}
+
+	[Fact]
+	public void ShiftAndANumberOverASlotPutsItsItemOnTheToolbar()
+	{
+		GameController gc = Boot.Game();
+		InvDatabase inv = gc.playerAgent.inventory;
+		InvItem banana = inv.AddItem("Banana", 1);
+		Tap("InventoryK");
+		InvSlot slot = gc.mainGUI.invInterface.Slots.First(s => s.slotNumber == banana.slotNum && s.database == inv);
+		slot.overSlot = true;
+
+		HostInput.PressButton("ModifierK");
+		Tap("Item4K");
+
+		Assert.Same(banana, inv.InvItemList[inv.playerInvSlots + 3]);
+	}
+
+	[Fact]
+	public void QuickHealUsesFoodAndTheSpecialAbilityChargesWhileHeld()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		player.inventory.AddItem("Banana", 2);
+		player.health = 20f;
+
+		Tap("UseHealthK");
+		Assert.True(player.health > 20f);
+		Assert.Equal(1, player.inventory.FindItem("Banana").invItemCount);
+
+		player.inventory.equippedSpecialAbility = player.inventory.AddItem("Knife", 1);
+		HostInput.PressButton("SpecialAbilityK");
+		EngineLoop.Run(3);
+		Assert.True(player.statusEffects.chargingSpecialAbility);
+		HostInput.ReleaseButton("SpecialAbilityK");
+		EngineLoop.Frame();
+		Assert.False(player.statusEffects.chargingSpecialAbility);
+	}
+
+	[Fact]
+	public void TheMenuKeyPausesAndLocksOutGameplayButtons()
+	{
+		GameController gc = Boot.Game();
+		gc.playerAgent.inventory.AddItem("Knife", 1);
+
+		Tap("Menu");
+		Assert.True(gc.menuGUI.gameObject.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Tap("SelectNextK");
+		Assert.Equal("Fist", gc.playerAgent.inventory.equippedWeapon.invItemName);
+
+		Tap("Menu");
+		Assert.False(gc.menuGUI.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AfterDeathSubmitStartsANewRunAndExtraRestarts()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		player.Suicide();
+		Tap("UISubmit");
+		Assert.False(gc.mainGUI.openedCharacterSelect);
+
+		EngineLoop.Run(185);
+		Tap("UISubmit");
+		Assert.True(gc.mainGUI.openedCharacterSelect);
+
+		gc.mainGUI.HideCharacterSelect();
+		Tap("UIExtra");
+		Assert.NotSame(player, gc.playerAgent);
+		Assert.False(gc.playerAgent.dead);
+	}
+
+	[Fact]
+	public void TheInteractKeyUsesTheObjectInReach()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		ObjectReal computer = gc.objectRealList.First(o => o.objectName == "Computer");
+
+		Tap("InteractK");
+		Assert.Null(computer.interactingAgent);
+
+		player.Teleport(computer.tr.position + new Vector3(0f, -0.64f, 0f));
+		Tap("InteractK");
+		Assert.Same(player, computer.interactingAgent);
+		Assert.True(player.worldSpaceGUI.openedObjectButtons);
+	}
+
+	[Fact]
+	public void GamepadButtonsWorkAndANumberKeyOnAPadBreaksNothing()
+	{
+		GameController gc = BootWithGamepad();
+		Agent player = gc.playerAgent;
+
+		Tap("InventoryJ");
+		Assert.True(player.mainGUI.openedInventory);
+		Assert.Same(player.mainGUI.invInterface.Slots[0].selectable, player.mainGUI.curSelected);
+		Tap("Item1J");
+		Tap("InventoryJ");
+		Assert.False(player.mainGUI.openedInventory);
+		Tap("MenuJJ");
+		Assert.True(gc.menuGUI.onMenu);
+		Tap("MenuJJ");
+		Assert.False(gc.menuGUI.onMenu);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void HoldingQuestsOnAPadTeleportsToTheObjective()
+	{
+		GameController gc = BootWithGamepad();
+		Agent player = gc.playerAgent;
+		Agent giver = gc.spawnerMain.SpawnAgent(new Vector3(7.36f, 7.36f, 0f), null, "Hobo");
+		player.mainGUI.questSheetScript.otherAgent = giver;
+
+		HostInput.PressButton("QuestsJ");
+		EngineLoop.Run(30);
+		HostInput.ReleaseButton("QuestsJ");
+		EngineLoop.Run(15);
+
+		Assert.True(Vector2.Distance(player.tr.position, giver.tr.position) < 1f);
+		Assert.False(player.mainGUI.openedQuestSheet);
+	}
+
+	[Fact]
+	public void TheStickAndDPadGiveMenuDirectionsRepeatingWhileHeld()
+	{
+		GameController gc = BootWithGamepad();
+		PlayerControl pc = gc.playerControl;
+
+		HostInput.SetAxis("UIHorizontal2", 1f);
+		Assert.Equal("E", pc.GetAnalogNEWS(1));
+		HostInput.SetAxis("UIHorizontal2", 0f);
+		HostInput.PressButton("MenuUpJ");
+		EngineLoop.Frame();
+		Assert.Equal("None", pc.GetAnalogNEWS(1));
+		gc.mainGUI.ShowMainMenu();
+		Assert.Equal("N", pc.GetAnalogNEWS(1));
+		gc.mainGUI.HideMainMenu();
+		HostInput.ReleaseButton("MenuUpJ");
+
+		pc.StartCoroutine(pc.analogNEWSUpdate(0));
+		HostInput.SetAxis("UIHorizontal2", -1f);
+		int steps = 0;
+		for (int i = 0; i < 30; i++)
+		{
+			EngineLoop.Frame();
+			if (pc.analogNEWSDir[0] == "W")
+				steps++;
+		}
+		Assert.InRange(steps, 2, 4);
+	}
+
+	[Fact]
+	public void KeyCheckHonoursTheControlLockouts()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		PlayerControl pc = gc.playerControl;
+
+		HostInput.PressButton("InteractK");
+		EngineLoop.Frame();
+		Assert.True(pc.keyCheck("Interact", player));
+		player.mainGUI.noGameplayControl = true;
+		Assert.False(pc.keyCheck("Interact", player));
+		player.mainGUI.noGameplayControl = false;
+		pc.cantPressButtons = true;
+		Assert.False(pc.keyCheck("Interact", player));
+		Assert.False(pc.mouseButtonDown(0));
+	}
+
+	[Fact]
+	public void VibrationRunsForItsTimeOnThePlayersPadAndStopsWhenTheGameLosesFocus()
+	{
+		GameController gc = BootWithGamepad();
+		PlayerControl pc = gc.playerControl;
+
+		pc.Vibrate(1, 0.5f, 0.1f);
+		Assert.Equal(0.5f, GamePad.vibration[PlayerIndex.One][0]);
+		EngineLoop.Run(10);
+		Assert.Equal(0f, GamePad.vibration[PlayerIndex.One][0]);
+
+		gc.sessionDataBig.vibrationG1 = 50;
+		pc.Vibrate(1, 0.5f, 1f);
+		Assert.Equal(0.25f, GamePad.vibration[PlayerIndex.One][0]);
+		gc.mainGUI.overInterface = true;
+		EngineLoop.ApplicationFocus(false);
+		Assert.Equal(0f, GamePad.vibration[PlayerIndex.One][0]);
+		Assert.False(gc.mainGUI.overInterface);
+
+		gc = Boot.Game();
+		gc.playerControl.Vibrate(1, 0.5f, 0.1f);
+		Assert.Empty(GamePad.vibration);
+		gc.playerControl.Vibrate(2, 0.5f, 0.1f);
+		Assert.Equal(0.5f, GamePad.vibration[PlayerIndex.One][0]);
+	}
+
+	[Fact]
+	public void DebugKeysZoomAndPauseAndDemoKeysSaveTheMusicVolume()
+	{
+		string data = Boot.TempFolder();
+		GameController gc = Boot.Game(data);
+		gc.debugControls = true;
+		float zoom = gc.cameraScript.zoomLevel;
+		Tap("ZoomIn");
+		Assert.Equal(zoom + 0.1f, gc.cameraScript.zoomLevel, 3);
+		Tap("Pause");
+		Assert.Equal(0f, gc.mainTimeScale);
+
+		gc = Boot.Game(data);
+		gc.demoMode = true;
+		HostInput.PressKey("o");
+		EngineLoop.Frame();
+		Assert.Equal(95, gc.sessionDataBig.musicVolume);
+		Assert.Equal(0.9025f, gc.musicPlayer.volume, 3);
+		Assert.Equal(95, Boot.Game(data).sessionDataBig.musicVolume);
+	}
+
+	[Fact]
+	public void TheFaderEndsTheLevelSkipsCinematicsAndKillsWithTheGiantBomb()
+	{
+		GameController gc = Boot.Game();
+		Fader fader = gc.mainGUI.fader.GetComponent<Fader>();
+		gc.audioHandler.Play(gc.playerAgent, "Boombox");
+		gc.mainTimeScale = 0.5f;
+
+		fader.FadedOut();
+		EngineLoop.Frame();
+		Assert.Empty(gc.soundHelperList);
+		Assert.Contains(gc.mainGUI.proTip.proTipText.text, gc.mainGUI.proTip.proTips);
+		Assert.Equal(1f, gc.mainTimeScale);
+
+		gc.cinematic = true;
+		fader.SkipCinematic();
+		Assert.False(gc.cinematic);
+
+		fader.Exploded();
+		Assert.True(gc.playerAgent.dead);
+		Assert.Equal("GiantBomb", gc.playerAgent.deathMethod);
+		Assert.Equal("Self", gc.playerAgent.deathKiller);
+	}
+
+	[Fact]
+	public void APadPlayersButtonsShowWhichOneIsSelected()
+	{
+		GameController gc = BootWithGamepad();
+		InvInterface invInterface = gc.mainGUI.invInterface;
+		invInterface.itemButtons.SetActive(true);
+		Transform first = invInterface.itemButtons.transform.Find("ItemButton1");
+		Transform second = invInterface.itemButtons.transform.Find("ItemButton2");
+		first.gameObject.SetActive(true);
+		second.gameObject.SetActive(true);
+		gc.mainGUI.curSelected = first.GetComponent<Button>();
+		EngineLoop.Run(2);
+
+		Assert.Equal((Color)new Color32(100, 0, 0, 255), first.GetComponent<Image>().color);
+		Assert.Equal((Color)new Color32(0, 20, 53, 255), second.GetComponent<Image>().color);
+	}
+
+	[Fact]
+	public void SoundsPlayThroughPooledHelpersAndStopFadeAndChain()
+	{
+		GameController gc = Boot.Game();
+		AudioHandler audio = gc.audioHandler;
+		Agent player = gc.playerAgent;
+
+		audio.Play(player, "Explode");
+		Assert.Equal("Explode", gc.soundHelperList.Single().clipName);
+		Assert.Contains("Explosion", audio.soundsPlaying);
+		EngineLoop.Run(2);
+		Assert.Empty(gc.soundHelperList);
+		Assert.Empty(audio.soundsPlaying);
+
+		audio.Play(player, "NoSuchSound");
+		Assert.Empty(gc.soundHelperList);
+
+		audio.Play(player, "Boombox");
+		EngineLoop.Run(5);
+		Assert.True(audio.IsPlaying(player, "Boombox"));
+		audio.Stop(player, "Boombox");
+		EngineLoop.Frame();
+		Assert.False(audio.IsPlaying(player, "Boombox"));
+		Assert.Empty(audio.soundsPlaying);
+
+		audio.Play(player, "FlamethrowerFire");
+		EngineLoop.Run(3);
+		Assert.True(audio.IsPlaying(player, "FlamethrowerLoop"));
+		audio.Stop(player, "FlamethrowerLoop");
+		Assert.True(audio.IsPlaying(player, "FlamethrowerEnd"));
+
+		audio.Play(player, "Boombox");
+		audio.Fade(player, "Boombox");
+		EngineLoop.Run(60);
+		Assert.False(audio.IsPlaying(player, "Boombox"));
+	}
+
+	[Fact]
+	public void PausingHoldsTheSoundsAndTheMusicPlaysItsTrackAtTheSetVolume()
+	{
+		string data = Boot.TempFolder();
+		string tracks = Path.GetDirectoryName(data);
+		GameController gc = Boot.Game(data);
+		AudioHandler audio = gc.audioHandler;
+		audio.Play(gc.playerAgent, "Boombox");
+		SoundHelper helper = gc.soundHelperList.Single();
+
+		gc.mainTimeScale = 0f;
+		EngineLoop.Frame();
+		Assert.False(helper.audioSource.isPlaying);
+		gc.mainTimeScale = 1f;
+		EngineLoop.Frame();
+		Assert.True(helper.audioSource.isPlaying);
+
+		gc.musicVolume = 50;
+		EngineLoop.Run(70);
+		Assert.Equal(0.25f, gc.musicPlayer.volume, 3);
+	}
+
+	[Fact]
+	public void TheCameraFollowsThePlayerShakesAndZooms()
+	{
+		GameController gc = Boot.Game();
+		CameraScript cam = gc.cameraScript;
+		Transform container = cam.transform.parent;
+		gc.playerAgent.Teleport(new Vector3(8f, 8f, 0f));
+		HostInput.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+		EngineLoop.Run(60);
+		Assert.True(Vector2.Distance(container.position, gc.playerAgent.tr.position) < 2.5f);
+
+		gc.ScreenShake(0.5f, 30f, Vector2.zero, gc.playerAgent);
+		EngineLoop.Frame();
+		Assert.True(((Vector2)cam.transform.localPosition).magnitude > 0.01f);
+		EngineLoop.Run(35);
+		Assert.True(((Vector2)cam.transform.localPosition).magnitude < 0.01f);
+
+		cam.zoomLevel = 1.5f;
+		EngineLoop.Run(60);
+		Assert.Equal(1.5f, cam.actualCamera.ZoomFactor, 2);
+	}
+
+	[Fact]
+	public void APadsRightStickMovesTheReticle()
+	{
+		GameController gc = BootWithGamepad();
+		Agent player = gc.playerAgent;
+
+		HostInput.SetAxis("AimXJ", 1f);
+		EngineLoop.Run(5);
+		Assert.True(player.target.tr.position.x > player.tr.position.x + 1f);
+		Assert.Equal(255, player.targetImage.alphaVal);
+		Assert.True(gc.cameraScript.followTarget);
+	}
+}
