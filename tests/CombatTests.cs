@@ -53,11 +53,11 @@ public class CombatTests
 	}
 
 	// The player clicks the attack button with the mouse on that point; the frames of a whole swing run.
-	void Swing(Vector3 aim, int frames = 20)
+	void Swing(Vector3 aim)
 	{
 		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(aim);
 		Click();
-		Frames(frames);
+		Frames(30);
 	}
 
 	void Click()
@@ -102,6 +102,7 @@ public class CombatTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
+	// E1 on the other things a swing meets; a just-spilled item is passed over once.
 	[Fact]
 	public void SwingDamagesAnObjectKnocksAnItemAwayAndClashesWithAnotherWeapon()
 	{
@@ -111,9 +112,10 @@ public class CombatTests
 		Assert.Equal(15, chair.damagedAmount);
 		Assert.Same(player, chair.lastHitByAgent);
 
-		Item item = gc.spawnerMain.SpillItem(player.tr.position + new Vector3(-0.4f, 0f, 0f), player.inventory.AddItem("Banana", 1));
-		item.justSpilled = false;
+		Item item = gc.spawnerMain.SpillItem(player.tr.position + new Vector3(-0.8f, 0f, 0f), player.inventory.AddItem("Banana", 1));
 		float itemX = item.tr.position.x;
+		Swing(item.tr.position);
+		Assert.Equal(itemX, item.tr.position.x);
 		Swing(item.tr.position);
 		Assert.True(item.tr.position.x < itemX - 0.1f);
 		Assert.Same(player, item.thrower);
@@ -243,8 +245,7 @@ public class CombatTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	// E4, and the explosion wall rule: a Normal blast breaks a normal wall, a steel one only sets off the steel sound;
-	// a Huge one breaks steel too.
+	// E4, and the explosion wall rule: a Normal blast breaks a normal wall but not a steel one; a Huge one breaks steel.
 	[Fact]
 	public void NormalExplosionHurtsAndPushesAgentsBreaksWallsButNotSteelThenEnds()
 	{
@@ -257,6 +258,7 @@ public class CombatTests
 		Explosion explosion = gc.spawnerMain.SpawnExplosion(player, blast, "Normal", false);
 		Frames(5);
 
+		Assert.Same(player, GameObject.Find("Noise").GetComponent<Noise>().noiseAgent);
 		Assert.Equal(70f, npc.health);
 		Assert.True(npc.tr.position.x > blast.x + 0.6f);
 		Assert.Equal(string.Empty, normal.wallMaterial);
@@ -317,6 +319,36 @@ public class CombatTests
 
 		Assert.Equal(100f, behindSteel.health);
 		Assert.Equal(70f, inTheOpen.health);
+
+		Door dizzyDoor = SpawnObject<Door>("Door", 3.32f, 3f, "E");
+		Vector3 dizzyBlast = new Vector3(dizzyDoor.tr.position.x - 0.32f, dizzyDoor.tr.position.y, 0f);
+		Vector3 fromPlayer = dizzyBlast - player.tr.position;
+		Agent dizzyBehindDoor = SpawnNpc("Thief", fromPlayer.x + 0.64f, fromPlayer.y);
+		Agent dizzyInTheOpen = SpawnNpc("Thief", fromPlayer.x, fromPlayer.y + 0.5f);
+		gc.spawnerMain.SpawnExplosion(player, dizzyBlast, "Dizzy", false);
+		Frames(5);
+
+		Assert.False(dizzyBehindDoor.statusEffects.hasStatusEffect("Dizzy"));
+		Assert.True(dizzyInTheOpen.statusEffects.hasStatusEffect("Dizzy"));
+		Assert.Equal(100f, dizzyInTheOpen.health);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	// The weapons the swing has no animation of its own for (Jackhammer, KnockerMelee, FlamingHook) swing as a punch,
+	// so that swing ends too and the next one comes.
+	[Fact]
+	public void AJackhammerSwingEndsSoTheNextSwingComes()
+	{
+		Armed("Jackhammer");
+		Agent npc = SpawnNpc("Thief", 0.4f);
+
+		Swing(npc.tr.position);
+		float afterOne = npc.health;
+		Swing(npc.tr.position);
+
+		Assert.True(afterOne < 100f);
+		Assert.True(npc.health < afterOne);
+		Assert.False(player.melee.attackAnimPlaying);
 		Assert.Empty(EngineLoop.errors);
 	}
 }

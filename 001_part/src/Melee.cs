@@ -544,9 +544,9 @@ public class Melee : PlayfieldObject
                     hitParticlesTr.localPosition = new Vector3(0, 0.3f, 0);
                     break;
                 case "FlamingHook":
-                    break;
+                    goto default;
                 case "Jackhammer":
-                    break;
+                    goto default;
                 case "Knife":
                     SetWeaponCooldown(1);
                     meleeContainerAnim.speed = 5;
@@ -565,7 +565,7 @@ public class Melee : PlayfieldObject
                     hitParticlesTr.localPosition = new Vector3(0.3f, 0, 0);
                     break;
                 case "KnockerMelee":
-                    break;
+                    goto default;
                 case "PlasmaSword":
                     SetWeaponCooldown(1);
                     meleeContainerAnim.speed = 4;
