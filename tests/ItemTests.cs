@@ -406,9 +406,17 @@ public class ItemTests
 		InvItem laptop = Give("Laptop");
 
 		laptop.UseItem();
-		Assert.True(laptop.TargetObject(computer, "Combine"));
+		for (int i = 0; i < 2; i++)
+		{
+			HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(computer.tr.position);
+			EngineLoop.Frame();
+		}
+		HostInput.PressButton("AttackK");
+		EngineLoop.Frame();
+		HostInput.ReleaseButton("AttackK");
 
 		Assert.Same(player, computer.interactingAgent);
+		Assert.Null(player.mainGUI.targetItem);
 		Assert.Empty(EngineLoop.errors);
 	}
 

@@ -322,6 +322,19 @@ public class Agent : PlayfieldObject
 		if (weaponCooldown > 0f)
 			weaponCooldown = Mathf.Max(weaponCooldown - Time.deltaTime, 0f);
 
+		// The player's attack press applies the item being aimed to what it can act on at the aim
+		if (isPlayer > 0 && !dead && mainGUI.targetItem != null && gc.playerControl.keyCheck("Attack", this))
+		{
+			PlayfieldObject aimed = target.playfieldObject;
+			foreach (PlayfieldObject p in gc.playfieldObjectDic.Values)
+			{
+				if (aimed == null && Vector2.Distance(target.tr.position, p.tr.position) < 0.64f && mainGUI.targetItem.TargetObject(p, string.Empty))
+					aimed = p;
+			}
+			if (aimed != null)
+				mainGUI.targetItem.TargetObject(aimed, "Combine");
+		}
+
 		// The player's attack press swings a melee weapon
 		if (isPlayer > 0 && !dead && inventory.equippedWeapon != null && inventory.equippedWeapon.itemType == "WeaponMelee" && gc.playerControl.keyCheck("Attack", this))
 			melee.CheckAttack(false);

@@ -20,7 +20,7 @@ public class Target : MonoBehaviour
 	}
 //---
 
-	// The aim goes with its agent (and so do the reticles).
+	// The aim goes with its agent (and so do the reticles); a keyboard player's is at the mouse.
 	void Update()
 	{
 		if (agent == null)
@@ -33,6 +33,11 @@ public class Target : MonoBehaviour
 					Destroy(agent.targetImageThrow.gameObject);
 			}
 			Destroy(gameObject);
+		}
+		else if (agent.isPlayer > 0 && agent.controllerType == "Keyboard" && agent.agentCamera != null)
+		{
+			// A keyboard player aims with the mouse
+			movement.SetPositionToMouse(agent.agentCamera.actualCamera);
 		}
 	}
 //---
