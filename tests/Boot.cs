@@ -1,4 +1,7 @@
 using System.IO;
+using System.Xml.Linq;
+using Google2u;
+using SoRLoader;
 using UnityEngine;
 using Xunit;
 
@@ -21,5 +24,36 @@ public static class Boot
 		string path = Path.Combine(Path.GetTempPath(), "sor-test-" + Path.GetRandomFileName());
 		Directory.CreateDirectory(path);
 		return path;
+	}
+
+	// A data folder whose tl folder holds the game's eight tables as the mod dumps them, with the rows given
+	// (table, id, text) translated.
+	public static string TranslatedData(params (string table, string id, string text)[] rows)
+	{
+		string data = TempFolder();
+		string tl = Directory.CreateDirectory(Path.Combine(data, "tl")).FullName;
+		GameController gc = Game();
+		DBDump<AgentNameDB, AgentNameDBRow>.Dump(gc.AgentNames, Path.Combine(tl, "AgentNames"));
+		DBDump<DescriptionNameDB, DescriptionNameDBRow>.Dump(gc.DescriptionNames, Path.Combine(tl, "DescriptionNames"));
+		DBDump<DialogueNameDB, DialogueNameDBRow>.Dump(gc.DialogueNames, Path.Combine(tl, "DialogueNames"));
+		DBDump<InterfaceNameDB, InterfaceNameDBRow>.Dump(gc.InterfaceNames, Path.Combine(tl, "InterfaceNames"));
+		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, Path.Combine(tl, "ItemNames"));
+		DBDump<ObjectNameDB, ObjectNameDBRow>.Dump(gc.ObjectNames, Path.Combine(tl, "ObjectNames"));
+		DBDump<StatusEffectNameDB, StatusEffectNameDBRow>.Dump(gc.StatusEffectNames, Path.Combine(tl, "StatusEffectNames"));
+		DBDump<UnlockNameDB, UnlockNameDBRow>.Dump(gc.UnlockNames, Path.Combine(tl, "UnlockNames"));
+		foreach ((string table, string id, string text) in rows)
+			Translate(Path.Combine(tl, table + ".xml"), id, text);
+		return data;
+	}
+
+	public static void Translate(string file, string id, string text)
+	{
+		XDocument dump = XDocument.Load(file);
+		foreach (XElement row in dump.Root.Element("rows").Elements("RowDump"))
+		{
+			if ((string)row.Attribute("id") == id)
+				row.Element("text").Value = text;
+		}
+		dump.Save(file);
 	}
 }

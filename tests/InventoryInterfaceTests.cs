@@ -1,8 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
-using Google2u;
-using SoRLoader;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,8 +10,7 @@ public class InventoryInterfaceTests
 	[Fact]
 	public void TheBootBuildsEverySlotGridWithLabelsFromTheTables()
 	{
-		string data = Boot.TempFolder();
-		Translate(data, ("InvInstr1", "Clic droit : lâcher"), ("Hateful", "Haineux"));
+		string data = Boot.TranslatedData(("InterfaceNames", "InvInstr1", "Clic droit : lâcher"), ("InterfaceNames", "Hateful", "Haineux"));
 
 		GameController gc = Boot.Game(data);
 
@@ -425,31 +421,6 @@ public class InventoryInterfaceTests
 		gc.sessionDataBig.player1Controller = "Gamepad";
 		gc.saveLoad.SaveSettings();
 		return Boot.Game(data);
-	}
-
-	static void Translate(string data, params (string id, string text)[] rows)
-	{
-		GameController gc = Boot.Game();
-		string tl = Directory.CreateDirectory(Path.Combine(data, "tl")).FullName;
-		DBDump<AgentNameDB, AgentNameDBRow>.Dump(gc.AgentNames, Path.Combine(tl, "AgentNames"));
-		DBDump<DescriptionNameDB, DescriptionNameDBRow>.Dump(gc.DescriptionNames, Path.Combine(tl, "DescriptionNames"));
-		DBDump<DialogueNameDB, DialogueNameDBRow>.Dump(gc.DialogueNames, Path.Combine(tl, "DialogueNames"));
-		DBDump<InterfaceNameDB, InterfaceNameDBRow>.Dump(gc.InterfaceNames, Path.Combine(tl, "InterfaceNames"));
-		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, Path.Combine(tl, "ItemNames"));
-		DBDump<ObjectNameDB, ObjectNameDBRow>.Dump(gc.ObjectNames, Path.Combine(tl, "ObjectNames"));
-		DBDump<StatusEffectNameDB, StatusEffectNameDBRow>.Dump(gc.StatusEffectNames, Path.Combine(tl, "StatusEffectNames"));
-		DBDump<UnlockNameDB, UnlockNameDBRow>.Dump(gc.UnlockNames, Path.Combine(tl, "UnlockNames"));
-		string file = Path.Combine(tl, "InterfaceNames.xml");
-		XDocument dump = XDocument.Load(file);
-		foreach (XElement row in dump.Root.Element("rows").Elements("RowDump"))
-		{
-			foreach ((string id, string text) in rows)
-			{
-				if ((string)row.Attribute("id") == id)
-					row.Element("text").Value = text;
-			}
-		}
-		dump.Save(file);
 	}
 
 	static InvSlot[] Grid(InvInterface inv, string slotType)

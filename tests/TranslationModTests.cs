@@ -34,25 +34,16 @@ public class TranslationModTests
 	[Fact]
 	public void BootLoadsTheTranslationsInTheDataFolder()
 	{
-		string data = Boot.TempFolder();
-		string tl = Directory.CreateDirectory(Path.Combine(data, "tl")).FullName;
-		GameController gc = Boot.Game();
-		DBDump<AgentNameDB, AgentNameDBRow>.Dump(gc.AgentNames, Path.Combine(tl, "AgentNames"));
-		DBDump<DescriptionNameDB, DescriptionNameDBRow>.Dump(gc.DescriptionNames, Path.Combine(tl, "DescriptionNames"));
-		DBDump<DialogueNameDB, DialogueNameDBRow>.Dump(gc.DialogueNames, Path.Combine(tl, "DialogueNames"));
-		DBDump<InterfaceNameDB, InterfaceNameDBRow>.Dump(gc.InterfaceNames, Path.Combine(tl, "InterfaceNames"));
-		DBDump<ItemNameDB, ItemNameDBRow>.Dump(gc.ItemNames, Path.Combine(tl, "ItemNames"));
-		DBDump<ObjectNameDB, ObjectNameDBRow>.Dump(gc.ObjectNames, Path.Combine(tl, "ObjectNames"));
-		DBDump<StatusEffectNameDB, StatusEffectNameDBRow>.Dump(gc.StatusEffectNames, Path.Combine(tl, "StatusEffectNames"));
-		DBDump<UnlockNameDB, UnlockNameDBRow>.Dump(gc.UnlockNames, Path.Combine(tl, "UnlockNames"));
-		Translate(Path.Combine(tl, "ItemNames.xml"), "Syringe", "注射器");
-		Translate(Path.Combine(tl, "AgentNames.xml"), "Soldier", "士兵");
+		string data = Boot.TranslatedData(("ItemNames", "Syringe", "注射器"), ("AgentNames", "Soldier", "士兵"), ("DialogueNames", "InventoryFull", "背包满了"));
 
-		gc = Boot.Game(data);
+		GameController gc = Boot.Game(data);
 
 		Assert.Equal("注射器", gc.nameDB.GetName("Syringe", "Item"));
 		Assert.Equal("士兵", gc.nameDB.GetName("Soldier", "Agent"));
 		Assert.Equal("Cop", gc.nameDB.GetName("Cop", "Agent"));
+		Assert.Equal("注射器", gc.playerAgent.inventory.AddItem("Syringe", 1).invItemRealName);
+		gc.playerAgent.SayDialogue("InventoryFull");
+		Assert.Equal("背包满了", gc.playerAgent.dialogueText);
 	}
 
 	[Fact]
@@ -67,7 +58,7 @@ public class TranslationModTests
 		Assert.Equal(gc.ItemNames.rowNames.Length, dump.Root.Element("rows").Elements("RowDump").Count());
 		Assert.Equal("Laptop", dump.Root.Element("rows").Elements("RowDump").Single(r => (string)r.Attribute("id") == "Laptop").Element("text").Value);
 
-		Translate(path + ".xml", "Laptop", "Portable");
+		Boot.Translate(path + ".xml", "Laptop", "Portable");
 		DBDump<ItemNameDB, ItemNameDBRow>.Load(gc.ItemNames, path + ".xml");
 
 		Assert.Equal("Portable", gc.nameDB.GetName("Laptop", "Item"));
@@ -97,16 +88,5 @@ public class TranslationModTests
 		proTip.StartCoroutine(proTip.SetProTipLevelEnd());
 		Assert.Equal(39, proTip.proTips.Count);
 		Assert.Contains(proTip.proTipText.text, proTip.proTips);
-	}
-
-	static void Translate(string file, string id, string text)
-	{
-		XDocument dump = XDocument.Load(file);
-		foreach (XElement row in dump.Root.Element("rows").Elements("RowDump"))
-		{
-			if ((string)row.Attribute("id") == id)
-				row.Element("text").Value = text;
-		}
-		dump.Save(file);
 	}
 }
