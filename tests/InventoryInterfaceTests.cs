@@ -267,8 +267,15 @@ public class InventoryInterfaceTests
 		Vector3 wall = new Vector3(0.32f, 5.12f, 0f);
 		Vector3 floor = new Vector3(5.12f, 5.12f, 0f);
 
-		inv.ShowTarget(follower, "GoHere");
+		follower.tr.position = player.tr.position + new Vector3(0.64f, 0f, 0f);
+		HostInput.PressButton("InteractK");
 		EngineLoop.Frame();
+		HostInput.ReleaseButton("InteractK");
+		WorldSpaceGUI gui = player.worldSpaceGUI;
+		gui.objectButtonList[gui.buttonTexts.IndexOf("GoHere")].button.onClick.Invoke();
+		EngineLoop.Frame();
+		Assert.Same(follower, player.mainGUI.targetObject);
+		Assert.False(gui.openedObjectButtons);
 		Assert.Equal("GoHere", inv.cursorTextString3.text);
 		Assert.Equal(0.2f, Time.timeScale);
 

@@ -367,6 +367,19 @@ public class Agent : PlayfieldObject
 		if (otherAgent.interactionHelper.interactionObject == null)
 			otherAgent.interactionHelper.interactionObject = objectSprite.gameObject;
 		movement.RotateToObject(otherAgent.go);
+
+		// A follower takes its leader's orders: each one is given a place with the target
+		if (employer == otherAgent && otherAgent.isPlayer > 0)
+			otherAgent.worldSpaceGUI.ShowObjectButtons(this, new List<string> { "GoHere", "AllGoHere", "StandGuard", "CauseRuckus", "Done" }, new List<int>());
+	}
+//---
+
+	public void PressedButton(string buttonText)
+	{
+		if (buttonText == "Done")
+			StopInteraction();
+		else
+			interactingAgent.mainGUI.invInterface.ShowTarget(this, buttonText);
 	}
 //---
 

@@ -178,6 +178,10 @@ public class WorldSpaceGUI : MonoBehaviour
 		{
 			myObject.PressedButton(buttonText, buttonPrice);
 		}
+		else if (intPlayfieldObject is Agent)
+		{
+			((Agent)intPlayfieldObject).PressedButton(buttonText);
+		}
 	}
 //---
 
