@@ -119,10 +119,12 @@ public class InventoryInterfaceTests
 		EngineLoop.Frame();
 		player.enforcer = true;
 		Cursor.visible = true;
+		thief.relationships.SetRel(player, "Hateful");
+		Camera camera = player.agentCamera.actualCamera.ScreenCamera;
 
-		inv.ShowCursorText(thief.agentRealName, "Hateful", thief);
-		HostInput.mousePosition = new Vector3(300f, 200f, 0f);
+		HostInput.mousePosition = camera.WorldToScreenPoint(thief.tr.position);
 		EngineLoop.Frame();
+		Vector3 onThief = HostInput.mousePosition;
 
 		Assert.True(inv.cursorText.activeSelf);
 		Assert.Equal(gc.nameDB.GetName("Thief", "Agent"), inv.cursorTextString.text);
@@ -132,13 +134,14 @@ public class InventoryInterfaceTests
 		Assert.Equal(Color.red, inv.cursorTextString2.color);
 		Assert.True(inv.cursorText4.activeSelf);
 		Assert.Equal("\n\n(" + InvInterface.guiltyName + ")", inv.cursorTextString4.text);
-		Assert.Equal(325f, inv.cursorTextHolder.position.x);
+		Assert.Equal(onThief.x + 25f, inv.cursorTextHolder.position.x);
 
 		thief.ownerID = 0;
 		inv.ShowCursorText(thief.agentRealName, "Neutral", thief);
 		Assert.Equal(Color.white, inv.cursorTextString.color);
 		Assert.False(inv.cursorText2.activeSelf);
-		inv.HideCursorText();
+		HostInput.mousePosition = camera.WorldToScreenPoint(thief.tr.position + new Vector3(0f, 3f, 0f));
+		EngineLoop.Frame();
 		Assert.False(inv.cursorText.activeSelf);
 		Assert.Empty(EngineLoop.errors);
 	}

@@ -119,6 +119,7 @@ public class Agent : PlayfieldObject
 
 		// Child 0: the agent's sprite, hit by melee and explosions (tag "AgentSprite"), with the hands
 		GameObject spriteObject = Child(tr, "AgentSprite");
+		spriteObject.transform.localPosition = new Vector3(0f, 0f, -0.000001f);
 		spriteObject.tag = "AgentSprite";
 		spr = spriteObject.AddComponent<tk2dSprite>();
 		BoxCollider2D spriteCollider = spriteObject.AddComponent<BoxCollider2D>();

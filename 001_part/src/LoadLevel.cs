@@ -504,6 +504,8 @@ public class LoadLevel : MonoBehaviour
 		playerObjects.Add(bumpHelper);
 		bumpHelper.AddComponent<Movement>();
 
+		if (suffix == string.Empty)
+			cameraObject.tag = "MainCamera";
 		cameraObject.AddComponent<Camera>();
 		cameraObject.AddComponent<tk2dCamera>();
 		cameraObject.AddComponent<Light2D.LightingSystem>();

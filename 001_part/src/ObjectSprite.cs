@@ -55,6 +55,39 @@ public class ObjectSprite : MonoBehaviour
 	}
 //---
 
+	// The mouse on the sprite: the keyboard player's cursor names what is under it, and how an agent feels about them.
+	void OnMouseEnter()
+	{
+		Agent player = GameController.gameController.playerControl.keyboardPlayer;
+		if (player == null || player.mainGUI == null || player.mainGUI.overInterface)
+		{
+			return;
+		}
+		if (agent != null && agent != player)
+		{
+			player.mainGUI.invInterface.ShowCursorText(agent.agentRealName, "\n(" + agent.relationships.GetRel(player) + ")", agent);
+		}
+		else if (objectReal != null)
+		{
+			player.mainGUI.invInterface.ShowCursorText(objectReal.objectRealRealName, string.Empty, objectReal);
+		}
+		else if (item != null && item.invItem != null)
+		{
+			player.mainGUI.invInterface.ShowCursorText(item.invItem.invItemRealName, string.Empty, item);
+		}
+	}
+//---
+
+	void OnMouseExit()
+	{
+		Agent player = GameController.gameController.playerControl.keyboardPlayer;
+		if (player != null && player.mainGUI != null)
+		{
+			player.mainGUI.invInterface.HideCursorText();
+		}
+	}
+//---
+
 	// Highlight for one player: "Target" marks something the player's targeting can use, "Off" and "BigHighlightOff"
 	// clear it.
 	public void SetHighlight(string highlightType, Agent myAgent)

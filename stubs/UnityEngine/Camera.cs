@@ -8,6 +8,18 @@ namespace UnityEngine
 
 		float UnitsPerPixel { get { return orthographicSize * 2f / Screen.height; } }
 
+		// The camera the engine sees the mouse through: the first enabled one tagged "MainCamera".
+		internal static Camera Main()
+		{
+			foreach (GameObject go in EngineLoop.SceneObjects())
+			{
+				Camera c = go.GetComponent<Camera>();
+				if (c != null && c.isActiveAndEnabled && go.CompareTag("MainCamera"))
+					return c;
+			}
+			return null;
+		}
+
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;

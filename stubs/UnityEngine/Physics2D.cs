@@ -98,6 +98,18 @@ namespace UnityEngine
 			return n;
 		}
 
+		// The collider at a point, the nearest to the camera (lowest z) where several are.
+		internal static Collider2D AtPoint(Vector2 point)
+		{
+			Collider2D found = null;
+			foreach (Collider2D c in colliders)
+			{
+				if (c.InWorld && RayDistance(c, point, new Vector2(1f, 0f)) == 0f && (found == null || c.transform.position.z < found.transform.position.z))
+					found = c;
+			}
+			return found;
+		}
+
 		// How far along the (unit) ray the collider's shape begins: 0 from inside, -1 if the ray misses it.
 		static float RayDistance(Collider2D c, Vector2 origin, Vector2 dir)
 		{
