@@ -112,13 +112,13 @@ public class Agent : PlayfieldObject
 		slaveOwners = new List<Agent>();
 
 		// The body: a physics body and its collider
-		rb = Part<Rigidbody2D>(go);
-		CircleCollider2D bodyCollider = Part<CircleCollider2D>(go);
+		rb = SpawnerMain.Part<Rigidbody2D>(go);
+		CircleCollider2D bodyCollider = SpawnerMain.Part<CircleCollider2D>(go);
 		bodyCollider.radius = 0.16f;
 		myCollider2D = bodyCollider;
 
 		// Child 0: the agent's sprite, hit by melee and explosions (tag "AgentSprite"), with the hands
-		GameObject spriteObject = Child(tr, "AgentSprite");
+		GameObject spriteObject = SpawnerMain.Child(go, "AgentSprite");
 		spriteObject.transform.localPosition = new Vector3(0f, 0f, -0.000001f);
 		spriteObject.tag = "AgentSprite";
 		spr = spriteObject.AddComponent<tk2dSprite>();
@@ -130,14 +130,13 @@ public class Agent : PlayfieldObject
 		objectSprite.agent = this;
 		agentSpriteTransform = spriteObject.transform;
 		agentHitboxScript = spriteObject.AddComponent<AgentHitbox>();
-		agentHitboxScript.agent = this;
-		agentHitboxScript.arm1 = Child(spriteObject.transform, "Arm1");
+		agentHitboxScript.arm1 = SpawnerMain.Child(spriteObject, "Arm1");
 		agentHitboxScript.arm1.AddComponent<tk2dSprite>();
-		agentHitboxScript.arm2 = Child(spriteObject.transform, "Arm2");
+		agentHitboxScript.arm2 = SpawnerMain.Child(spriteObject, "Arm2");
 		agentHitboxScript.arm2.AddComponent<tk2dSprite>();
-		agentHitboxScript.heldItem = Child(spriteObject.transform, "HeldItem").AddComponent<tk2dSprite>();
-		agentHitboxScript.heldItem2 = Child(spriteObject.transform, "HeldItem2").AddComponent<tk2dSprite>();
-		agentHitboxScript.heldItemWB = Child(spriteObject.transform, "HeldItemWB").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItem = SpawnerMain.Child(spriteObject, "HeldItem").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItem2 = SpawnerMain.Child(spriteObject, "HeldItem2").AddComponent<tk2dSprite>();
+		agentHitboxScript.heldItemWB = SpawnerMain.Child(spriteObject, "HeldItemWB").AddComponent<tk2dSprite>();
 		agentHitboxScript.heldItemRenderer = agentHitboxScript.heldItem.GetComponent<Renderer>();
 		agentHitboxScript.heldItem2Renderer = agentHitboxScript.heldItem2.GetComponent<Renderer>();
 		agentHitboxScript.heldItemWBRenderer = agentHitboxScript.heldItemWB.GetComponent<Renderer>();
@@ -148,31 +147,31 @@ public class Agent : PlayfieldObject
 		agentHitboxScript.heldItemWBRenderer.enabled = false;
 
 		// Helpers: a probe moved around the agent, and the collider that meets items
-		agentHelperTr = Child(tr, "AgentHelper").transform;
-		CircleCollider2D itemCollider = Child(tr, "AgentItemCollider").AddComponent<CircleCollider2D>();
+		agentHelperTr = SpawnerMain.Child(go, "AgentHelper").transform;
+		CircleCollider2D itemCollider = SpawnerMain.Child(go, "AgentItemCollider").AddComponent<CircleCollider2D>();
 		itemCollider.radius = 0.16f;
 		itemCollider.isTrigger = true;
 		agentItemCollider = itemCollider;
 
 		// The parts on the agent itself
-		inventory = Part<InvDatabase>(go);
+		inventory = SpawnerMain.Part<InvDatabase>(go);
 		agentInvDatabase = inventory;
-		movement = Part<Movement>(go);
-		statusEffects = Part<StatusEffects>(go);
-		skillPoints = Part<SkillPoints>(go);
-		relationships = Part<Relationships>(go);
-		agentInteractions = Part<AgentInteractions>(go);
-		interactionHelper = Part<InteractionHelper>(go);
-		combat = Part<Combat>(go);
-		gun = Part<Gun>(go);
-		brain = Part<Brain>(go);
+		movement = SpawnerMain.Part<Movement>(go);
+		statusEffects = SpawnerMain.Part<StatusEffects>(go);
+		skillPoints = SpawnerMain.Part<SkillPoints>(go);
+		relationships = SpawnerMain.Part<Relationships>(go);
+		agentInteractions = SpawnerMain.Part<AgentInteractions>(go);
+		interactionHelper = SpawnerMain.Part<InteractionHelper>(go);
+		combat = SpawnerMain.Part<Combat>(go);
+		gun = SpawnerMain.Part<Gun>(go);
+		brain = SpawnerMain.Part<Brain>(go);
 		brain.active = true;
 		defaultShader = Resources.Load<Shader>("DefaultShader");
 
 		BuildMelee();
 
 		// The player's marker and its aim: the target the reticle follows, and the reticles
-		GameObject indicatorObject = Child(tr, "PlayerIndicator");
+		GameObject indicatorObject = SpawnerMain.Child(go, "PlayerIndicator");
 		indicatorObject.transform.localPosition = new Vector3(0f, 0.64f, 0f);
 		indicatorObject.AddComponent<MeshRenderer>().enabled = false;
 		playerIndicator = indicatorObject.AddComponent<PlayerIndicator>();
@@ -209,26 +208,26 @@ public class Agent : PlayfieldObject
 	// arms (the first holding the weapon sprite and the hit particles) and the hitbox. They wake together.
 	private void BuildMelee()
 	{
-		GameObject meleeHelper = Child(tr, "MeleeHelper");
+		GameObject meleeHelper = SpawnerMain.Child(go, "MeleeHelper");
 		meleeHelperTr = meleeHelper.transform;
 		meleeHelper.SetActive(false);
 
-		GameObject meleeContainerObject = Child(meleeHelper.transform, "MeleeContainer");
+		GameObject meleeContainerObject = SpawnerMain.Child(meleeHelper, "MeleeContainer");
 		meleeContainerObject.AddComponent<Animator>().runtimeAnimatorController = MeleeAnimations();
 		meleeContainerObject.AddComponent<Movement>();
 		meleeContainerObject.AddComponent<MeleeContainer>();
-		GameObject meleeHolder = Child(meleeContainerObject.transform, "MeleeHolder");
+		GameObject meleeHolder = SpawnerMain.Child(meleeContainerObject, "MeleeHolder");
 
-		GameObject meleeObject = Child(meleeHolder.transform, "Melee");
+		GameObject meleeObject = SpawnerMain.Child(meleeHolder, "Melee");
 		meleeObject.transform.localPosition = new Vector3(0.16f, 0f, 0f);
-		GameObject arm1 = Child(meleeObject.transform, "Arm1");
+		GameObject arm1 = SpawnerMain.Child(meleeObject, "Arm1");
 		arm1.AddComponent<tk2dSprite>();
-		Child(arm1.transform, "MeleeSprite").AddComponent<tk2dSprite>();
-		Child(arm1.transform, "HitParticles");
-		Child(meleeObject.transform, "Arm2").AddComponent<tk2dSprite>();
+		SpawnerMain.Child(arm1, "MeleeSprite").AddComponent<tk2dSprite>();
+		SpawnerMain.Child(arm1, "HitParticles");
+		SpawnerMain.Child(meleeObject, "Arm2").AddComponent<tk2dSprite>();
 
-		GameObject hitboxHolder = Child(meleeObject.transform, "MeleeHitboxHolder");
-		GameObject hitboxObject = Child(hitboxHolder.transform, "MeleeHitbox");
+		GameObject hitboxHolder = SpawnerMain.Child(meleeObject, "MeleeHitboxHolder");
+		GameObject hitboxObject = SpawnerMain.Child(hitboxHolder, "MeleeHitbox");
 		hitboxObject.transform.localPosition = new Vector3(0.24f, 0f, 0f);
 		hitboxObject.tag = "MeleeHitbox";
 		BoxCollider2D hitboxCollider = hitboxObject.AddComponent<BoxCollider2D>();
@@ -272,23 +271,6 @@ public class Agent : PlayfieldObject
 			clip.AddEvent(clipEvent);
 		}
 		return clip;
-	}
-//---
-
-	private static T Part<T>(GameObject owner) where T : Component
-	{
-		T part = owner.GetComponent<T>();
-		if (part == null)
-			part = owner.AddComponent<T>();
-		return part;
-	}
-//---
-
-	private static GameObject Child(Transform parentTr, string childName)
-	{
-		GameObject child = new GameObject(childName);
-		child.transform.SetParent(parentTr, false);
-		return child;
 	}
 //---
 

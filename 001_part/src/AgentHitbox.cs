@@ -3,7 +3,6 @@ using UnityEngine;
 // The agent's body sprite part: its arms and the items held in its hands.
 public class AgentHitbox : MonoBehaviour
 {
-	public Agent agent;
 	public GameObject arm1;
 	public GameObject arm2;
 	public Color skinColor = Color.white;

@@ -4,12 +4,10 @@ using UnityEngine;
 public class AgentInteractions : MonoBehaviour
 {
 	private GameController gc;
-	public Agent agent;
 
 	void Awake()
 	{
 		gc = GameController.gameController;
-		agent = GetComponent<Agent>();
 	}
 //---
 

@@ -6,8 +6,6 @@ using UnityEngine.UI;
 // EnteredButton (pointer over, or gamepad focus) pass the press on to the menu.
 public class ButtonHelper : MonoBehaviour
 {
-	private GameController gc;
-
 	public Button button;
 	public Text myText;
 	public Sprite solidObjectButton;
@@ -30,7 +28,6 @@ public class ButtonHelper : MonoBehaviour
 
 	void Awake()
 	{
-		gc = GameController.gameController;
 		button = GetComponent<Button>();
 		myText = GetComponentInChildren<Text>();
 		solidObjectButton = Resources.Load<Sprite>("SolidObjectButton");

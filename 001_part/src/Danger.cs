@@ -7,7 +7,6 @@ public class Danger : MonoBehaviour
 	GameController gc;
 
 	public PlayfieldObject dangerObject;
-	public string dangerType = string.Empty;
 	public string dangerSize = string.Empty;
 	public Vector2 size;
 	public Transform tr;

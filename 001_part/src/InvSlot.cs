@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 // One box of a slot grid that InvInterface builds (the "InvSlot" prefab: a Button with the box Image, and the children
 // InvItemIcon, InvItemCount, ToolbarSlotNum and ToolbarArrowImage). It shows the item of its database at slotNumber and
-// takes the pointer and the clicks: EnterSlot/ExitSlot (pointer over), SelectSlot/DeselectSlot (gamepad focus),
+// takes the pointer and the clicks: EnterSlot/ExitSlot (pointer over), SelectSlot (gamepad focus),
 // PressedSlot (left click or A), DragSlot (keyboard drag start) and rightClickSlot (right click, polled by PlayerControl).
 public class InvSlot : MonoBehaviour
 {
@@ -277,12 +277,6 @@ public class InvSlot : MonoBehaviour
 			mainGUI.lastSelectedSlot = selectable;
 		}
 		EnterSlot();
-	}
-//---
-
-	public void DeselectSlot()
-	{
-		overSlot = false;
 	}
 //---
 

@@ -136,7 +136,7 @@ public class MainGUI : MonoBehaviour
 	}
 //---
 
-	GameObject NewPart(string partName, Transform parent)
+	public static GameObject NewPart(string partName, Transform parent)
 	{
 		GameObject part = new GameObject(partName);
 		part.AddComponent<RectTransform>();

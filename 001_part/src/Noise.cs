@@ -3,7 +3,6 @@ using UnityEngine;
 // A sound in the world that agents can hear for a moment ("Normal", "Attract", "Alarm"...).
 public class Noise : MonoBehaviour
 {
-	public float volume;
 	public string noiseType = string.Empty;
 	public PlayfieldObject noiseObject;
 	public Agent noiseAgent;

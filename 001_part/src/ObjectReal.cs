@@ -82,7 +82,6 @@ public class ObjectReal : PlayfieldObject
 	public List<string> buttons = new List<string>();
 	public List<int> buttonPrices = new List<int>();
 	public bool gotTreasureBonus;
-	public bool showOnMinimap;
 
 	// Parts
 	public BoxCollider2D objectCollider;
@@ -749,7 +748,6 @@ public class ObjectReal : PlayfieldObject
 	// The object gets an icon on the minimap.
 	public void MinimapDisplay()
 	{
-		showOnMinimap = true;
 		if (tr.Find("MinimapIcon") == null)
 		{
 			GameObject minimapIcon = new GameObject("MinimapIcon");

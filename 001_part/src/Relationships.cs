@@ -24,7 +24,6 @@ public class Relationships : MonoBehaviour
 		if (RelDic.TryGetValue(otherAgent.UID, out rel))
 			return rel;
 		rel = new Relationship();
-		rel.agent = otherAgent;
 		if ((agent.isPlayer > 0 && otherAgent.isPlayer > 0) || otherAgent.employer == agent || agent.employer == otherAgent)
 			rel.relType = "Aligned";
 		RelDic[otherAgent.UID] = rel;
@@ -70,7 +69,6 @@ public class Relationships : MonoBehaviour
 		if (otherAgent == null || otherAgent == agent)
 			return;
 		Relationship rel = GetRelationship(otherAgent);
-		rel.relHate = amount;
 		if (amount >= 5)
 			SetRel(otherAgent, "Hateful");
 		else if (amount == 0 && rel.relType == "Hateful")

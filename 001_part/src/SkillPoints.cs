@@ -3,21 +3,11 @@ using UnityEngine;
 // The experience an agent earns; every so many points it gains a level (and a trait to choose).
 public class SkillPoints : MonoBehaviour
 {
-	private GameController gc;
-	public Agent agent;
 	public int skillPoints;
 	public int skillLevel = 1;
 	public int levelsGained;
-	public int lastPointsGained;
 
 	public const int pointsPerLevel = 500;
-
-	void Awake()
-	{
-		gc = GameController.gameController;
-		agent = GetComponent<Agent>();
-	}
-//---
 
 	public void AddPoints(string pointsType)
 	{
@@ -55,7 +45,6 @@ public class SkillPoints : MonoBehaviour
 				points = 10;
 				break;
 		}
-		lastPointsGained = points;
 		skillPoints += points;
 		while (skillPoints >= skillLevel * pointsPerLevel)
 		{

@@ -38,7 +38,6 @@ public class Spawner : MonoBehaviour
 		if (GetComponent<Renderer>() == null)
 		{
 			SpriteRenderer area = gameObject.AddComponent<SpriteRenderer>();
-			area.sprite = Resources.Load<Sprite>("Spawner");
 			area.localBounds = new Bounds(Vector3.zero, new Vector3(0.64f, 0.64f, 0f));
 		}
 	}

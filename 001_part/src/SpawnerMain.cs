@@ -79,7 +79,7 @@ public class SpawnerMain : MonoBehaviour
 	}
 //---
 
-	static T Part<T>(GameObject owner) where T : Component
+	public static T Part<T>(GameObject owner) where T : Component
 	{
 		T part = owner.GetComponent<T>();
 		if (part == null)
@@ -88,7 +88,7 @@ public class SpawnerMain : MonoBehaviour
 	}
 //---
 
-	static GameObject Child(GameObject owner, string childName)
+	public static GameObject Child(GameObject owner, string childName)
 	{
 		Transform childTr = owner.transform.Find(childName);
 		if (childTr != null)
@@ -116,7 +116,6 @@ public class SpawnerMain : MonoBehaviour
 		GameObject newNoiseObject = (GameObject)Instantiate(noisePrefab, noisePos, Quaternion.Euler(0f, 0f, 0f));
 		Noise newNoise = newNoiseObject.GetComponent<Noise>();
 		newNoiseObject.name = "Noise";
-		newNoise.volume = volume;
 		newNoise.noiseType = noiseType ?? "Normal";
 		newNoise.noiseObject = noiseObject;
 		newNoise.noiseAgent = noiseAgent;
@@ -201,7 +200,6 @@ public class SpawnerMain : MonoBehaviour
 		newDangerObject.transform.position = dangerObject.tr.position;
 		Danger newDanger = newDangerObject.AddComponent<Danger>();
 		newDanger.dangerObject = dangerObject;
-		newDanger.dangerType = dangerType;
 		newDanger.dangerSize = dangerSize;
 		switch (dangerSize)
 		{

@@ -5,18 +5,10 @@ using UnityEngine;
 // one not done yet.
 public class Tutorial : MonoBehaviour
 {
-	private GameController gc;
-
 	public string[] lessons = { "MeleeTarget", "CombineItems", "TargetSomething", "BreakOwned" };
 	public List<string> lessonsDone = new List<string>();
 	public int curLesson;
 	public List<Agent> targetsHit = new List<Agent>();
-
-	void Awake()
-	{
-		gc = GameController.gameController;
-	}
-//---
 
 	public void MeleeTarget(Agent target)
 	{

@@ -38,63 +38,54 @@ public class WorldSpaceGUI : MonoBehaviour
 	{
 		gc = GameController.gameController;
 
-		GameObject scaler = NewPart("Scaler", transform);
-		NewPart("SelectionBox", scaler.transform).AddComponent<Image>();
+		GameObject scaler = MainGUI.NewPart("Scaler", transform);
+		MainGUI.NewPart("SelectionBox", scaler.transform).AddComponent<Image>();
 		scaler.transform.FindChild("SelectionBox").gameObject.SetActive(false);
 		BuildTooltip(scaler.transform);
 
-		objectButtons = NewPart("ObjectButtons", transform);
+		objectButtons = MainGUI.NewPart("ObjectButtons", transform);
 		objectButtons.SetActive(false);
 
-		npcChest = NewPart("NPCChest", transform);
-		NewPart("NPCChestSlots", npcChest.transform);
+		npcChest = MainGUI.NewPart("NPCChest", transform);
+		MainGUI.NewPart("NPCChestSlots", npcChest.transform);
 		npcChest.SetActive(false);
 
-		chest = NewPart("Chest", transform);
-		NewPart("ChestSlots", chest.transform);
-		takeAllButton = NewPart("TakeAllButton", chest.transform);
+		chest = MainGUI.NewPart("Chest", transform);
+		MainGUI.NewPart("ChestSlots", chest.transform);
+		takeAllButton = MainGUI.NewPart("TakeAllButton", chest.transform);
 		takeAllButton.AddComponent<Image>();
 		Button takeAll = takeAllButton.AddComponent<Button>();
 		takeAll.onClick.AddListener(PressedTakeAll);
-		NewPart("TakeAllText", takeAllButton.transform).AddComponent<Text>();
+		MainGUI.NewPart("TakeAllText", takeAllButton.transform).AddComponent<Text>();
 		chest.SetActive(false);
 
-		useOn = NewPart("UseOn", transform);
+		useOn = MainGUI.NewPart("UseOn", transform);
 		useOn.SetActive(false);
 
-		objectNameDisplay = NewPart("ObjectNameDisplay", transform);
+		objectNameDisplay = MainGUI.NewPart("ObjectNameDisplay", transform);
 		objectNameDisplayText = objectNameDisplay.AddComponent<Text>();
 		objectNameDisplay.SetActive(false);
 
 		// The prompt over the agent or object the player's special ability would act on
-		GameObject indicator = NewPart("SpecialAbilityIndicator", transform);
+		GameObject indicator = MainGUI.NewPart("SpecialAbilityIndicator", transform);
 		indicator.AddComponent<Animator>();
-		NewPart("SpecialAbilityImage", indicator.transform).AddComponent<Image>();
+		MainGUI.NewPart("SpecialAbilityImage", indicator.transform).AddComponent<Image>();
 		indicator.AddComponent<SpecialAbilityIndicator>();
-	}
-//---
-
-	GameObject NewPart(string partName, Transform parent)
-	{
-		GameObject part = new GameObject(partName);
-		part.AddComponent<RectTransform>();
-		part.transform.SetParent(parent, false);
-		return part;
 	}
 //---
 
 	// The world-space tooltip: children 0-5 are its lines (InvInterface writes 1-5), then the three button icons.
 	void BuildTooltip(Transform parent)
 	{
-		GameObject tooltip = NewPart("Tooltip", parent);
+		GameObject tooltip = MainGUI.NewPart("Tooltip", parent);
 		tooltip.AddComponent<Image>();
 		for (int i = 0; i < 6; i++)
 		{
-			NewPart("TooltipText" + i, tooltip.transform).AddComponent<Text>();
+			MainGUI.NewPart("TooltipText" + i, tooltip.transform).AddComponent<Text>();
 		}
-		NewPart("ItemActionImage", tooltip.transform).AddComponent<Image>();
-		NewPart("ItemActionImage2", tooltip.transform).AddComponent<Image>();
-		NewPart("ItemActionImage3", tooltip.transform).AddComponent<Image>();
+		MainGUI.NewPart("ItemActionImage", tooltip.transform).AddComponent<Image>();
+		MainGUI.NewPart("ItemActionImage2", tooltip.transform).AddComponent<Image>();
+		MainGUI.NewPart("ItemActionImage3", tooltip.transform).AddComponent<Image>();
 		tooltip.SetActive(false);
 	}
 //---
@@ -117,10 +108,10 @@ public class WorldSpaceGUI : MonoBehaviour
 
 		while (objectButtonList.Count < buttonTexts.Count)
 		{
-			GameObject buttonObject = NewPart("ObjectButton" + (objectButtonList.Count + 1), objectButtons.transform);
+			GameObject buttonObject = MainGUI.NewPart("ObjectButton" + (objectButtonList.Count + 1), objectButtons.transform);
 			buttonObject.AddComponent<Image>();
 			buttonObject.AddComponent<Button>();
-			NewPart("ObjectButtonText", buttonObject.transform).AddComponent<Text>();
+			MainGUI.NewPart("ObjectButtonText", buttonObject.transform).AddComponent<Text>();
 			objectButtonList.Add(buttonObject.AddComponent<ButtonHelper>());
 		}
 		for (int i = 0; i < objectButtonList.Count; i++)

@@ -1,8 +1,8 @@
 // Stand-in for the feedback mail script (MailScript.php on the game maker's web server, which FeedbackForm.cs calls):
 // a small HTTP server on 127.0.0.1. It answers both as a proxy (a request line with the full URL, as a client whose
 // proxy setting points here sends it) and directly. A GET of .../MailScript.php with message, subject, email, name and
-// hash, where hash is the MD5 hex of email + subject + the secret key, is a sent mail: it is kept in `mails` and
-// answered 200. A wrong hash is answered 403, missing fields 400, another path 404.
+// hash, where hash is the MD5 hex of email + subject + the secret key, is a sent mail: it is answered 200. A wrong
+// hash is answered 403, missing fields 400, another path 404.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,20 +16,11 @@ namespace MailScript
 {
 	public class MailScriptServer : IDisposable
 	{
-		public class Mail
-		{
-			public string name;
-			public string email;
-			public string subject;
-			public string message;
-		}
-
 		readonly string secretKey;
 		readonly TcpListener listener;
 		Thread thread;
 
-		// The mails sent so far, and every request's target and answer status, in order.
-		public readonly List<Mail> mails = new List<Mail>();
+		// Every request's target and answer status, in order.
 		public readonly List<string> requests = new List<string>();
 
 		public MailScriptServer(string secretKey, int port = 0)
@@ -156,13 +147,6 @@ namespace MailScript
 				body = "Invalid hash";
 				return;
 			}
-			Mail mail = new Mail();
-			mail.name = query["name"];
-			mail.email = query["email"];
-			mail.subject = query["subject"];
-			mail.message = query["message"];
-			lock (mails)
-				mails.Add(mail);
 			status = 200;
 			body = "Mail sent";
 		}

@@ -4,12 +4,10 @@ namespace Rewired
 	public class Controller
 	{
 		public readonly int id;
-		public readonly ControllerType type;
 
-		internal Controller(int id, ControllerType type)
+		internal Controller(int id)
 		{
 			this.id = id;
-			this.type = type;
 		}
 	}
 }

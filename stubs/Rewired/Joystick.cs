@@ -3,7 +3,7 @@ namespace Rewired
 {
 	public class Joystick : Controller
 	{
-		internal Joystick(int id) : base(id, ControllerType.Joystick)
+		internal Joystick(int id) : base(id)
 		{
 		}
 	}

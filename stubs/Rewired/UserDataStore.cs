@@ -1,14 +1,11 @@
 // Stand-in for Rewired's user data store: the players' saved control settings. Nothing is saved, so loading keeps the
-// settings as they are; it counts the loads.
+// settings as they are.
 namespace Rewired
 {
 	public class UserDataStore
 	{
-		public int loads { get; private set; }
-
 		public void Load()
 		{
-			loads++;
 		}
 	}
 }

@@ -16,10 +16,8 @@ namespace UnityEngine
 		float clipTime;
 		int plays;
 
-		// The state last played, its layer and normalized start time (not Unity API: for the host to read).
+		// The state last played (not Unity API: for the host to read).
 		public string playedState { get; private set; }
-		public int playedLayer { get; private set; }
-		public float playedTime { get; private set; }
 
 		public void Play(string stateName)
 		{
@@ -29,8 +27,6 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			playedState = stateName;
-			playedLayer = layer;
-			playedTime = normalizedTime;
 			plays++;
 			AnimationClip played = null;
 			if (runtimeAnimatorController != null)

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum AudioType
 	{
-		UNKNOWN = 0,
 		WAV = 20
 	}
 }

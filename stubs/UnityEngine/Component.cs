@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component: a part attached to a GameObject.
-using System;
 
 namespace UnityEngine
 {
@@ -21,22 +20,14 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public bool CompareTag(string t)
 		{
 			return go.tag == t;
 		}
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 	}

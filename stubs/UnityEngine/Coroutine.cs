@@ -67,11 +67,6 @@ namespace UnityEngine
 			return n.StartsWith("<") && end > 0 ? n.Substring(1, end - 1) : n;
 		}
 
-		internal bool Runs(IEnumerator routine)
-		{
-			return stack.Contains(routine);
-		}
-
 		internal void Stop()
 		{
 			done = true;

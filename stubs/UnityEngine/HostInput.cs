@@ -23,7 +23,6 @@ namespace UnityEngine
 
 		// Key names as Unity's Input.GetKey(string) takes them ("a", "r", "6", "space", "left shift"...), lower case.
 		public static void PressKey(string key) { Press(Key(key)); }
-		public static void ReleaseKey(string key) { Release(Key(key)); }
 
 		// A named button: an input-manager button ("Menu", "Pause"...) for Input.GetButton*, or a Rewired action
 		// ("AttackK", "InteractJ", "UISubmit"...) for the Rewired player of that index (0 = player 1). Input.GetButton*

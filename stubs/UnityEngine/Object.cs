@@ -66,28 +66,18 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Clone(original, null);
+			return (T)Clone(original);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Clone(original, null, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Clone(original, parent);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Instantiate<Object>(original, position, rotation);
+			return (T)Clone(original, position, rotation);
 		}
 
 		// An asset (a material...) is copied field by field. An object gives a copy of its tree: its components' public
 		// fields (all fields of the engine's own) are copied, references inside the tree point at the copies, and the
 		// copy wakes as a new scene object.
-		static Object Clone(Object original, Transform parent, Vector3? position = null, Quaternion? rotation = null)
+		static Object Clone(Object original, Vector3? position = null, Quaternion? rotation = null)
 		{
 			if (!(original is GameObject) && !(original is Component))
 			{
@@ -104,8 +94,6 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map);
 			}
 			copy.name = source.name + "(Clone)";
-			if (parent != null)
-				copy.transform.SetParent(parent, false);
 			if (position != null)
 			{
 				copy.transform.position = position.Value;

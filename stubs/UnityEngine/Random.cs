@@ -1,14 +1,9 @@
-// Stand-in for UnityEngine.Random: the engine's random numbers; the host may seed them.
+// Stand-in for UnityEngine.Random: the engine's random numbers.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static System.Random rnd = new System.Random();
-
-		public static void InitState(int seed)
-		{
-			rnd = new System.Random(seed);
-		}
 
 		// Integer range: min inclusive, max exclusive (min when max <= min).
 		public static int Range(int min, int max)
@@ -21,7 +16,5 @@ namespace UnityEngine
 		{
 			return min + (float)rnd.NextDouble() * (max - min);
 		}
-
-		public static float value { get { return (float)rnd.NextDouble(); } }
 	}
 }

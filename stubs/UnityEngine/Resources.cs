@@ -14,11 +14,6 @@ namespace UnityEngine
 			return (T)Load(path, typeof(T));
 		}
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(GameObject));
-		}
-
 		public static Object Load(string path, Type type)
 		{
 			string key = type.FullName + ":" + path;

@@ -1,8 +1,7 @@
-// Stand-in for UnityEngine.SpriteRenderer: a Renderer that holds the sprite it would draw.
+// Stand-in for UnityEngine.SpriteRenderer: the Renderer of a sprite.
 namespace UnityEngine
 {
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 	}
 }

@@ -4,13 +4,8 @@ namespace UnityEngine
 	public enum TextAnchor
 	{
 		UpperLeft,
-		UpperCenter,
 		UpperRight,
-		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
 		LowerLeft,
-		LowerCenter,
 		LowerRight
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine
 			set { SetParent(value); }
 		}
 
-		public Transform root { get { return parentTr == null ? this : parentTr.root; } }
-
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index)

@@ -4,8 +4,6 @@ namespace XInputDotNetPure
 	public enum PlayerIndex
 	{
 		One,
-		Two,
-		Three,
-		Four
+		Two
 	}
 }

@@ -4,7 +4,5 @@ namespace UnityEngine.Rendering
 {
 	public enum ShadowCastingMode
 	{
-		Off,
-		On
 	}
 }
