@@ -265,16 +265,21 @@ public class ItemTests
 	public void WallBypasserJumpsForwardOnlyOntoFreeFloor()
 	{
 		InvItem bypasser = Give("WallBypasser", 2);
-		player.tr.position = new Vector3(1.6f, 5.12f, 0f);
+		// Walked west to the border wall
+		HostInput.PressButton("MoveLeftK");
+		EngineLoop.Run(60);
+		HostInput.ReleaseButton("MoveLeftK");
+		EngineLoop.Frame();
+		Vector3 atWall = player.tr.position;
 		player.tr.eulerAngles = new Vector3(0f, 0f, 180f);
 
 		bypasser.UseItem();
-		Assert.Equal(new Vector3(1.6f, 5.12f, 0f), player.tr.position);
+		Assert.Equal(atWall, player.tr.position);
 		Assert.Equal(2, bypasser.invItemCount);
 
 		player.tr.eulerAngles = Vector3.zero;
 		bypasser.UseItem();
-		Assert.Equal(2.88f, player.tr.position.x, 2);
+		Assert.Equal(atWall.x + 1.28f, player.tr.position.x, 2);
 		Assert.Equal(1, bypasser.invItemCount);
 	}
 

@@ -168,8 +168,16 @@ public class PlayerControlTests
 		Assert.False(gc.playerAgent.dead);
 	}
 
+	static void Walk(string button, int frames)
+	{
+		HostInput.PressButton(button);
+		EngineLoop.Run(frames);
+		HostInput.ReleaseButton(button);
+		EngineLoop.Frame();
+	}
+
 	[Fact]
-	public void TheInteractKeyUsesTheObjectInReach()
+	public void ThePlayerWalksWithTheMoveKeysIntoAnObjectsReachAndUsesIt()
 	{
 		GameController gc = Boot.Game();
 		Agent player = gc.playerAgent;
@@ -178,10 +186,52 @@ public class PlayerControlTests
 		Tap("InteractK");
 		Assert.Null(computer.interactingAgent);
 
-		player.Teleport(computer.tr.position + new Vector3(0f, -0.64f, 0f));
+		// Right to below the computer, then up until the computer itself stops the walk
+		Walk("MoveRightK", 45);
+		Walk("MoveUpK", 240);
+		Assert.Equal(computer.tr.position.x, player.tr.position.x, 1);
+		Assert.InRange(computer.tr.position.y - player.tr.position.y, 0.1f, 0.8f);
 		Tap("InteractK");
 		Assert.Same(player, computer.interactingAgent);
 		Assert.True(player.worldSpaceGUI.openedObjectButtons);
+	}
+
+	[Fact]
+	public void AWallStopsTheWalkAndADeadPlayerWalksNoMore()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		// The border wall's tiles begin at x 9.6; the body is 0.16 round
+		Walk("MoveRightK", 240);
+		Assert.InRange(player.tr.position.x, 9.38f, 9.44f);
+		Assert.Equal(2.88f, player.tr.position.y, 2);
+
+		player.Suicide();
+		EngineLoop.Frame();
+		Vector3 deadAt = player.tr.position;
+		Walk("MoveLeftK", 30);
+		Assert.Equal(deadAt, player.tr.position);
+	}
+
+	[Fact]
+	public void APadPlayerWalksWithTheLeftStickAtItsSpeed()
+	{
+		GameController gc = BootWithGamepad();
+		Agent player = gc.playerAgent;
+		float startY = player.tr.position.y;
+		HostInput.SetAxis("MoveUpJ", 0.5f);
+		EngineLoop.Run(60);
+		HostInput.SetAxis("MoveUpJ", 0f);
+		EngineLoop.Run(5);
+		float halfStick = player.tr.position.y - startY;
+		Assert.InRange(halfStick, 1f, 1.5f);
+
+		// A Fast player walks farther on the same push
+		player.statusEffects.AddStatusEffect("Fast");
+		startY = player.tr.position.y;
+		HostInput.SetAxis("MoveUpJ", 0.5f);
+		EngineLoop.Run(60);
+		Assert.True(player.tr.position.y - startY > halfStick * 1.2f);
 	}
 
 	[Fact]

@@ -15,6 +15,11 @@ public class Movement : MonoBehaviour
 	public float drag = 8f;
 	public const float forceToSpeed = 0.02f;
 
+	// How fast an agent walks (units a second), and what a point of its speed stat adds
+	public float walkSpeed = 2.56f;
+	public const float speedPerPoint = 0.32f;
+	private bool walking;
+
 	void Awake()
 	{
 		gc = GameController.gameController;
@@ -28,12 +33,34 @@ public class Movement : MonoBehaviour
 	{
 		if (rb == null)
 			rb = GetComponent<Rigidbody2D>();
-		if (rb != null && rb.velocity != Vector2.zero)
+		if (rb == null)
+			return;
+		// A player walks at its speed, unless a knock moves it faster; letting go stops it
+		float speed = agent != null ? Mathf.Max(walkSpeed + agent.speedStatMod * speedPerPoint, speedPerPoint) : 0f;
+		Vector2 walk = agent != null && agent.isPlayer > 0 ? PlayerWalkDirection() * speed : Vector2.zero;
+		if ((walk != Vector2.zero || walking) && rb.velocity.magnitude <= speed)
+			rb.velocity = walk;
+		else if (rb.velocity != Vector2.zero)
 		{
 			rb.velocity = rb.velocity * Mathf.Clamp01(1f - drag * Time.deltaTime);
 			if (rb.velocity.magnitude < 0.01f)
 				rb.velocity = Vector2.zero;
 		}
+		walking = walk != Vector2.zero;
+	}
+//---
+
+	// The player's move actions (keys, or the left stick), read where PlayerControl reads its other gameplay buttons.
+	private Vector2 PlayerWalkDirection()
+	{
+		PlayerControl pc = gc.playerControl;
+		int i = agent.isPlayer - 1;
+		if (pc == null || pc.leftStr == null || agent.dead || agent.stopTime || gc.mainTimeScale == 0f || gc.finishedLevel || pc.cantPressButtons
+			|| pc.cantPressGameplayButtonsP[i] != 0 || agent.mainGUI.noGameplayControl || agent.mainGUI.noInterfaceControl)
+			return Vector2.zero;
+		Rewired.Player input = pc.rewiredPlayer[i];
+		Vector2 dir = new Vector2(input.GetAxis(pc.rightStr[i]) - input.GetAxis(pc.leftStr[i]), input.GetAxis(pc.upStr[i]) - input.GetAxis(pc.downStr[i]));
+		return dir.magnitude > 1f ? dir.normalized : dir;
 	}
 //---
 

@@ -669,10 +669,10 @@ public class PlayerControl : MonoBehaviour
 				text = "J";
 			}
 
-			leftStr[i] = "Left" + text;
-			rightStr[i] = "Right" + text;
-			downStr[i] = "Down" + text;
-			upStr[i] = "Up" + text;
+			leftStr[i] = "MoveLeft" + text;
+			rightStr[i] = "MoveRight" + text;
+			downStr[i] = "MoveDown" + text;
+			upStr[i] = "MoveUp" + text;
 			aimLeftStr[i] = "AimLeft" + text;
 			aimRightStr[i] = "AimRight" + text;
 			aimDownStr[i] = "AimDown" + text;

@@ -38,9 +38,11 @@ namespace Rewired
 			return HostInput.AnyDown(HostInput.Button("", id));
 		}
 
+		// An action's axis value; an action held as a button (a key) gives its full value, as Rewired does.
 		public float GetAxis(string actionName)
 		{
-			return HostInput.Axis(actionName, id == SystemId ? 0 : id);
+			float value = HostInput.Axis(actionName, id == SystemId ? 0 : id);
+			return value == 0f && GetButton(actionName) ? 1f : value;
 		}
 	}
 }
