@@ -19,6 +19,30 @@ public static class Boot
 		return GameController.gameController;
 	}
 
+	// The mouse moves onto a UI part (canvas units are screen pixels) and the frame sees it there.
+	public static void Point(Component part)
+	{
+		HostInput.mousePosition = part.transform.position;
+		EngineLoop.Frame();
+	}
+
+	// The mouse moves off the GUI, to the top left of the screen.
+	public static void PointAway()
+	{
+		HostInput.mousePosition = new Vector3(40f, Screen.height - 40f, 0f);
+		EngineLoop.Frame();
+	}
+
+	// A left click on a UI part: pressed and released over it.
+	public static void Click(Component part)
+	{
+		Point(part);
+		HostInput.PressMouseButton(0);
+		EngineLoop.Frame();
+		HostInput.ReleaseMouseButton(0);
+		EngineLoop.Frame();
+	}
+
 	public static string TempFolder()
 	{
 		string path = Path.Combine(Path.GetTempPath(), "sor-test-" + Path.GetRandomFileName());

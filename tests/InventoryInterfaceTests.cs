@@ -47,25 +47,24 @@ public class InventoryInterfaceTests
 		player.health = 50f;
 		OpenInventory(player);
 
-		inv.Slots[0].EnterSlot();
+		Boot.Point(inv.Slots[0]);
 		Assert.True(inv.tooltip.activeSelf);
 		Assert.Equal("Pistol", inv.tooltipText0[0].text);
 		Assert.Contains("Ammo:</color> 12/30", inv.tooltipText1[0].text);
 		Assert.Equal("TooltipEquipKey", inv.tooltipText2[0].text);
 		Assert.Equal(inv.dropItem, inv.tooltipText4[0].text);
-		inv.Slots[0].ExitSlot();
+		Boot.PointAway();
 		Assert.False(inv.tooltip.activeSelf);
 
-		inv.Slots[1].EnterSlot();
+		Boot.Point(inv.Slots[1]);
 		Assert.Contains("+15 Health", inv.tooltipText1[0].text);
 		Assert.Equal("TooltipUseKey", inv.tooltipText2[0].text);
-		inv.Slots[1].ExitSlot();
 
-		inv.Slots[2].EnterSlot();
+		Boot.Point(inv.Slots[2]);
 		Assert.Equal("Syringe (????)", inv.tooltipText0[0].text);
-		inv.Slots[2].ExitSlot();
+		Boot.PointAway();
 		gc.syringesIdentified.Add(player.inventory.InvItemList[2].contents[0]);
-		inv.Slots[2].EnterSlot();
+		Boot.Point(inv.Slots[2]);
 		Assert.Equal("Syringe (" + gc.nameDB.GetName(player.inventory.InvItemList[2].contents[0], "StatusEffect") + ")", inv.tooltipText0[0].text);
 		Assert.Empty(EngineLoop.errors);
 	}
@@ -84,26 +83,24 @@ public class InventoryInterfaceTests
 		EngineLoop.Frame();
 		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
 		string chestItem = chestSlot.item.invItemRealName;
-		chestSlot.EnterSlot();
+		Boot.Point(chestSlot);
 		Assert.Equal(chestItem, inv.tooltipText0[0].text);
 		Assert.Equal("TooltipTakeKey", inv.tooltipText2[0].text);
 		Assert.Equal(string.Empty, inv.tooltipText4[0].text);
-		chestSlot.ExitSlot();
+		Boot.PointAway();
 		player.worldSpaceGUI.HideEverything();
 
 		ObjectReal dispenser = Level(gc, "AmmoDispenser");
 		dispenser.Interact(player);
 		EngineLoop.Frame();
-		player.worldSpaceGUI.PressedButton(1);
-		EngineLoop.Frame();
+		Boot.Click(player.worldSpaceGUI.objectButtonList[0]);
 		InvSlot pistolSlot = inv.Slots[inv.firstUseOnSlot];
 		InvSlot bananaSlot = inv.Slots[inv.firstUseOnSlot + 1];
 		Assert.Same(pistolSlot.invBoxCanUse, pistolSlot.myImage.sprite);
 		Assert.Same(bananaSlot.invBox, bananaSlot.myImage.sprite);
-		pistolSlot.EnterSlot();
+		Boot.Point(pistolSlot);
 		Assert.Equal(inv.clickTo + " RefillGun", inv.tooltipText2[0].text);
-		pistolSlot.ExitSlot();
-		bananaSlot.EnterSlot();
+		Boot.Point(bananaSlot);
 		Assert.Equal(string.Empty, inv.tooltipText2[0].text);
 		Assert.Empty(EngineLoop.errors);
 	}
@@ -159,17 +156,13 @@ public class InventoryInterfaceTests
 		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
 		InvItem chestItem = chestSlot.item;
 
-		inv.Slots[0].DragSlot();
+		Drag(inv.Slots[0], chestSlot.transform.position);
 		Assert.Same(banana, inv.draggedInvItem);
 		Assert.True(inv.draggedItem.activeSelf);
 		Assert.Equal(0.2f, gc.mainTimeScale);
-
-		chestSlot.PressedSlot();
-		Assert.Same(banana, inv.draggedInvItem);
 		Assert.Same(chestItem, inv.chestDatabase.InvItemList[0]);
 
-		Grid(inv, "Toolbar")[0].PressedSlot();
-		EngineLoop.Frame();
+		Boot.Click(Grid(inv, "Toolbar")[0]);
 		Assert.Null(inv.draggedInvItem);
 		Assert.False(inv.draggedItem.activeSelf);
 		Assert.Same(banana, player.inventory.InvItemList[20]);
@@ -188,10 +181,10 @@ public class InventoryInterfaceTests
 		InvItem tornVest = player.inventory.AddItem("BulletproofVest", 30);
 		OpenInventory(player);
 
-		inv.Slots[1].DragSlot();
+		Drag(inv.Slots[1], offTheBoxes);
+		Assert.Same(tornVest, inv.draggedInvItem);
 		HostInput.PressMouseButton(0);
 		EngineLoop.Frame();
-		inv.invBackground.GetComponent<Button>().onClick.Invoke();
 		HostInput.ReleaseMouseButton(0);
 		EngineLoop.Frame();
 
@@ -212,12 +205,12 @@ public class InventoryInterfaceTests
 		InvItem hat = player.inventory.AddItem("HardHat", 100);
 		OpenInventory(player);
 
-		inv.Slots[0].DragSlot();
+		Drag(inv.Slots[0], offTheBoxes);
 		RightClick();
 		Assert.Same(hat, player.inventory.InvItemList[0]);
 		Assert.Null(inv.draggedInvItem);
 
-		inv.Slots[0].DragSlot();
+		Drag(inv.Slots[0], offTheBoxes);
 		while (player.inventory.hasEmptySlot())
 			player.inventory.AddItem("BulletproofVest", 100);
 		RightClick();
@@ -239,8 +232,7 @@ public class InventoryInterfaceTests
 		player.inventory.AddItem("HackingTool", 1);
 		OpenInventory(player);
 
-		inv.Slots[0].PressedSlot();
-		EngineLoop.Frame();
+		Boot.Click(inv.Slots[0]);
 
 		Assert.True(player.mainGUI.showingTarget);
 		Assert.Equal("HackingTool", player.mainGUI.targetItem.invItemName);
@@ -275,8 +267,7 @@ public class InventoryInterfaceTests
 		EngineLoop.Frame();
 		HostInput.ReleaseButton("InteractK");
 		WorldSpaceGUI gui = player.worldSpaceGUI;
-		gui.objectButtonList[gui.buttonTexts.IndexOf("GoHere")].button.onClick.Invoke();
-		EngineLoop.Frame();
+		Boot.Click(gui.objectButtonList[gui.buttonTexts.IndexOf("GoHere")]);
 		Assert.Same(follower, player.mainGUI.targetObject);
 		Assert.False(gui.openedObjectButtons);
 		Assert.Equal("GoHere", inv.cursorTextString3.text);
@@ -380,8 +371,8 @@ public class InventoryInterfaceTests
 		Assert.Equal("Banana", inv.draggedInvItem.invItemName);
 		Assert.Equal(1, inv.draggedInvItem.invItemCount);
 		Assert.Equal(2, banana.invItemCount);
-		inv.Slots[1].SelectSlot();
-		inv.Slots[1].PressedSlot();
+		PadTo(inv, 1);
+		Tap("UISubmit");
 
 		ChooseItemButton(inv, 1, 2);
 		Assert.False(player.inventory.InvItemList.Contains(banana));
@@ -405,21 +396,20 @@ public class InventoryInterfaceTests
 		Assert.Equal("TakeAll <color=yellow>(E)</color>", takeAll.text);
 		Assert.False(player.worldSpaceGUI.takeAllClose);
 
-		player.worldSpaceGUI.takeAllButton.GetComponent<Button>().onClick.Invoke();
-		EngineLoop.Frame();
+		Boot.Click(player.worldSpaceGUI.takeAllButton.transform);
 		Assert.Equal("Close <color=yellow>(E)</color>", takeAll.text);
 		Assert.True(player.worldSpaceGUI.takeAllClose);
 
 		InvSlot chestSlot = inv.Slots[inv.firstChestSlot];
-		chestSlot.EnterSlot();
+		Boot.Point(chestSlot);
 		EngineLoop.Frame();
 		Assert.True(inv.selectionBoxWorldSpace.activeSelf);
 		Assert.Equal(chestSlot.tr.position, inv.selectionBoxWorldSpaceTr.position);
-		chestSlot.ExitSlot();
+		Boot.PointAway();
 		EngineLoop.Frame();
 		Assert.False(inv.selectionBoxWorldSpace.activeSelf);
 
-		player.worldSpaceGUI.takeAllButton.GetComponent<Button>().onClick.Invoke();
+		Boot.Click(player.worldSpaceGUI.takeAllButton.transform);
 		Assert.False(player.worldSpaceGUI.openedChest);
 		Assert.Empty(EngineLoop.errors);
 	}
@@ -450,6 +440,20 @@ public class InventoryInterfaceTests
 		EngineLoop.Frame();
 	}
 
+	static readonly Vector3 offTheBoxes = new Vector3(100f, 900f, 0f);
+
+	// The mouse presses on a box, moves to the point and lets go there.
+	static void Drag(InvSlot from, Vector3 to)
+	{
+		Boot.Point(from);
+		HostInput.PressMouseButton(0);
+		EngineLoop.Frame();
+		HostInput.mousePosition = to;
+		EngineLoop.Frame();
+		HostInput.ReleaseMouseButton(0);
+		EngineLoop.Frame();
+	}
+
 	// The game takes one right click in a tenth of a second.
 	static void RightClick()
 	{
@@ -477,24 +481,51 @@ public class InventoryInterfaceTests
 		return follower;
 	}
 
+	static void Tap(string button)
+	{
+		HostInput.PressButton(button);
+		EngineLoop.Frame();
+		HostInput.ReleaseButton(button);
+		EngineLoop.Frame();
+	}
+
+	// The pad's stick pushed once that way (N, S, E, W).
+	static void Push(string dir)
+	{
+		string axis = dir == "N" || dir == "S" ? "UIVertical2" : "UIHorizontal2";
+		HostInput.SetAxis(axis, dir == "N" || dir == "E" ? 1f : -1f);
+		EngineLoop.Run(2);
+		HostInput.SetAxis(axis, 0f);
+		EngineLoop.Run(2);
+	}
+
+	// The stick moves the selection along the inventory's first row to the box.
+	static void PadTo(InvInterface inv, int slot)
+	{
+		for (int i = 0; i < 10 && inv.mainGUI.curSelected != inv.Slots[slot].selectable; i++)
+			Push(inv.Slots[slot].transform.position.x > inv.mainGUI.curSelected.transform.position.x ? "E" : "W");
+		Assert.Same(inv.Slots[slot].selectable, inv.mainGUI.curSelected);
+	}
+
 	static string[] ItemButtonTexts(InvInterface inv, int slot)
 	{
-		inv.Slots[slot].SelectSlot();
-		inv.Slots[slot].PressedSlot();
+		PadTo(inv, slot);
+		Tap("UISubmit");
 		string[] texts = Enumerable.Range(1, 4).Select(i => inv.itemButtons.transform.GetChild(i).GetComponentInChildren<Text>().text).ToArray();
-		inv.HideItemButtons();
-		EngineLoop.Frame();
+		Tap("CancelJ");
+		Assert.False(inv.mainGUI.openedItemButtons);
 		return texts;
 	}
 
-	// The pad's A on a slot opens its item menu; A on button n presses it.
+	// The pad's A on a box opens its item menu; the stick goes down to button n and A presses it.
 	static void ChooseItemButton(InvInterface inv, int slot, int button)
 	{
-		inv.Slots[slot].SelectSlot();
-		inv.Slots[slot].PressedSlot();
+		PadTo(inv, slot);
+		Tap("UISubmit");
 		Assert.True(inv.mainGUI.openedItemButtons);
-		inv.itemButtons.transform.GetChild(button).GetComponent<Button>().onClick.Invoke();
-		EngineLoop.Frame();
+		for (int i = 1; i < button; i++)
+			Push("S");
+		Tap("UISubmit");
 		EngineLoop.Frame();
 	}
 }

@@ -87,7 +87,7 @@ public class MenuAndHudTests
 		ButtonHelper lunge = Row(menu, "LongLunge");
 		ButtonHelper thrower = Row(menu, "KillerThrower");
 		Assert.False(thrower.button.interactable);
-		thrower.EnteredButton();
+		Boot.Point(thrower);
 		Assert.Equal("?????", menu.detailsTitle.text);
 		Assert.Contains(gc.nameDB.GetName("LongLunge", "StatusEffect"), menu.detailsText.text);
 
@@ -143,12 +143,12 @@ public class MenuAndHudTests
 		Agent player = gc.playerAgent;
 		ScrollingMenu menu = Open(player, "Items");
 
-		Row(menu, "RocketLauncher").EnteredButton();
+		Boot.Point(Row(menu, "RocketLauncher"));
 		Assert.Equal(gc.nameDB.GetName("RocketLauncher", "Item"), menu.detailsTitle.text);
 		Assert.Equal(gc.nameDB.GetName("RocketLauncher", "Description"), menu.detailsText.text);
 		Assert.True(menu.detailsImage.gameObject.activeSelf);
 
-		Row(menu, "GuidedMissileLauncher").EnteredButton();
+		Boot.Point(Row(menu, "GuidedMissileLauncher"));
 		Assert.Equal("?????", menu.detailsTitle.text);
 		Assert.Contains(gc.nameDB.GetName("RocketLauncher", "Item"), menu.detailsText.text);
 		Assert.False(menu.detailsImage.gameObject.activeSelf);
@@ -219,7 +219,7 @@ public class MenuAndHudTests
 		Agent player = gc.playerAgent;
 		gc.sessionDataBig.twitchOn = true;
 		gc.sessionDataBig.twitchLevelFeelings = true;
-		gc.twitchFunctions.twitchCountdownLimit = 0;
+		gc.twitchFunctions.twitchCountdownLimit = 1;
 		ScrollingMenu menu = Open(player, "LevelFeelings");
 		Assert.Equal(3, menu.buttons.Count);
 
@@ -232,7 +232,8 @@ public class MenuAndHudTests
 		Assert.EndsWith("(1)</color>", menu.buttons[2].myText.text);
 		Assert.Equal(string.Empty, gc.sessionData.nextLevelFeeling);
 
-		Frames(1);
+		// A second of the game's time, slowed by the open menu
+		Frames(300);
 		Assert.Equal(menu.buttons[1].scrollingButtonLevelFeeling, gc.sessionData.nextLevelFeeling);
 		Assert.Equal(gc.nameDB.GetName("Winner", "Interface") + "\n<color=yellow>" + gc.nameDB.GetName("LevelFeeling" + gc.sessionData.nextLevelFeeling + "_Name", "Interface") + "</color> ", gc.twitchFunctions.twitchVoteText.text);
 	}
@@ -296,6 +297,39 @@ public class MenuAndHudTests
 	}
 
 	[Fact]
+	public void APadPlayerPicksTheLevelUpTraitWithTheStickAndAAndPagesALongMenu()
+	{
+		string data = Boot.TempFolder();
+		Boot.Game(data).sessionDataBig.player1Controller = "Gamepad";
+		GameController.gameController.saveLoad.SaveSettings();
+		GameController gc = Boot.Game(data);
+		Agent player = gc.playerAgent;
+		KillNear(player);
+		EndLevel(player);
+
+		Tap("UISubmit");
+		ScrollingMenu menu = player.mainGUI.scrollingMenuScript;
+		Assert.Equal("Traits", menu.menuType);
+		Assert.Same(menu.buttons[0], menu.curSelectedButton);
+		HostInput.SetAxis("UIVertical2", -1f);
+		Frames(3);
+		HostInput.SetAxis("UIVertical2", 0f);
+		Frames(3);
+		Assert.Same(menu.buttons[1], menu.curSelectedButton);
+		Assert.Equal(menu.buttons[1].scrollingButtonUnlock.unlockRealName, menu.detailsTitle.text);
+		string trait = menu.buttons[1].scrollingButtonType;
+		Tap("UISubmit");
+		Assert.True(player.statusEffects.hasTrait(trait));
+
+		menu = Open(player, "Items");
+		Frames(2);
+		Tap("UIPageDown");
+		Tap("UIPageDown");
+		Assert.Equal(20, menu.curSelectedButtonNum);
+		Assert.Same(menu.buttons[20].button, player.mainGUI.curSelected);
+	}
+
+	[Fact]
 	public void WithNoLevelGainedContinueGoesStraightToTheNextLevel()
 	{
 		GameController gc = Boot.Game();
@@ -337,9 +371,8 @@ public class MenuAndHudTests
 	public void TheFeedbackFormRefusesAnEmptyMessageSendsToTheMailScriptAndReportsAnUnreachableOne()
 	{
 		GameController gc = Boot.Game();
-		gc.mainGUI.ShowMainMenu();
+		Tap("Menu");
 		FeedbackForm form = gc.mainGUI.menuGUI.GetComponentInChildren<FeedbackForm>();
-		form.JustOpened();
 		Text status = form.transform.Find("FeedbackStatus").GetComponent<Text>();
 		IWebProxy proxy = HttpClient.DefaultProxy;
 		using (MailScript.MailScriptServer server = new MailScript.MailScriptServer("YOUR_SECRET_KEY"))
@@ -354,7 +387,13 @@ public class MenuAndHudTests
 				Send(form, "The doors stick.");
 				Assert.Equal("Successfully sent", status.text);
 				Assert.Equal(string.Empty, form.feedbackText.text);
+				Assert.False(form.sendButton.interactable);
 
+				// Closed, and opened again with the menu
+				Boot.Click(form.closeButton);
+				Assert.False(gc.menuGUI.onMenu);
+				Tap("Menu");
+				Assert.Equal(string.Empty, status.text);
 				HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ClosedPort() + "/");
 				Send(form, "Again.");
 				Assert.Equal("An error has occurred", status.text);
@@ -452,7 +491,7 @@ public class MenuAndHudTests
 
 	static void Click(ButtonHelper row)
 	{
-		row.button.onClick.Invoke();
+		Boot.Click(row);
 	}
 
 	static ScrollingMenu Open(Agent player, string menuType)
@@ -502,7 +541,7 @@ public class MenuAndHudTests
 	static void Send(FeedbackForm form, string message)
 	{
 		form.feedbackText.text = message;
-		form.sendButton.onClick.Invoke();
+		Boot.Click(form.sendButton);
 		for (int i = 0; i < 500 && form.isRunning; i++)
 		{
 			Thread.Sleep(10);

@@ -103,7 +103,7 @@ public class PlayerControlTests
 		InvItem banana = inv.AddItem("Banana", 1);
 		Tap("InventoryK");
 		InvSlot slot = gc.mainGUI.invInterface.Slots.First(s => s.slotNumber == banana.slotNum && s.database == inv);
-		slot.overSlot = true;
+		Boot.Point(slot);
 
 		HostInput.PressButton("ModifierK");
 		Tap("Item4K");
@@ -287,7 +287,6 @@ public class PlayerControlTests
 		gc.mainGUI.HideMainMenu();
 		HostInput.ReleaseButton("MenuUpJ");
 
-		pc.StartCoroutine(pc.analogNEWSUpdate(0));
 		HostInput.SetAxis("UIHorizontal2", -1f);
 		int steps = 0;
 		for (int i = 0; i < 30; i++)

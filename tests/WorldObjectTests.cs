@@ -46,7 +46,7 @@ public class WorldObjectTests
 		Assert.True(gui.openedObjectButtons, "no menu open for " + buttonText);
 		int i = gui.buttonTexts.IndexOf(buttonText);
 		Assert.True(i >= 0, buttonText + " not in " + string.Join(",", gui.buttonTexts));
-		gui.objectButtonList[i].button.onClick.Invoke();
+		Boot.Click(gui.objectButtonList[i].button);
 	}
 
 	static List<string> Menu(Agent player)
@@ -59,7 +59,7 @@ public class WorldObjectTests
 	{
 		Assert.True(player.worldSpaceGUI.openedUseOn);
 		InvSlot slot = player.mainGUI.invInterface.Slots.First(s => s.slotType == "UseOn" && s.item == item);
-		slot.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Boot.Click(slot);
 	}
 
 	// Hacks the object with a laptop from the player's inventory and waits for the hack to finish.
@@ -291,7 +291,7 @@ public class WorldObjectTests
 		player.inventory.AddItem("AugmentationCanister", 1);
 		booth.Interact(player);
 		string trait = Menu(player)[0];
-		player.worldSpaceGUI.objectButtonList[0].EnteredButton();
+		Boot.Point(player.worldSpaceGUI.objectButtonList[0]);
 		InvInterface inv = player.mainGUI.invInterface;
 		Assert.Equal(gc.nameDB.GetName(trait, "StatusEffect"), inv.tooltipText0[0].text);
 		Assert.Equal(gc.nameDB.GetName(trait, "Description"), inv.tooltipText1[0].text);
@@ -388,10 +388,10 @@ public class WorldObjectTests
 		ButtonHelper first = menu.buttons.First(b => b.gameObject.activeSelf && b.scrollingButtonType != null && b.scrollingButtonType != string.Empty);
 		string challenge = first.scrollingButtonType;
 
-		first.button.onClick.Invoke();
+		Boot.Click(first);
 		Assert.Contains(challenge, gc.challenges);
 		Assert.Contains(challenge, gc.sessionDataBig.challenges);
-		first.button.onClick.Invoke();
+		Boot.Click(first);
 		Assert.DoesNotContain(challenge, gc.challenges);
 		Assert.Empty(EngineLoop.errors);
 	}
@@ -410,7 +410,7 @@ public class WorldObjectTests
 		Assert.Contains(contents, i => i.invItemName == "Money");
 		Assert.Equal(2, contents.Count);
 		Assert.Equal(1, gc.stats.treasuresFound[1]);
-		player.worldSpaceGUI.takeAllButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Boot.Click(player.worldSpaceGUI.takeAllButton.transform);
 		Assert.All(contents, i => Assert.True(player.inventory.HasItem(i.invItemName)));
 		chest.StopInteraction();
 		chest.Interact(player);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // A button of a menu: a row of the scrolling menu (ScrollingMenu fills the scrolling* fields), or one of the object
@@ -34,6 +35,8 @@ public class ButtonHelper : MonoBehaviour
 		solidObjectButtonSelected = Resources.Load<Sprite>("SolidObjectButtonSelected");
 		button.onClick = new Button.ButtonClickedEvent();
 		button.onClick.AddListener(PressedButton);
+		MainGUI.AddEvent(gameObject, EventTriggerType.PointerEnter, EnteredButton);
+		MainGUI.AddEvent(gameObject, EventTriggerType.Select, EnteredButton);
 	}
 //---
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // One box of a slot grid that InvInterface builds (the "InvSlot" prefab: a Button with the box Image, and the children
@@ -49,6 +50,27 @@ public class InvSlot : MonoBehaviour
 		Button button = GetComponent<Button>();
 		button.onClick = new Button.ButtonClickedEvent();
 		button.onClick.AddListener(PressedSlot);
+		MainGUI.AddEvent(gameObject, EventTriggerType.PointerEnter, EnterSlot);
+		MainGUI.AddEvent(gameObject, EventTriggerType.PointerExit, ExitSlot);
+		MainGUI.AddEvent(gameObject, EventTriggerType.Select, SelectSlot);
+		MainGUI.AddEvent(gameObject, EventTriggerType.BeginDrag, DragSlot);
+		MainGUI.AddEvent(gameObject, EventTriggerType.Drop, () =>
+		{
+			if (invInterface != null && invInterface.draggedInvItem != null)
+			{
+				PressedSlot();
+			}
+		});
+	}
+//---
+
+	// While the pointer (or the pad's focus) is on the box, the selection box stands on it.
+	void Update()
+	{
+		if (overSlot && invInterface != null)
+		{
+			invInterface.OnSelectionBox(slotType, tr.position);
+		}
 	}
 //---
 

@@ -432,6 +432,7 @@ public class LoadLevel : MonoBehaviour
 		GameObject worldSpaceObject = new GameObject("WorldSpaceGUI");
 		playerObjects.Add(worldSpaceObject);
 		worldSpaceObject.SetActive(false);
+		worldSpaceObject.AddComponent<Canvas>();
 		WorldSpaceGUI myWorldSpaceGUI = worldSpaceObject.AddComponent<WorldSpaceGUI>();
 		myWorldSpaceGUI.agent = agent;
 		agent.worldSpaceGUI = myWorldSpaceGUI;
@@ -442,6 +443,7 @@ public class LoadLevel : MonoBehaviour
 		GameObject mainGUIObject = new GameObject("MainGUI");
 		playerObjects.Add(mainGUIObject);
 		mainGUIObject.SetActive(false);
+		mainGUIObject.AddComponent<Canvas>();
 		MainGUI myMainGUI = mainGUIObject.AddComponent<MainGUI>();
 		myMainGUI.agent = agent;
 		agent.mainGUI = myMainGUI;

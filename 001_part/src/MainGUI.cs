@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // A player's screen GUI: the inventory (InvInterface) and its toolbar, the HUD (equipped items, status effects), the quest
@@ -60,6 +62,7 @@ public class MainGUI : MonoBehaviour
 	public bool noGameplayControl;
 
 	private bool setUpForAgent;
+	private Selectable selectedBefore;
 
 	void Awake()
 	{
@@ -145,6 +148,21 @@ public class MainGUI : MonoBehaviour
 	}
 //---
 
+	// What the scene's prefabs give a UI part: a handler for one of the event system's events.
+	public static void AddEvent(GameObject part, EventTriggerType eventType, UnityAction handler)
+	{
+		EventTrigger trigger = part.GetComponent<EventTrigger>();
+		if (trigger == null)
+		{
+			trigger = part.AddComponent<EventTrigger>();
+		}
+		EventTrigger.Entry entry = new EventTrigger.Entry();
+		entry.eventID = eventType;
+		entry.callback.AddListener(data => handler());
+		trigger.triggers.Add(entry);
+	}
+//---
+
 	Text NewText(string partName, Transform parent)
 	{
 		return NewPart(partName, parent).AddComponent<Text>();
@@ -203,9 +221,13 @@ public class MainGUI : MonoBehaviour
 			cursorTexts[i].SetActive(false);
 		}
 
-		// Behind the boxes while an item is dragged: a click there drops the item
+		// Behind the boxes, the whole screen, while an item is dragged: a click there drops the item
 		GameObject invBackground = NewImage("InvBackground", invObject.transform).gameObject;
-		invBackground.AddComponent<Button>().onClick.AddListener(() => invInterface.ThrowDraggedItem());
+		invBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+		Canvas behind = invBackground.AddComponent<Canvas>();
+		behind.overrideSorting = true;
+		behind.sortingOrder = -1;
+		AddEvent(invBackground, EventTriggerType.PointerDown, () => invInterface.ThrowDraggedItem());
 		invBackground.SetActive(false);
 
 		GameObject itemButtons = NewPart("ItemButtons", invObject.transform);
@@ -213,6 +235,8 @@ public class MainGUI : MonoBehaviour
 		for (int i = 1; i <= 4; i++)
 		{
 			GameObject itemButton = NewPart("ItemButton" + i, itemButtons.transform);
+			itemButton.transform.localPosition = new Vector3(0f, -46f * (i - 1), 0f);
+			itemButton.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
 			itemButton.AddComponent<Image>();
 			Button button = itemButton.AddComponent<Button>();
 			int buttonNum = i;
@@ -265,6 +289,7 @@ public class MainGUI : MonoBehaviour
 		if (prefab.transform.FindChild("InvItemIcon") == null)
 		{
 			prefab.AddComponent<Image>();
+			prefab.GetComponent<RectTransform>().sizeDelta = new Vector2(72f, 72f);
 			prefab.AddComponent<Button>();
 			NewImage("InvItemIcon", prefab.transform);
 			NewText("InvItemCount", prefab.transform);
@@ -278,7 +303,9 @@ public class MainGUI : MonoBehaviour
 	// The toolbar and the buttons beside it (the slots are InvInterface's).
 	void BuildToolbar()
 	{
+		// At the bottom of the screen, the buttons to its right
 		toolbar = NewPart("Toolbar", transform);
+		toolbar.transform.localPosition = new Vector3(0f, -470f, 0f);
 		toolbar.AddComponent<Image>();
 		NewImage("ToolbarBackground", toolbar.transform);
 
@@ -286,6 +313,8 @@ public class MainGUI : MonoBehaviour
 		foreach (string buttonName in buttonNames)
 		{
 			GameObject buttonObject = NewPart(buttonName, transform);
+			buttonObject.transform.localPosition = new Vector3(300f + 80f * System.Array.IndexOf(buttonNames, buttonName), -470f, 0f);
+			buttonObject.GetComponent<RectTransform>().sizeDelta = new Vector2(72f, 72f);
 			buttonObject.AddComponent<Image>();
 			Button button = buttonObject.AddComponent<Button>();
 			button.interactable = false;
@@ -322,8 +351,12 @@ public class MainGUI : MonoBehaviour
 		Transform viewport = NewPart("Viewport", NewPart("Scroll View", feedbackObject.transform).transform).transform;
 		NewPart("FeedbackInput", viewport).AddComponent<InputField>();
 		GameObject sendButton = NewPart("FeedbackSendButton", feedbackObject.transform);
+		sendButton.transform.localPosition = new Vector3(-110f, -300f, 0f);
+		sendButton.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
 		sendButton.AddComponent<Image>();
 		GameObject closeButton = NewPart("FeedbackCloseButton", feedbackObject.transform);
+		closeButton.transform.localPosition = new Vector3(110f, -300f, 0f);
+		closeButton.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
 		closeButton.AddComponent<Image>();
 		FeedbackForm feedbackForm = feedbackObject.AddComponent<FeedbackForm>();
 		feedbackForm.mainMenu = menuObject;
@@ -391,6 +424,7 @@ public class MainGUI : MonoBehaviour
 		if (prefab.GetComponent<ButtonHelper>() == null)
 		{
 			prefab.AddComponent<Image>();
+			prefab.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 40f);
 			prefab.AddComponent<Button>();
 			prefab.AddComponent<CanvasGroup>();
 			NewText("ScrollingMenuButtonText", prefab.transform);
@@ -505,6 +539,46 @@ public class MainGUI : MonoBehaviour
 	void Update()
 	{
 		RefreshShowingInterface();
+		UpdatePadSelection();
+	}
+//---
+
+	// A pad player's selection in an open interface: the direction PlayerControl gives moves it to the neighbouring
+	// box or button, a new selection hears that it is selected (a box's SelectSlot, a button's EnteredButton), and
+	// submit presses it.
+	void UpdatePadSelection()
+	{
+		WorldSpaceGUI myWorldSpaceGUI = agent != null ? agent.worldSpaceGUI : null;
+		if (myWorldSpaceGUI == null || agent.controllerType == "Keyboard" || gc.playerControl == null || gc.playerControl.analogNEWSDir == null
+			|| curSelected == null || !curSelected.isActiveAndEnabled || !showingInterface && !myWorldSpaceGUI.openedObjectButtons
+			&& !myWorldSpaceGUI.openedChest && !myWorldSpaceGUI.openedUseOn && !myWorldSpaceGUI.openedNPCChest)
+		{
+			selectedBefore = null;
+			return;
+		}
+		string dir = gc.playerControl.analogNEWSDir[agent.isPlayer - 1];
+		Selectable next = null;
+		if (dir == "N")
+			next = curSelected.FindSelectableOnUp();
+		else if (dir == "S")
+			next = curSelected.FindSelectableOnDown();
+		else if (dir == "W")
+			next = curSelected.FindSelectableOnLeft();
+		else if (dir == "E")
+			next = curSelected.FindSelectableOnRight();
+		if (next != null)
+		{
+			curSelected = next;
+		}
+		if (curSelected != selectedBefore)
+		{
+			selectedBefore = curSelected;
+			curSelected.Select();
+		}
+		else if (curSelected is Button && gc.playerControl.pressButtonDown("UISubmit", agent))
+		{
+			((Button)curSelected).OnSubmit(null);
+		}
 	}
 //---
 
@@ -767,6 +841,12 @@ public class MainGUI : MonoBehaviour
 		menuGUI.gameObject.SetActive(true);
 		menuGUI.onMenu = true;
 		gc.mainTimeScale = 0f;
+		// The feedback form in it is made ready each time the menu opens
+		FeedbackForm feedbackForm = menuGUI.GetComponentInChildren<FeedbackForm>();
+		if (feedbackForm != null)
+		{
+			feedbackForm.JustOpened();
+		}
 	}
 //---
 

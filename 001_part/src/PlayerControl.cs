@@ -719,6 +719,7 @@ public class PlayerControl : MonoBehaviour
 				mainGUI[i] = player[i].mainGUI;
 				worldSpaceGUI[i] = player[i].worldSpaceGUI;
 				invInterface[i] = mainGUI[i].invInterface;
+				StartCoroutine(analogNEWSUpdate(i));
 			}
 		}
 		myCamera = gc.cameraScript;

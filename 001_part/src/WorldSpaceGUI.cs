@@ -46,13 +46,18 @@ public class WorldSpaceGUI : MonoBehaviour
 		objectButtons = MainGUI.NewPart("ObjectButtons", transform);
 		objectButtons.SetActive(false);
 
+		// The shop, the chest and the use-on grid open beside the inventory
 		npcChest = MainGUI.NewPart("NPCChest", transform);
+		npcChest.transform.localPosition = new Vector3(600f, 0f, 0f);
 		MainGUI.NewPart("NPCChestSlots", npcChest.transform);
 		npcChest.SetActive(false);
 
 		chest = MainGUI.NewPart("Chest", transform);
+		chest.transform.localPosition = new Vector3(600f, 0f, 0f);
 		MainGUI.NewPart("ChestSlots", chest.transform);
 		takeAllButton = MainGUI.NewPart("TakeAllButton", chest.transform);
+		takeAllButton.transform.localPosition = new Vector3(0f, -80f, 0f);
+		takeAllButton.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
 		takeAllButton.AddComponent<Image>();
 		Button takeAll = takeAllButton.AddComponent<Button>();
 		takeAll.onClick.AddListener(PressedTakeAll);
@@ -60,6 +65,7 @@ public class WorldSpaceGUI : MonoBehaviour
 		chest.SetActive(false);
 
 		useOn = MainGUI.NewPart("UseOn", transform);
+		useOn.transform.localPosition = new Vector3(600f, 0f, 0f);
 		useOn.SetActive(false);
 
 		objectNameDisplay = MainGUI.NewPart("ObjectNameDisplay", transform);
@@ -109,6 +115,7 @@ public class WorldSpaceGUI : MonoBehaviour
 		while (objectButtonList.Count < buttonTexts.Count)
 		{
 			GameObject buttonObject = MainGUI.NewPart("ObjectButton" + (objectButtonList.Count + 1), objectButtons.transform);
+			buttonObject.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
 			buttonObject.AddComponent<Image>();
 			buttonObject.AddComponent<Button>();
 			MainGUI.NewPart("ObjectButtonText", buttonObject.transform).AddComponent<Text>();

@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.UI.Button: a control whose onClick event runs its listeners when it is clicked.
+// Stand-in for UnityEngine.UI.Button: a control whose onClick event runs its listeners when it is clicked or
+// submitted.
+using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -10,5 +12,11 @@ namespace UnityEngine.UI
 		}
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		public virtual void OnSubmit(BaseEventData eventData)
+		{
+			if (isActiveAndEnabled && interactable)
+				onClick.Invoke();
+		}
 	}
 }
