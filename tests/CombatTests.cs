@@ -276,6 +276,21 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ABlastAtATilesCentreBreaksTheWallsEastAndWestOfIt()
+	{
+		Armed("Fist");
+		Vector3 blast = player.tr.position + new Vector3(3.2f, 0f, 0f);
+		TileData east = Wall("Normal", 3.84f);
+		TileData west = Wall("Normal", 2.56f);
+
+		gc.spawnerMain.SpawnExplosion(player, blast, "Normal", false);
+		Frames(5);
+
+		Assert.Equal(string.Empty, east.wallMaterial);
+		Assert.Equal(string.Empty, west.wallMaterial);
+	}
+
+	[Fact]
 	public void EmpExplosionSwitchesOffElectronicsAndHurtsNoOne()
 	{
 		Armed("Fist");

@@ -396,7 +396,8 @@ public class InventoryInterfaceTests
 		Assert.Equal("TakeAll <color=yellow>(E)</color>", takeAll.text);
 		Assert.False(player.worldSpaceGUI.takeAllClose);
 
-		Boot.Click(player.worldSpaceGUI.takeAllButton.transform);
+		// The interact key presses it, as it says
+		Tap("InteractK");
 		Assert.Equal("Close <color=yellow>(E)</color>", takeAll.text);
 		Assert.True(player.worldSpaceGUI.takeAllClose);
 

@@ -368,6 +368,8 @@ public class ItemTests
 		EngineLoop.Run(70);
 		Assert.Equal(8, bomb.timeCountdownClock);
 		Assert.False(player.inventory.HasItem("TimeBomb"));
+		// Set by the player, its blast is the player's
+		Assert.Same(player, bomb.thrower);
 	}
 
 	[Fact]
@@ -469,8 +471,10 @@ public class ItemTests
 		Assert.Equal(Said("CantRemoveSlaveHelmet2"), player.dialogueText);
 
 		player.slaveOwners.Add(owner);
+		float health = player.health;
 		remover.UseItem();
 
+		Assert.Equal(health, player.health);
 		Assert.Empty(player.slaveOwners);
 		Assert.False(player.inventory.HasItem("SlaveHelmet"));
 		Assert.Equal("Hateful", owner.relationships.GetRel(player));

@@ -19,7 +19,7 @@ public class MenuAndHudTests
 		Agent player = gc.playerAgent;
 		ObjectReal setter = SpawnObject("ChallengeSetter", player);
 
-		setter.Interact(player);
+		Tap("InteractK");
 		ScrollingMenu menu = player.mainGUI.scrollingMenuScript;
 		Assert.True(player.mainGUI.openedScrollingMenu);
 		Assert.Equal("Challenges", menu.menuType);
@@ -31,6 +31,12 @@ public class MenuAndHudTests
 		Click(Row(menu, "QuickGame"));
 		Assert.Equal(new[] { "HighCost" }, gc.challenges);
 		Assert.False(Row(menu, "ExplodingBodies").button.interactable);
+
+		// Closed, the setter can be used again
+		Tap("UICancel");
+		Assert.False(player.mainGUI.openedScrollingMenu);
+		Tap("InteractK");
+		Assert.True(player.mainGUI.openedScrollingMenu);
 	}
 
 	[Fact]
@@ -363,6 +369,22 @@ public class MenuAndHudTests
 		Assert.EndsWith("</color>" + gc.nameDB.GetName("Fist", "Item"), stats.deathMethod.text);
 		Assert.EndsWith("</color>1", stats.totalDeaths.text);
 		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void ACyanideDeathNamesThePillAndEndsTheDyingPlayersSounds()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		gc.audioHandler.Play(player, "FireExtinguisherLoop");
+		Assert.Contains("FireExtinguisherLoop", gc.audioHandler.soundsPlaying);
+
+		player.inventory.AddItem("CyanidePill", 1).UseItem();
+		Frames(60 * 12);
+		Assert.True(player.dead);
+		Assert.DoesNotContain("FireExtinguisherLoop", gc.audioHandler.soundsPlaying);
+		Frames(65);
+		Assert.EndsWith("</color>" + gc.nameDB.GetName("CyanidePill", "Item"), player.mainGUI.statsScreenScript.deathMethod.text);
 	}
 
 	// ---- F3 FeedbackForm

@@ -371,8 +371,11 @@ public class PlayerControlTests
 		gc.audioHandler.Play(gc.playerAgent, "Boombox");
 		gc.mainTimeScale = 0.5f;
 
-		fader.FadedOut();
-		EngineLoop.Frame();
+		// The level's exit fades the screen out; as the fade ends, the sounds stop and a tip shows
+		gc.playerAgent.inventory.AddItem("WarpZoner", 1).UseItem();
+		EngineLoop.Run(30);
+		Assert.Equal(string.Empty, gc.mainGUI.proTip.proTipText.text);
+		EngineLoop.Run(95);
 		Assert.Empty(gc.soundHelperList);
 		Assert.Contains(gc.mainGUI.proTip.proTipText.text, gc.mainGUI.proTip.proTips);
 		Assert.Equal(1f, gc.mainTimeScale);

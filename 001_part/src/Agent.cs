@@ -558,6 +558,7 @@ public class Agent : PlayfieldObject
 			StopInteraction();
 		if (underBox)
 			statusEffects.ExitBox(false);
+		gc.audioHandler.StopSoundsOnDeath(this);
 
 		Agent killer = lastHitByAgent;
 		if (killer != null && killer != this && gc.stats != null && gc.stats.killed != null)

@@ -47,5 +47,6 @@ public class AgentInteractions : MonoBehaviour
 			if (slaveAgent.relationships.GetRel(owner) == "Submissive")
 				slaveAgent.relationships.SetRel(owner, "Neutral");
 		}
+		slaveAgent.slaveOwners.Clear();
 	}
 }

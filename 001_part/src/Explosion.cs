@@ -349,7 +349,7 @@ public class Explosion : PlayfieldObject
 		Vector2 vectorToOther = otherGameObject.transform.position - explosionHelperTr.position;
 		float toOtherAngle = Vector2.Angle(vectorToOther, explosionHelperTr.right);
 		
-		if (toOtherAngle < coneSize * 0.5f)
+		if (toOtherAngle <= coneSize * 0.5f)
 		{
 			RaycastHit2D[] hits;
 			

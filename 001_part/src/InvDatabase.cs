@@ -406,7 +406,10 @@ public class InvDatabase : MonoBehaviour
 		dropped.ItemSetup(true);
 		dropped.invItemCount = amount;
 		SubtractFromItemCount(item, amount);
-		return gc.spawnerMain.SpillItem(transform.position, dropped);
+		// What an agent sets down (a time bomb, a boombox) is its doing
+		Item spilled = gc.spawnerMain.SpillItem(transform.position, dropped);
+		spilled.thrower = agent;
+		return spilled;
 	}
 //---
 

@@ -122,6 +122,7 @@ public class InvItem : System.IComparable<InvItem> {
 
 	public void SetupDetails(bool notNew){
 		gc = GameController.gameController;
+		rnd = gc.GetComponent<RandomSelection>();
 		invItemRealName = gc.nameDB.GetName(invItemName, "Item");
 		invItemDescription = gc.nameDB.GetName(invItemName, "Description");
 

@@ -38,6 +38,7 @@ public class LoadLevel : MonoBehaviour
 	// The level's end: the players stop, and their stats screens show the level's numbers (Continue moves on).
 	public IEnumerator NextLevelDelayed()
 	{
+		gc.mainGUI.fader.GetComponent<Animator>().Play("FadeOut");
 		yield return new WaitForSeconds(1f);
 		gc.finishedLevel = true;
 		foreach (Agent player in gc.playerAgentList)
@@ -65,6 +66,9 @@ public class LoadLevel : MonoBehaviour
 			AddToEndStats(player.isPlayer);
 		ResetStats();
 
+		// A follower that can go between levels (a clone) goes with its leader
+		List<Agent> travellers = gc.agentList.FindAll(agent => agent.isPlayer == 0 && agent.canGoBetweenLevels && !agent.dead && agent.employer != null);
+		gc.agentList.RemoveAll(travellers.Contains);
 		ClearLevel();
 		SetUpLevel();
 
@@ -90,6 +94,12 @@ public class LoadLevel : MonoBehaviour
 			player.mainGUI.HideScrollingMenu();
 			player.mainGUI.statsScreen.SetActive(true);
 			player.mainGUI.statsScreenScript.dontChangeStats = false;
+		}
+		foreach (Agent traveller in travellers)
+		{
+			gc.agentList.Add(traveller);
+			gc.playfieldObjectDic[traveller.UID] = traveller;
+			traveller.Teleport(traveller.employer.tr.position + new Vector3(0.64f, 0f, 0f));
 		}
 		gc.loadComplete = true;
 	}

@@ -100,7 +100,7 @@ public class MainGUI : MonoBehaviour
 
 			fader = NewPart("Fader", transform);
 			fader.AddComponent<Image>();
-			fader.AddComponent<Animator>();
+			fader.AddComponent<Animator>().runtimeAnimatorController = FaderAnimations();
 			fader.AddComponent<Fader>();
 
 			BuildMenuGUI();
@@ -136,6 +136,22 @@ public class MainGUI : MonoBehaviour
 		{
 			SetUpForAgent();
 		}
+	}
+//---
+
+	// The fader's fade out, at the level's end: as it ends, it calls the fader's FadedOut.
+	static RuntimeAnimatorController FaderAnimations()
+	{
+		AnimationClip fadeOut = new AnimationClip();
+		fadeOut.name = "FadeOut";
+		fadeOut.length = 1f;
+		AnimationEvent fadedOut = new AnimationEvent();
+		fadedOut.functionName = "FadedOut";
+		fadedOut.time = 1f;
+		fadeOut.AddEvent(fadedOut);
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.animationClips = new AnimationClip[] { fadeOut };
+		return controller;
 	}
 //---
 
@@ -911,6 +927,11 @@ public class MainGUI : MonoBehaviour
 		scrollingMenuScript.gameObject.SetActive(false);
 		RefreshShowingInterface();
 		RestoreTime();
+		// The object whose menu it was is no longer in use
+		if (scrollingMenuScript.otherObject != null)
+		{
+			scrollingMenuScript.otherObject.StopInteraction();
+		}
 	}
 //---
 

@@ -223,7 +223,7 @@ public class ObjectReal : PlayfieldObject
 			playerInvDatabase = agent.inventory;
 			if (agent.interactionHelper != null)
 			{
-				agent.interactionHelper.interactionObject = go;
+				agent.interactionHelper.interactionObject = objectSprite.gameObject;
 				agent.interactionHelper.interactionObjectReal = this;
 				agent.interactionHelper.interactionAgent = null;
 				agent.interactionHelper.interactingFar = false;
@@ -295,7 +295,7 @@ public class ObjectReal : PlayfieldObject
 		{
 			if (interactingAgent.interactionHelper != null)
 			{
-				interactingAgent.interactionHelper.interactionObject = go;
+				interactingAgent.interactionHelper.interactionObject = objectSprite.gameObject;
 				interactingAgent.interactionHelper.interactionObjectReal = this;
 			}
 			if (interactingAgent.worldSpaceGUI != null)
@@ -853,7 +853,7 @@ public class ObjectReal : PlayfieldObject
 				InvItem treasure = new InvItem();
 				treasure.invItemName = itemName;
 				treasure.objectReal = this;
-				treasure.ItemSetup(true);
+				treasure.ItemSetup(false);
 				treasure.invItemCount = Mathf.Max(treasure.rewardCount, 1);
 				objectInvDatabase.AddItem(treasure);
 			}

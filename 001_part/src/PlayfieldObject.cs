@@ -83,7 +83,7 @@ public class PlayfieldObject : MonoBehaviour
 		interactingAgent = agent;
 		if (agent != null && agent.interactionHelper != null)
 		{
-			agent.interactionHelper.interactionObject = go;
+			agent.interactionHelper.interactionObject = objectSprite != null ? objectSprite.gameObject : go;
 			agent.interactionHelper.interactingFar = true;
 		}
 	}

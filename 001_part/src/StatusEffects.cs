@@ -65,6 +65,7 @@ public class StatusEffects : MonoBehaviour
 				if (effect.statusEffectName == "Cyanide")
 				{
 					SetDeathCause(effect, "Cyanide");
+					agent.deathMethodItem = "CyanidePill";
 					RemoveStatusEffect(effect.statusEffectName, false);
 					ChangeHealth(-(agent.health + 1f));
 					return;

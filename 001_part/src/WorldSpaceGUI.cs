@@ -96,6 +96,17 @@ public class WorldSpaceGUI : MonoBehaviour
 	}
 //---
 
+	// With a chest open, a keyboard player's interact key presses Take All, as the button's label says (not on the
+	// press that opened it).
+	void Update()
+	{
+		if (openedChest && agent.controllerType == "Keyboard" && !PlayerInvInterface().justOpenedChest && gc.playerControl.keyCheck("Interact", agent))
+		{
+			PressedTakeAll();
+		}
+	}
+//---
+
 	InvInterface PlayerInvInterface()
 	{
 		return agent.mainGUI.invInterface;
