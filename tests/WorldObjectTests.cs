@@ -482,6 +482,12 @@ public class WorldObjectTests
 		Agent stranger = gc.agentList.Single(a => a != player && a != follower);
 		Assert.Same(player, stranger.employer);
 		Assert.False(clone.hackable);
+
+		// Clones go with their leader to the next level
+		gc.loadLevel.NextLevel();
+		EngineLoop.Frame();
+		Assert.Contains(follower, gc.agentList);
+		Assert.True(Vector2.Distance(follower.tr.position, player.tr.position) < 1f);
 		Assert.Empty(EngineLoop.errors);
 	}
 
