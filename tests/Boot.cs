@@ -43,6 +43,15 @@ public static class Boot
 		EngineLoop.Frame();
 	}
 
+	// The game booted again with player 1 on a gamepad, as the settings file saved by the game says.
+	public static GameController GamepadGame()
+	{
+		string data = TempFolder();
+		Game(data).sessionDataBig.player1Controller = "Gamepad";
+		GameController.gameController.saveLoad.SaveSettings();
+		return Game(data);
+	}
+
 	public static string TempFolder()
 	{
 		string path = Path.Combine(Path.GetTempPath(), "sor-test-" + Path.GetRandomFileName());

@@ -343,7 +343,7 @@ public class InventoryInterfaceTests
 	[Fact]
 	public void TheGamepadItemMenuEquipsUsesDropsThrowsAndCombinesTheChosenItem()
 	{
-		GameController gc = GamepadGame();
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 		InvInterface inv = player.mainGUI.invInterface;
 		Assert.Equal(25, Grid(inv, "Player").Count());
@@ -413,15 +413,6 @@ public class InventoryInterfaceTests
 		Boot.Click(player.worldSpaceGUI.takeAllButton.transform);
 		Assert.False(player.worldSpaceGUI.openedChest);
 		Assert.Empty(EngineLoop.errors);
-	}
-
-	static GameController GamepadGame()
-	{
-		string data = Boot.TempFolder();
-		GameController gc = Boot.Game(data);
-		gc.sessionDataBig.player1Controller = "Gamepad";
-		gc.saveLoad.SaveSettings();
-		return Boot.Game(data);
 	}
 
 	static InvSlot[] Grid(InvInterface inv, string slotType)

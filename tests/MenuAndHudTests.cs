@@ -305,10 +305,7 @@ public class MenuAndHudTests
 	[Fact]
 	public void APadPlayerPicksTheLevelUpTraitWithTheStickAndAAndPagesALongMenu()
 	{
-		string data = Boot.TempFolder();
-		Boot.Game(data).sessionDataBig.player1Controller = "Gamepad";
-		GameController.gameController.saveLoad.SaveSettings();
-		GameController gc = Boot.Game(data);
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 		KillNear(player);
 		EndLevel(player);

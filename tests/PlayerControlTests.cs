@@ -16,16 +16,6 @@ public class PlayerControlTests
 		EngineLoop.Frame();
 	}
 
-	// The game booted again with player 1 on a gamepad, as the settings file saved by the game says.
-	static GameController BootWithGamepad()
-	{
-		string data = Boot.TempFolder();
-		GameController gc = Boot.Game(data);
-		gc.sessionDataBig.player1Controller = "Gamepad";
-		gc.saveLoad.SaveSettings();
-		return Boot.Game(data);
-	}
-
 	[Fact]
 	public void EachControllerGetsItsSchemeActionNamesAndMaps()
 	{
@@ -38,7 +28,7 @@ public class PlayerControlTests
 		Assert.False(pc.rewiredPlayer[1].controllers.maps.enabled["Joystick/Gamepad/Default"]);
 		Assert.Equal("Mouse0", gc.sessionDataBig.player1Keyboard.attack);
 
-		gc = BootWithGamepad();
+		gc = Boot.GamepadGame();
 		pc = gc.playerControl;
 		Assert.Equal("Gamepad", gc.playerAgent.controllerType);
 		Assert.Equal("Xbox", pc.controller1);
@@ -216,7 +206,7 @@ public class PlayerControlTests
 	[Fact]
 	public void APadPlayerWalksWithTheLeftStickAtItsSpeed()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 		float startY = player.tr.position.y;
 		HostInput.SetAxis("MoveUpJ", 0.5f);
@@ -237,7 +227,7 @@ public class PlayerControlTests
 	[Fact]
 	public void GamepadButtonsWorkAndANumberKeyOnAPadBreaksNothing()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 
 		Tap("InventoryJ");
@@ -256,7 +246,7 @@ public class PlayerControlTests
 	[Fact]
 	public void HoldingQuestsOnAPadTeleportsToTheObjective()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 		Agent giver = gc.spawnerMain.SpawnAgent(new Vector3(7.36f, 7.36f, 0f), null, "Hobo");
 		player.mainGUI.questSheetScript.otherAgent = giver;
@@ -273,7 +263,7 @@ public class PlayerControlTests
 	[Fact]
 	public void TheStickAndDPadGiveMenuDirectionsRepeatingWhileHeld()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		PlayerControl pc = gc.playerControl;
 
 		HostInput.SetAxis("UIHorizontal2", 1f);
@@ -319,7 +309,7 @@ public class PlayerControlTests
 	[Fact]
 	public void VibrationRunsForItsTimeOnThePlayersPadAndStopsWhenTheGameLosesFocus()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		PlayerControl pc = gc.playerControl;
 
 		pc.Vibrate(1, 0.5f, 0.1f);
@@ -393,7 +383,7 @@ public class PlayerControlTests
 	[Fact]
 	public void APadPlayersButtonsShowWhichOneIsSelected()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		InvInterface invInterface = gc.mainGUI.invInterface;
 		invInterface.itemButtons.SetActive(true);
 		Transform first = invInterface.itemButtons.transform.Find("ItemButton1");
@@ -491,7 +481,7 @@ public class PlayerControlTests
 	[Fact]
 	public void APadsRightStickMovesTheReticle()
 	{
-		GameController gc = BootWithGamepad();
+		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
 
 		HostInput.SetAxis("AimXJ", 1f);
