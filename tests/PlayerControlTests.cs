@@ -113,6 +113,13 @@ public class PlayerControlTests
 		Assert.True(player.health > 20f);
 		Assert.Equal(1, player.inventory.FindItem("Banana").invItemCount);
 
+		// With no ability the key does nothing
+		HostInput.PressButton("SpecialAbilityK");
+		EngineLoop.Run(3);
+		Assert.False(player.statusEffects.chargingSpecialAbility);
+		HostInput.ReleaseButton("SpecialAbilityK");
+		EngineLoop.Frame();
+
 		player.inventory.equippedSpecialAbility = player.inventory.AddItem("Knife", 1);
 		HostInput.PressButton("SpecialAbilityK");
 		EngineLoop.Run(3);

@@ -413,7 +413,7 @@ public class StatusEffects : MonoBehaviour
 	public void PressedSpecialAbility()
 	{
 		InvItem ability = agent.inventory.equippedSpecialAbility;
-		if (ability == null || agent.dead)
+		if (ability == null || ability.invItemName == null || agent.dead)
 			return;
 		chargingSpecialAbility = true;
 		specialAbilityCharge = 0f;
