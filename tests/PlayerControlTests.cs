@@ -129,6 +129,69 @@ public class PlayerControlTests
 		Assert.False(player.statusEffects.chargingSpecialAbility);
 	}
 
+	// ---- G8 Character select and special abilities
+
+	// The Floors menu's first floor, then the character's box in the character select, clicked.
+	static Agent ChooseCharacter(GameController gc, string character)
+	{
+		Agent player = gc.playerAgent;
+		player.mainGUI.ShowScrollingMenu("Floors", null, player);
+		EngineLoop.Frame();
+		Boot.Click(player.mainGUI.scrollingMenuScript.buttons.Single(b => b.scrollingButtonType == "Floor1"));
+		InvInterface inv = player.mainGUI.invInterface;
+		Boot.Click(inv.Slots[inv.firstCharacterSelectSlot + System.Array.IndexOf(CharacterSelect.characters, character)]);
+		EngineLoop.Frame();
+		return gc.playerAgent;
+	}
+
+	// An agent beside the player, its back to it, and the mouse on it.
+	static Agent NpcInReach(GameController gc, Agent player, string agentName)
+	{
+		Agent npc = gc.spawnerMain.SpawnAgent(player.tr.position + new Vector3(0.4f, 0f, 0f), null, agentName);
+		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(npc.tr.position);
+		EngineLoop.Frame();
+		return npc;
+	}
+
+	[Fact]
+	public void TheCopChosenInTheCharacterSelectArrestsFromBehindWithTheSpecialAbilityKey()
+	{
+		GameController gc = Boot.Game();
+		Agent cop = ChooseCharacter(gc, "Cop");
+		Assert.Equal("Cop", cop.agentName);
+		Assert.False(gc.mainGUI.openedCharacterSelect);
+		Agent npc = NpcInReach(gc, cop, "Thief");
+		SpecialAbilityIndicator indicator = cop.worldSpaceGUI.GetComponentInChildren<SpecialAbilityIndicator>();
+		Assert.Same(npc, indicator.playfieldObject);
+		Assert.Same(SpecialAbilityIndicator.arrestSpr, indicator.image.sprite);
+		Image slotImage = cop.mainGUI.nonClickableGUI.transform.Find("EquippedItems/SpecialAbilitySlot/ItemImage").GetComponent<Image>();
+
+		Tap("SpecialAbilityK");
+		Assert.True(slotImage.color.a < 1f);
+		EngineLoop.Run(40);
+
+		Assert.True(npc.knockedOut);
+		Assert.Equal("Arrested", npc.deathMethod);
+		Assert.False(indicator.image.enabled);
+		Assert.Equal(Color.white, slotImage.color);
+	}
+
+	[Fact]
+	public void TheThiefChosenInTheCharacterSelectStealsWithTheGlove()
+	{
+		GameController gc = Boot.Game();
+		Agent thief = ChooseCharacter(gc, "Thief");
+		Agent npc = NpcInReach(gc, thief, "Goon");
+		npc.inventory.AddItem("Banana", 1);
+		Assert.Same(SpecialAbilityIndicator.stealSpr, thief.worldSpaceGUI.GetComponentInChildren<SpecialAbilityIndicator>().image.sprite);
+
+		Tap("SpecialAbilityK");
+		EngineLoop.Run(40);
+
+		Assert.True(thief.inventory.HasItem("Banana"));
+		Assert.False(npc.inventory.HasItem("Banana"));
+	}
+
 	[Fact]
 	public void TheMenuKeyPausesAndLocksOutGameplayButtons()
 	{

@@ -281,6 +281,19 @@ public class Agent : PlayfieldObject
 			inhuman = true;
 		if (agentName == "Cop")
 			enforcer = true;
+
+		// The character's special ability, held apart from the inventory as the fist is
+		string abilityName = agentName == "Cop" ? "Handcuffs" : agentName == "Doctor" ? "ChloroformHankie" : agentName == "Thief" ? "StealingGlove" : null;
+		if (abilityName != null)
+		{
+			InvItem ability = new InvItem();
+			ability.invItemName = abilityName;
+			ability.agent = this;
+			ability.ItemSetup(false);
+			ability.database = inventory;
+			ability.invItemCount = 100;
+			inventory.equippedSpecialAbility = ability;
+		}
 		if (agentName == "Hologram")
 		{
 			ghost = true;

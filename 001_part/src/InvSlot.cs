@@ -357,6 +357,10 @@ public class InvSlot : MonoBehaviour
 		{
 			BuyItem(agent);
 		}
+		else if (slotType == "CharacterSelect")
+		{
+			gc.mainGUI.characterSelectScript.ChooseCharacter(agent, slotNumber);
+		}
 		else if (slotType == "UseOn")
 		{
 			ObjectReal useOnObject = UseOnObject();

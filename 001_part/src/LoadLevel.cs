@@ -105,9 +105,9 @@ public class LoadLevel : MonoBehaviour
 	}
 //---
 
-	// Back to the start of a run (0: after dying; 201: the demo starting over): a new run on the first level, with new
-	// players.
-	public void RestartGame(int restartType)
+	// Back to the start of a run (0: after dying; 201: the demo starting over): a new run on the first level (or the one
+	// given), with new players.
+	public void RestartGame(int restartType, int startLevel = 0)
 	{
 		// The deaths so far are kept with the unlocks
 		gc.unlocks.SaveUnlockData();
@@ -124,7 +124,7 @@ public class LoadLevel : MonoBehaviour
 		sessionData.nextLevelFeeling = string.Empty;
 		gc.syringesIdentified.Clear();
 		gc.syringeReferences.Clear();
-		gc.sessionDataBig.curLevel = 0;
+		gc.sessionDataBig.curLevel = startLevel;
 
 		gc.finishedLevel = false;
 		gc.finishedLevelPlayer = null;
@@ -386,11 +386,11 @@ public class LoadLevel : MonoBehaviour
 	// Player 1 (and player 2 in co-op), spawned by SpawnerMain, then each one's GUI, the cameras and the controls.
 	private void SpawnPlayers()
 	{
-		Agent player1 = gc.spawnerMain.SpawnAgent(playerStartPositions[0], null, "Hobo");
+		Agent player1 = gc.spawnerMain.SpawnAgent(playerStartPositions[0], null, gc.sessionDataBig.player1Character ?? "Hobo");
 		SetUpPlayer(player1, 1);
 		if (gc.coopMode)
 		{
-			Agent player2 = gc.spawnerMain.SpawnAgent(playerStartPositions[1], null, "Hobo");
+			Agent player2 = gc.spawnerMain.SpawnAgent(playerStartPositions[1], null, gc.sessionDataBig.player2Character ?? "Hobo");
 			SetUpPlayer(player2, 2);
 		}
 

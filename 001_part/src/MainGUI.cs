@@ -890,6 +890,10 @@ public class MainGUI : MonoBehaviour
 		openedCharacterSelect = true;
 		characterSelect.SetActive(true);
 		RefreshShowingInterface();
+		if (agent.controllerType != "Keyboard")
+		{
+			curSelected = invInterface.Slots[invInterface.firstCharacterSelectSlot].selectable;
+		}
 	}
 //---
 

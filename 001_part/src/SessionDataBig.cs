@@ -29,6 +29,9 @@ public class SessionDataBig : MonoBehaviour
 	public List<Unlock> loadoutUnlocks;
 	public List<Unlock> traitUnlocks;
 	public List<string> loadouts1;
+	// The characters chosen in the character select (none: the default one)
+	public string player1Character;
+	public string player2Character;
 	public List<string> loadouts2;
 	public List<string> challenges;
 	public int curLevel;

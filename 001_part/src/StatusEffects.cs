@@ -16,6 +16,8 @@ public class StatusEffects : MonoBehaviour
 	public string buffText = string.Empty;
 
 	private float tickTime;
+	private bool abilityUsable = true;
+	private SpecialAbilityIndicator abilityIndicator;
 
 	void Awake()
 	{
@@ -40,6 +42,50 @@ public class StatusEffects : MonoBehaviour
 			tickTime -= 1f;
 			TickEffects();
 		}
+		UpdateSpecialAbility();
+	}
+//---
+
+	// A player's special ability: its HUD slot shows whether it can be used again, and its indicator stands over the
+	// nearest agent in reach that it would act on, one that doesn't see the player coming (as the melee hitbox asks).
+	private void UpdateSpecialAbility()
+	{
+		InvItem ability = agent.inventory.equippedSpecialAbility;
+		if (agent.isPlayer == 0 || ability == null || ability.invItemName == null || agent.mainGUI == null || agent.worldSpaceGUI == null)
+			return;
+		bool usable = agent.melee.canAttackAgain && agent.weaponCooldown <= 0f;
+		if (usable != abilityUsable)
+		{
+			abilityUsable = usable;
+			EquippedItemSlot slot = agent.mainGUI.nonClickableGUI.transform.Find("EquippedItems/SpecialAbilitySlot").GetComponent<EquippedItemSlot>();
+			if (usable)
+				slot.MakeUsable();
+			else
+				slot.MakeNotUsable();
+		}
+
+		Agent target = null;
+		float reach = 0.96f;
+		foreach (Agent other in gc.agentList)
+		{
+			float dist = Vector2.Distance(other.tr.position, agent.tr.position);
+			if (other != agent && !other.dead && !other.knockedOut && dist < reach && (!other.movement.HasLOSObjectBehind(agent) || other.sleeping))
+			{
+				target = other;
+				reach = dist;
+			}
+		}
+		if (abilityIndicator == null)
+			abilityIndicator = agent.worldSpaceGUI.GetComponentInChildren<SpecialAbilityIndicator>();
+		if (target == null)
+		{
+			if (abilityIndicator.playfieldObject != null)
+				abilityIndicator.Revert();
+		}
+		else if (ability.invItemName == "Handcuffs")
+			abilityIndicator.ShowIndicator(target, "Handcuffs", target.statusEffects.IsInnocent(agent) ? "Innocent" : "Guilty");
+		else
+			abilityIndicator.ShowIndicator(target, ability.invItemName == "StealingGlove" ? "Steal" : "Chloroform");
 	}
 //---
 
