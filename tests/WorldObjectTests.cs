@@ -305,26 +305,41 @@ public class WorldObjectTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
-	[Fact]
-	public void BedRefusesSleepAndShieldsItsSleeper()
+	static void Press(string button)
 	{
-		GameController gc = Game();
+		HostInput.PressButton(button);
+		EngineLoop.Frame();
+		HostInput.ReleaseButton(button);
+		EngineLoop.Frame();
+	}
+
+	[Fact]
+	public void TheRoomsOwnerSleepsInItsBedWhichShieldsItUntilAHitWakesItAndRefusesSleep()
+	{
+		GameController gc = Boot.Game();
+		EngineLoop.Frame();
 		Agent player = gc.playerAgent;
 		Bed bed = gc.objectRealList.OfType<Bed>().Single();
-
-		bed.Interact(player);
-		Assert.Equal(Said(gc, "BedWontSleep"), player.dialogueText);
-		Assert.Null(bed.interactingAgent);
-
-		Agent sleeper = NewAgent(gc, "Hobo", bed.tr.position.x, bed.tr.position.y);
-		bed.sleeperAgent = sleeper;
-		sleeper.sleeping = true;
-		EngineLoop.Frame();
+		Agent owner = bed.sleeperAgent;
+		Assert.True(owner.sleeping);
+		Assert.Equal(bed.owner, owner.ownerID);
 		Assert.True(bed.tempNoMeleeHits);
 		Assert.False(bed.pickUppable);
-		sleeper.sleeping = false;
-		EngineLoop.Frame();
+
+		player.Teleport(bed.tr.position + new Vector3(0f, -0.44f, 0f));
+		Press("InteractK");
+		Assert.Null(bed.interactingAgent);
+
+		// A swing at the bed hits its sleeper, who wakes
+		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(bed.tr.position);
+		Press("AttackK");
+		Frames(30);
+		Assert.False(owner.sleeping);
+		Assert.Equal("Hateful", owner.relationships.GetRel(player));
 		Assert.False(bed.tempNoMeleeHits);
+
+		Press("InteractK");
+		Assert.Equal(Said(gc, "BedWontSleep"), player.dialogueText);
 		Assert.Empty(EngineLoop.errors);
 	}
 
@@ -470,7 +485,7 @@ public class WorldObjectTests
 		clone.StopInteraction();
 		clone.Interact(player);
 		Click(player, "CloneSelf");
-		Agent follower = gc.agentList.Single(a => a != player);
+		Agent follower = gc.agentList.Single(a => a.employer == player);
 		Assert.Equal(player.agentName, follower.agentName);
 		Assert.Same(player, follower.employer);
 		Assert.True(follower.canGoBetweenLevels);
@@ -479,7 +494,7 @@ public class WorldObjectTests
 		Hack(player, clone);
 		Assert.Equal(new[] { "CloneRandomPerson", "Done" }, Menu(player));
 		Click(player, "CloneRandomPerson");
-		Agent stranger = gc.agentList.Single(a => a != player && a != follower);
+		Agent stranger = gc.agentList.Single(a => a.employer == player && a != follower);
 		Assert.Same(player, stranger.employer);
 		Assert.False(clone.hackable);
 
@@ -506,7 +521,7 @@ public class WorldObjectTests
 		Assert.Equal(850, money.invItemCount);
 		clone.Interact(player);
 		Click(player, "CloneSelf");
-		Assert.Equal(4, gc.agentList.Count);
+		Assert.Equal(3, gc.agentList.Count(a => a.employer == player));
 		Assert.Equal(850, money.invItemCount);
 
 		InvItem syringe = player.inventory.AddItem("Syringe", 1);

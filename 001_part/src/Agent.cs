@@ -300,6 +300,22 @@ public class Agent : PlayfieldObject
 			preventsMindControl = true;
 		}
 
+		// One whose goal is to sleep lies in its own bed
+		if (defaultGoal == "Sleep")
+		{
+			foreach (ObjectReal objectReal in gc.objectRealList)
+			{
+				Bed bed = objectReal as Bed;
+				if (bed != null && bed.owner > 0 && bed.owner == ownerID && bed.sleeperAgent == null)
+				{
+					tr.position = new Vector3(bed.tr.position.x, bed.tr.position.y, tr.position.z);
+					bed.sleeperAgent = this;
+					sleeping = true;
+					break;
+				}
+			}
+		}
+
 		// Everyone knows everyone else
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
@@ -540,6 +556,7 @@ public class Agent : PlayfieldObject
 	{
 		if (dead)
 			return;
+		sleeping = false;
 		if (nonLethalHit && health - dam <= 0f)
 		{
 			knockedOut = true;

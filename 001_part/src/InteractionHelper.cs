@@ -36,7 +36,7 @@ public class InteractionHelper : MonoBehaviour
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
 			float distance = Vector2.Distance(objectReal.tr.position, agent.tr.position);
-			if (objectReal.interactable && !objectReal.destroyed && !objectReal.notRealObject && distance < nearestDistance)
+			if (objectReal.interactable && !objectReal.destroyed && !objectReal.notRealObject && !objectReal.tempNoInteractions && distance < nearestDistance)
 			{
 				nearest = objectReal;
 				nearestDistance = distance;

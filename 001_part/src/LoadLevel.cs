@@ -242,6 +242,18 @@ public class LoadLevel : MonoBehaviour
 
 		for (int i = 0; i < spawners.Count; i++)
 			spawners[i].spawn(spawnNames[i]);
+
+		// The room's owner, who sleeps in its bed
+		foreach (ObjectReal objectReal in gc.objectRealList)
+		{
+			if (objectReal is Bed)
+			{
+				objectReal.owner = 1;
+				Agent owner = gc.spawnerMain.SpawnAgent(objectReal.tr.position, null, "Worker");
+				owner.ownerID = 1;
+				owner.defaultGoal = "Sleep";
+			}
+		}
 	}
 
 	// The objects of the level's room, by tile centre
