@@ -313,6 +313,54 @@ public class WorldObjectTests
 		EngineLoop.Frame();
 	}
 
+	static bool Alarm()
+	{
+		GameObject noise = GameObject.Find("Noise");
+		return noise != null && noise.GetComponent<Noise>().noiseType == "Alarm";
+	}
+
+	// Walks with a move key held that many frames; true when an alarm went off on the way.
+	static bool WalkHearingAlarm(string button, int frames)
+	{
+		bool alarm = false;
+		HostInput.PressButton(button);
+		for (int i = 0; i < frames; i++)
+		{
+			EngineLoop.Frame();
+			alarm |= Alarm();
+		}
+		HostInput.ReleaseButton(button);
+		EngineLoop.Frame();
+		return alarm;
+	}
+
+	[Fact]
+	public void TheComputerOpensTheTrapDoorUnderTheLevelsWorkerAndSwitchesOffTheLaserThatRaisesTheAlarm()
+	{
+		GameController gc = Boot.Game();
+		EngineLoop.Frame();
+		Agent player = gc.playerAgent;
+		player.statusEffects.AddTrait("TechExpert");
+		TrapDoor trapDoor = gc.objectRealList.OfType<TrapDoor>().Single();
+		Agent worker = gc.agentList.Single(a => Vector2.Distance(a.tr.position, trapDoor.tr.position) < 0.1f);
+		LaserEmitter laser = gc.objectRealList.OfType<LaserEmitter>().Single();
+
+		// On the way up to the computer, the player crosses the laser's beam
+		WalkHearingAlarm("MoveRightK", 45);
+		Assert.True(WalkHearingAlarm("MoveUpK", 240));
+		Press("InteractK");
+		Click(player, "OpenTrapDoors");
+		Frames(5);
+		Assert.True(worker.fellInHole);
+		Assert.True(worker.dead);
+
+		Press("InteractK");
+		Click(player, "TurnOffSecuritySystem");
+		Assert.False(laser.emittingLaser);
+		Assert.False(WalkHearingAlarm("MoveDownK", 120));
+		Assert.Empty(EngineLoop.errors);
+	}
+
 	[Fact]
 	public void TheRoomsOwnerSleepsInItsBedWhichShieldsItUntilAHitWakesItAndRefusesSleep()
 	{

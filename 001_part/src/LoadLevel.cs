@@ -243,9 +243,13 @@ public class LoadLevel : MonoBehaviour
 		for (int i = 0; i < spawners.Count; i++)
 			spawners[i].spawn(spawnNames[i]);
 
-		// The room's owner, who sleeps in its bed
+		// The room's owner, who sleeps in its bed, and someone standing on the trap door
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
+			if (objectReal is TrapDoor)
+			{
+				gc.spawnerMain.SpawnAgent(objectReal.tr.position, null, "Worker");
+			}
 			if (objectReal is Bed)
 			{
 				objectReal.owner = 1;
@@ -265,6 +269,8 @@ public class LoadLevel : MonoBehaviour
 		new KeyValuePair<string, Vector2>("AmmoDispenser", new Vector2(0.96f, 6.08f)),
 		new KeyValuePair<string, Vector2>("CapsuleMachine", new Vector2(9.28f, 4.8f)),
 		new KeyValuePair<string, Vector2>("Bed", new Vector2(1.6f, 8.8f)),
+		new KeyValuePair<string, Vector2>("TrapDoor", new Vector2(7.36f, 7.36f)),
+		new KeyValuePair<string, Vector2>("LaserEmitter", new Vector2(0.96f, 4.8f)),
 	};
 
 	private void AddWallSpawner(Chunk chunk, List<Spawner> spawners, List<string> spawnNames, string wallName, Vector3 center, Vector3 size)

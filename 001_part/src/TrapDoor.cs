@@ -30,6 +30,26 @@ public class TrapDoor : ObjectReal
 	}
 //---
 
+	// While it is open, whoever stands on it falls through, as into a hole.
+	void Update()
+	{
+		if (!open)
+		{
+			return;
+		}
+		foreach (Agent agent in gc.agentList.ToArray())
+		{
+			if (!agent.fellInHole && !agent.ghost && Vector2.Distance(agent.tr.position, tr.position) < 0.32f)
+			{
+				agent.fellInHole = true;
+				gc.audioHandler.Play(agent, "FallInHole");
+				agent.statusEffects.ChangeHealth(-(agent.health + 1f));
+				agent.statusEffects.Disappear();
+			}
+		}
+	}
+//---
+
 	IEnumerator OpenTrapDoor()
 	{
 		open = true;
