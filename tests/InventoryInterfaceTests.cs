@@ -286,6 +286,12 @@ public class InventoryInterfaceTests
 		Assert.Null(player.mainGUI.targetObject);
 		EngineLoop.Frame();
 		Assert.Equal(1f, Time.timeScale);
+
+		// It walks there and stays
+		EngineLoop.Run(120);
+		Assert.True(Vector2.Distance(floor, follower.tr.position) < 0.1f);
+		EngineLoop.Run(60);
+		Assert.True(Vector2.Distance(floor, follower.tr.position) < 0.1f);
 		Assert.Empty(EngineLoop.errors);
 	}
 
@@ -312,6 +318,15 @@ public class InventoryInterfaceTests
 		Assert.Equal("Ruckus", second.job);
 		Assert.True(Vector2.Distance(new Vector3(3.52f, 5.12f, 0f), second.assignedPos) < 0.2f);
 		Assert.False(player.mainGUI.showingTarget);
+		// There, it makes a racket
+		bool racket = false;
+		for (int i = 0; i < 240 && !racket; i++)
+		{
+			EngineLoop.Frame();
+			GameObject noise = GameObject.Find("Noise");
+			racket = noise != null && noise.GetComponent<Noise>().noiseAgent == second && noise.GetComponent<Noise>().noiseType == "Attract";
+		}
+		Assert.True(racket);
 		Assert.Empty(EngineLoop.errors);
 	}
 

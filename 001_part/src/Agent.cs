@@ -105,6 +105,8 @@ public class Agent : PlayfieldObject
 	// What the agent said last: the speech bubble's text
 	public string dialogueText = string.Empty;
 
+	private float nextRuckusNoise;
+
 	protected override void Awake()
 	{
 		base.Awake();
@@ -350,6 +352,13 @@ public class Agent : PlayfieldObject
 		// The player's attack press swings a melee weapon
 		if (isPlayer > 0 && !dead && inventory.equippedWeapon != null && inventory.equippedWeapon.itemType == "WeaponMelee" && gc.playerControl.keyCheck("Attack", this))
 			melee.CheckAttack(false);
+
+		// A follower sent to cause a ruckus makes a racket once it is there
+		if (job == "Ruckus" && !dead && Vector2.Distance(tr.position, assignedPos) < 0.16f && Time.time >= nextRuckusNoise)
+		{
+			nextRuckusNoise = Time.time + 1f;
+			gc.spawnerMain.SpawnNoise(tr.position, 1f, this, "Attract", this);
+		}
 
 		// The facing as one of eight directions
 		float angle = tr.eulerAngles.z;

@@ -35,9 +35,10 @@ public class Movement : MonoBehaviour
 			rb = GetComponent<Rigidbody2D>();
 		if (rb == null)
 			return;
-		// A player walks at its speed, unless a knock moves it faster; letting go stops it
+		// An agent walks at its speed (a player as its keys say, a follower as its orders say), unless a knock moves it
+		// faster; stopping stops it
 		float speed = agent != null ? Mathf.Max(walkSpeed + agent.speedStatMod * speedPerPoint, speedPerPoint) : 0f;
-		Vector2 walk = agent != null && agent.isPlayer > 0 ? PlayerWalkDirection() * speed : Vector2.zero;
+		Vector2 walk = agent == null ? Vector2.zero : (agent.isPlayer > 0 ? PlayerWalkDirection() : FollowerWalkDirection()) * speed;
 		if ((walk != Vector2.zero || walking) && rb.velocity.magnitude <= speed)
 			rb.velocity = walk;
 		else if (rb.velocity != Vector2.zero)
@@ -47,6 +48,31 @@ public class Movement : MonoBehaviour
 				rb.velocity = Vector2.zero;
 		}
 		walking = walk != Vector2.zero;
+	}
+//---
+
+	// A follower walks to the place it was ordered to (GoHere, StandGuard, CauseRuckus) and stays there; with no such
+	// order it keeps near its leader.
+	private Vector2 FollowerWalkDirection()
+	{
+		if (agent.dead || agent.sleeping || agent.knockedOut || !agent.brain.active)
+			return Vector2.zero;
+		Vector2 toPlace;
+		if (agent.job == "GoHere" || agent.job == "Ruckus")
+		{
+			toPlace = (Vector2)agent.assignedPos - (Vector2)tr.position;
+			if (toPlace.magnitude < 0.08f)
+				return Vector2.zero;
+		}
+		else if (agent.employer != null && !agent.employer.dead)
+		{
+			toPlace = (Vector2)agent.employer.tr.position - (Vector2)tr.position;
+			if (toPlace.magnitude < 1.28f)
+				return Vector2.zero;
+		}
+		else
+			return Vector2.zero;
+		return toPlace.normalized;
 	}
 //---
 

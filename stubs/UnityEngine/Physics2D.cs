@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Physics2D: plain geometry over the enabled colliders of active objects. Rays and overlaps
 // filter by the layer of the collider's object; triggers are hit too, and a ray that starts inside a collider hits it
 // at distance 0, as Unity's defaults do. Step (run by the frame loop) moves Rigidbody2D bodies by their velocity, kept
-// out of the solid (non-trigger) colliders of other objects, and sends OnTriggerEnter2D/OnTriggerStay2D/
-// OnTriggerExit2D where a trigger overlaps another collider (not one of its own object, nor one moved by the same
-// Rigidbody2D, as in Unity).
+// out of the solid (non-trigger) colliders that no body moves (walls, objects; bodies pass each other), and sends
+// OnTriggerEnter2D/OnTriggerStay2D/OnTriggerExit2D where a trigger overlaps another collider (not one of its own
+// object, nor one moved by the same Rigidbody2D, as in Unity).
 using System;
 using System.Collections.Generic;
 
@@ -314,11 +314,12 @@ namespace UnityEngine
 		}
 
 		// A body moves along x, then along y. A step that would take one of its solid colliders into a solid collider
-		// it did not overlap already is not taken, so walls and solid objects stop it, and it slides along them.
+		// that no body moves, and that it did not overlap already, is not taken: walls and solid objects stop it, and it
+		// slides along them.
 		static void Move(Rigidbody2D rb, Vector2 step)
 		{
 			List<Collider2D> own = colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() == rb);
-			List<Collider2D> others = own.Count == 0 ? own : colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() != rb);
+			List<Collider2D> others = own.Count == 0 ? own : colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() == null);
 			foreach (Vector3 part in new Vector3[] { new Vector3(step.x, 0f, 0f), new Vector3(0f, step.y, 0f) })
 			{
 				if (part == Vector3.zero)
