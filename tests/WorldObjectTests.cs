@@ -362,6 +362,37 @@ public class WorldObjectTests
 	}
 
 	[Fact]
+	public void TheShopkeeperTalkedToAcrossTheCounterSellsItsStockForMoneyOnly()
+	{
+		GameController gc = Boot.Game();
+		EngineLoop.Frame();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		Counter counter = gc.objectRealList.OfType<Counter>().Single();
+		Agent shopkeeper = counter.counterAgent;
+		Assert.Equal(counter.owner, shopkeeper.ownerID);
+
+		player.Teleport(counter.tr.position + new Vector3(0f, 0.6f, 0f));
+		Press("InteractK");
+		Assert.True(player.worldSpaceGUI.openedNPCChest);
+		InvSlot stockBox = inv.Slots[inv.firstNPCChestSlot];
+		Assert.Equal("Banana", stockBox.item.invItemName);
+		Assert.False(stockBox.transform.FindChild("ToolbarSlotNum").gameObject.activeSelf);
+
+		Boot.Click(stockBox);
+		Assert.False(player.inventory.HasItem("Banana"));
+		Assert.True(shopkeeper.inventory.HasItem("Banana"));
+
+		InvItem money = player.inventory.AddItem("Money", 100);
+		int price = stockBox.item.itemValue;
+		Boot.Click(stockBox);
+		Assert.True(player.inventory.HasItem("Banana"));
+		Assert.False(shopkeeper.inventory.HasItem("Banana"));
+		Assert.Equal(100 - price, money.invItemCount);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
 	public void TheRoomsOwnerSleepsInItsBedWhichShieldsItUntilAHitWakesItAndRefusesSleep()
 	{
 		GameController gc = Boot.Game();

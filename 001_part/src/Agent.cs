@@ -392,6 +392,13 @@ public class Agent : PlayfieldObject
 		// A follower takes its leader's orders: each one is given a place with the target
 		if (employer == otherAgent && otherAgent.isPlayer > 0)
 			otherAgent.worldSpaceGUI.ShowObjectButtons(this, new List<string> { "GoHere", "AllGoHere", "StandGuard", "CauseRuckus", "Done" }, new List<int>());
+
+		// The one behind a counter it owns keeps shop: its stock opens
+		foreach (ObjectReal objectReal in gc.objectRealList)
+		{
+			if (objectReal is Counter && objectReal.counterAgent == this && objectReal.owner == ownerID && otherAgent.isPlayer > 0)
+				otherAgent.worldSpaceGUI.ShowNPCChest(this, inventory);
+		}
 	}
 //---
 

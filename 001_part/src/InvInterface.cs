@@ -464,6 +464,8 @@ public class InvInterface : MonoBehaviour {
 			myNewSlot.GetComponent<InvSlot> ().totalSlotNumber = totalSlotsSetter;
 			myNewSlot.GetComponent<InvSlot> ().slotType = "NPCChest";
 
+			myNewSlot.transform.FindChild ("ToolbarSlotNum").gameObject.SetActive(false);
+
 			Slots.Add (myNewSlot.GetComponent<InvSlot> ());
 			mainGUI.AllSlots.Add (myNewSlot.GetComponent<InvSlot> ());
 

@@ -243,9 +243,17 @@ public class LoadLevel : MonoBehaviour
 		for (int i = 0; i < spawners.Count; i++)
 			spawners[i].spawn(spawnNames[i]);
 
-		// The room's owner, who sleeps in its bed, and someone standing on the trap door
+		// The room's owner, who sleeps in its bed, someone standing on the trap door, and a shopkeeper behind the counter
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
+			if (objectReal is Counter)
+			{
+				objectReal.owner = 2;
+				Agent shopkeeper = gc.spawnerMain.SpawnAgent(objectReal.tr.position + new Vector3(0f, -0.48f, 0f), null, "Shopkeeper");
+				shopkeeper.ownerID = 2;
+				shopkeeper.inventory.AddItem("Banana", 2);
+				shopkeeper.inventory.AddItem("Knife", 100);
+			}
 			if (objectReal is TrapDoor)
 			{
 				gc.spawnerMain.SpawnAgent(objectReal.tr.position, null, "Worker");
@@ -271,6 +279,7 @@ public class LoadLevel : MonoBehaviour
 		new KeyValuePair<string, Vector2>("Bed", new Vector2(1.6f, 8.8f)),
 		new KeyValuePair<string, Vector2>("TrapDoor", new Vector2(7.36f, 7.36f)),
 		new KeyValuePair<string, Vector2>("LaserEmitter", new Vector2(0.96f, 4.8f)),
+		new KeyValuePair<string, Vector2>("Counter", new Vector2(8.16f, 1.6f)),
 	};
 
 	private void AddWallSpawner(Chunk chunk, List<Spawner> spawners, List<string> spawnNames, string wallName, Vector3 center, Vector3 size)

@@ -254,6 +254,19 @@ public class WorldSpaceGUI : MonoBehaviour
 	}
 //---
 
+	// A shopkeeper's stock; a click on an item buys it for its price.
+	public void ShowNPCChest(PlayfieldObject myObject, InvDatabase stock)
+	{
+		HideEverything();
+		intPlayfieldObject = myObject;
+		intObject = myObject.gameObject;
+		PlayerInvInterface().npcChestDatabase = stock;
+		npcChest.SetActive(true);
+		openedNPCChest = true;
+		PlayerInvInterface().Slots[0].ResetSortedItems();
+	}
+//---
+
 	public void PressedTakeAll()
 	{
 		InvDatabase chestDatabase = PlayerInvInterface().chestDatabase;
