@@ -97,12 +97,12 @@ public class WorldObjectTests
 		Computer computer = gc.objectRealList.OfType<Computer>().Single();
 
 		computer.Interact(player);
-		Assert.Equal(new[] { "ReadEmail", "Done" }, Menu(player));
+		Assert.Equal(new[] { "ReadEmail", "OpenDoors", "Done" }, Menu(player));
 		Assert.Equal(gc.nameDB.GetName("ReadEmail", "Interface"), player.worldSpaceGUI.objectButtonList[0].myText.text);
 
 		Click(player, "ReadEmail");
 		Assert.Equal(Said(gc, "ComputerCheckEmail"), player.dialogueText);
-		Assert.Equal(new[] { "ReadEmail", "Done" }, Menu(player));
+		Assert.Equal(new[] { "ReadEmail", "OpenDoors", "Done" }, Menu(player));
 
 		Click(player, "Done");
 		Assert.False(player.worldSpaceGUI.openedObjectButtons);
@@ -358,6 +358,33 @@ public class WorldObjectTests
 		Click(player, "TurnOffSecuritySystem");
 		Assert.False(laser.emittingLaser);
 		Assert.False(WalkHearingAlarm("MoveDownK", 120));
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void BreakingTheCellsBarsFreesItsPrisoner()
+	{
+		GameController gc = Boot.Game();
+		EngineLoop.Frame();
+		Agent player = gc.playerAgent;
+		Bars bars = gc.objectRealList.OfType<Bars>().Single();
+		Door door = gc.objectRealList.OfType<Door>().Single();
+		Assert.Contains(gc.agentList, a => a.agentName == "Slave" && Vector2.Distance(a.tr.position, door.tr.position) < 1f);
+		Assert.True(door.locked);
+
+		player.inventory.EquipWeapon(player.inventory.AddItem("Sledgehammer", 100));
+		player.statusEffects.AddStatusEffect("Strength");
+		player.statusEffects.AddStatusEffect("Enraged");
+		player.Teleport(bars.tr.position + new Vector3(0f, 0.5f, 0f));
+		EngineLoop.Frame();
+		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(bars.tr.position);
+		Press("AttackK");
+		Frames(30);
+
+		Assert.True(bars.destroyed);
+		Assert.False(door.locked);
+		Assert.True(door.open);
+		Assert.Same(player, Door.freerAgent);
 		Assert.Empty(EngineLoop.errors);
 	}
 
@@ -663,7 +690,7 @@ public class WorldObjectTests
 		TrapDoor trapDoor = Spawn<TrapDoor>(gc, "TrapDoor", 3.52f, 4.48f);
 
 		computer.Interact(player);
-		Assert.Equal(new[] { "ReadEmail", "ReleaseGas", "OpenTrapDoors", "TurnOffSecuritySystem", "UnlockSafe", "Done" }, Menu(player));
+		Assert.Equal(new[] { "ReadEmail", "OpenDoors", "ReleaseGas", "OpenTrapDoors", "TurnOffSecuritySystem", "UnlockSafe", "Done" }, Menu(player));
 
 		Click(player, "ReleaseGas");
 		Gas gas = gc.playfieldObjectDic.Values.OfType<Gas>().Single();

@@ -222,7 +222,8 @@ public class LoadLevel : MonoBehaviour
 			spawnerObject.transform.SetParent(chunkObject.transform);
 			spawnerObject.transform.position = new Vector3(levelObject.Value.x, levelObject.Value.y, 0f);
 			SpawnerObject spawner = spawnerObject.AddComponent<SpawnerObject>();
-			spawner.direction = string.Empty;
+			// A door stands in a wall: the cell's faces east
+			spawner.direction = levelObject.Key == "Door" ? "E" : string.Empty;
 			spawners.Add(spawner);
 			spawnNames.Add(levelObject.Key);
 		}
@@ -243,9 +244,23 @@ public class LoadLevel : MonoBehaviour
 		for (int i = 0; i < spawners.Count; i++)
 			spawners[i].spawn(spawnNames[i]);
 
-		// The room's owner, who sleeps in its bed, someone standing on the trap door, and a shopkeeper behind the counter
+		// The room's owner, who sleeps in its bed, someone standing on the trap door, a shopkeeper behind the counter,
+		// and a prisoner in the cell
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
+			if (objectReal is Bars)
+			{
+				objectReal.prisonObject = 1;
+			}
+			if (objectReal is Door)
+			{
+				Door door = (Door)objectReal;
+				door.prisonObject = 1;
+				door.prisonDoor = 1;
+				door.locked = true;
+				door.wasLocked = true;
+				gc.spawnerMain.SpawnAgent(door.tr.position + new Vector3(-0.64f, 0f, 0f), null, "Slave");
+			}
 			if (objectReal is Counter)
 			{
 				objectReal.owner = 2;
@@ -280,6 +295,9 @@ public class LoadLevel : MonoBehaviour
 		new KeyValuePair<string, Vector2>("TrapDoor", new Vector2(7.36f, 7.36f)),
 		new KeyValuePair<string, Vector2>("LaserEmitter", new Vector2(0.96f, 4.8f)),
 		new KeyValuePair<string, Vector2>("Counter", new Vector2(8.16f, 1.6f)),
+		// A cell in the next room: its bars and its locked door
+		new KeyValuePair<string, Vector2>("Bars", new Vector2(11.52f, 2.24f)),
+		new KeyValuePair<string, Vector2>("Door", new Vector2(12.16f, 1.6f)),
 	};
 
 	private void AddWallSpawner(Chunk chunk, List<Spawner> spawners, List<string> spawnNames, string wallName, Vector3 center, Vector3 size)
