@@ -15,6 +15,14 @@ public class WorldObjectTests
 		return gc;
 	}
 
+	// The game booted, a frame on: the level's people have taken their places.
+	static GameController LevelGame()
+	{
+		GameController gc = Boot.Game();
+		EngineLoop.Frame();
+		return gc;
+	}
+
 	// An object spawned by a SpawnerObject in a room, as the level does; its Start has run.
 	static T Spawn<T>(GameController gc, string objectName, float x, float y, Chunk chunk = null, int chunkNum = 0, string direction = "") where T : ObjectReal
 	{
@@ -337,8 +345,7 @@ public class WorldObjectTests
 	[Fact]
 	public void TheComputerOpensTheTrapDoorUnderTheLevelsWorkerAndSwitchesOffTheLaserThatRaisesTheAlarm()
 	{
-		GameController gc = Boot.Game();
-		EngineLoop.Frame();
+		GameController gc = LevelGame();
 		Agent player = gc.playerAgent;
 		player.statusEffects.AddTrait("TechExpert");
 		TrapDoor trapDoor = gc.objectRealList.OfType<TrapDoor>().Single();
@@ -364,8 +371,7 @@ public class WorldObjectTests
 	[Fact]
 	public void BreakingTheCellsBarsFreesItsPrisoner()
 	{
-		GameController gc = Boot.Game();
-		EngineLoop.Frame();
+		GameController gc = LevelGame();
 		Agent player = gc.playerAgent;
 		Bars bars = gc.objectRealList.OfType<Bars>().Single();
 		Door door = gc.objectRealList.OfType<Door>().Single();
@@ -391,8 +397,7 @@ public class WorldObjectTests
 	[Fact]
 	public void TheShopkeeperTalkedToAcrossTheCounterSellsItsStockForMoneyOnly()
 	{
-		GameController gc = Boot.Game();
-		EngineLoop.Frame();
+		GameController gc = LevelGame();
 		Agent player = gc.playerAgent;
 		InvInterface inv = player.mainGUI.invInterface;
 		Counter counter = gc.objectRealList.OfType<Counter>().Single();
@@ -422,8 +427,7 @@ public class WorldObjectTests
 	[Fact]
 	public void TheRoomsOwnerSleepsInItsBedWhichShieldsItUntilAHitWakesItAndRefusesSleep()
 	{
-		GameController gc = Boot.Game();
-		EngineLoop.Frame();
+		GameController gc = LevelGame();
 		Agent player = gc.playerAgent;
 		Bed bed = gc.objectRealList.OfType<Bed>().Single();
 		Agent owner = bed.sleeperAgent;
