@@ -272,12 +272,7 @@ public class MenuAndHudTests
 	{
 		GameController gc = Boot.Game();
 		Agent player = gc.playerAgent;
-		KillNear(player);
-		EndLevel(player);
-
-		Tap("UISubmit");
-		ScrollingMenu menu = player.mainGUI.scrollingMenuScript;
-		Assert.Equal("Traits", menu.menuType);
+		ScrollingMenu menu = LevelUpTraits(player);
 		Assert.Equal(4, menu.buttons.Count);
 		Assert.Contains(player.agentName, menu.buttons[0].scrollingButtonUnlock.agents);
 		Assert.DoesNotContain(menu.buttons.Skip(1), b => b.scrollingButtonUnlock.agents.Contains(player.agentName));
@@ -307,12 +302,7 @@ public class MenuAndHudTests
 	{
 		GameController gc = Boot.GamepadGame();
 		Agent player = gc.playerAgent;
-		KillNear(player);
-		EndLevel(player);
-
-		Tap("UISubmit");
-		ScrollingMenu menu = player.mainGUI.scrollingMenuScript;
-		Assert.Equal("Traits", menu.menuType);
+		ScrollingMenu menu = LevelUpTraits(player);
 		Assert.Same(menu.buttons[0], menu.curSelectedButton);
 		HostInput.SetAxis("UIVertical2", -1f);
 		Frames(3);
@@ -511,6 +501,17 @@ public class MenuAndHudTests
 	static void Click(ButtonHelper row)
 	{
 		Boot.Click(row);
+	}
+
+	// A kill, the level's end, and continue: the level gained offers its traits.
+	static ScrollingMenu LevelUpTraits(Agent player)
+	{
+		KillNear(player);
+		EndLevel(player);
+		Tap("UISubmit");
+		ScrollingMenu menu = player.mainGUI.scrollingMenuScript;
+		Assert.Equal("Traits", menu.menuType);
+		return menu;
 	}
 
 	static ScrollingMenu Open(Agent player, string menuType)
