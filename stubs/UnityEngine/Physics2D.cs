@@ -261,10 +261,15 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			bodies.RemoveAll(b => b.destroyed);
+			List<Collider2D> unmoved = null;
 			foreach (Rigidbody2D rb in bodies.ToArray())
 			{
 				if (rb.gameObject.activeInHierarchy && (rb.velocity.x != 0f || rb.velocity.y != 0f))
-					Move(rb, rb.velocity * Time.deltaTime);
+				{
+					if (unmoved == null)
+						unmoved = colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() == null);
+					Move(rb, rb.velocity * Time.deltaTime, unmoved);
+				}
 			}
 			colliders.RemoveAll(c => c.destroyed && !Touching(c));
 			List<Collider2D> live = colliders.FindAll(c => c.InWorld);
@@ -316,10 +321,9 @@ namespace UnityEngine
 		// A body moves along x, then along y. A step that would take one of its solid colliders into a solid collider
 		// that no body moves, and that it did not overlap already, is not taken: walls and solid objects stop it, and it
 		// slides along them.
-		static void Move(Rigidbody2D rb, Vector2 step)
+		static void Move(Rigidbody2D rb, Vector2 step, List<Collider2D> others)
 		{
 			List<Collider2D> own = colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() == rb);
-			List<Collider2D> others = own.Count == 0 ? own : colliders.FindAll(c => c.InWorld && !c.isTrigger && c.GetComponentInParent<Rigidbody2D>() == null);
 			foreach (Vector3 part in new Vector3[] { new Vector3(step.x, 0f, 0f), new Vector3(0f, step.y, 0f) })
 			{
 				if (part == Vector3.zero)
