@@ -24,7 +24,7 @@ public class WorldObjectTests
 	}
 
 	// An object spawned by a SpawnerObject in a room, as the level does; its Start has run.
-	static T Spawn<T>(GameController gc, string objectName, float x, float y, Chunk chunk = null, int chunkNum = 0, string direction = "") where T : ObjectReal
+	static T Spawn<T>(GameController gc, string objectName, float x, float y, Chunk chunk = null, int chunkNum = 1, string direction = "") where T : ObjectReal
 	{
 		GameObject spawnerObject = new GameObject("SpawnerObject");
 		spawnerObject.transform.SetParent((chunk ?? gc.tileInfo.chunkList[0]).transform);
@@ -127,7 +127,7 @@ public class WorldObjectTests
 		AirConditioner air = Spawn<AirConditioner>(gc, "AirConditioner", 3.52f, 5.76f);
 		GasVent vent = Spawn<GasVent>(gc, "GasVent", 5.76f, 5.76f);
 		Chunk otherRoom = NewChunk(0);
-		GasVent otherVent = Spawn<GasVent>(gc, "GasVent", 7.04f, 5.76f, otherRoom, 1);
+		GasVent otherVent = Spawn<GasVent>(gc, "GasVent", 7.04f, 5.76f, otherRoom, 2);
 
 		air.Interact(player);
 		Assert.Equal(Said(gc, "CantUseAirConditioner"), player.dialogueText);
@@ -551,6 +551,31 @@ public class WorldObjectTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
+	// B10: the room's chest is its sleeping owner's; what is taken from it is stolen and earns points, but the Law
+	// loses them for stealing from an innocent.
+	[Fact]
+	public void TakingFromTheOwnersChestIsATheftThatTheLawIsPunishedFor()
+	{
+		GameController gc = LevelGame();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		ChestBasic chest = gc.objectRealList.OfType<ChestBasic>().Single();
+		player.Teleport(chest.tr.position + new Vector3(0f, -0.6f, 0f));
+		Press("InteractK");
+		Assert.True(player.worldSpaceGUI.openedChest);
+		int points = player.skillPoints.skillPoints;
+
+		Boot.Click(inv.Slots[inv.firstChestSlot]);
+		Assert.Equal(1, gc.stats.stoleItems[1]);
+		Assert.Equal(points + 10, player.skillPoints.skillPoints);
+
+		player.statusEffects.AddTrait("TheLaw");
+		Press("InteractK");
+		Assert.Equal(2, gc.stats.stoleItems[1]);
+		Assert.Equal(points, player.skillPoints.skillPoints);
+		Assert.Empty(EngineLoop.errors);
+	}
+
 	[Fact]
 	public void ACrateNoQuestNeedsIsRemovedAndAQuestCrateStays()
 	{
@@ -750,10 +775,10 @@ public class WorldObjectTests
 		Computer computer = gc.objectRealList.OfType<Computer>().Single();
 		Chunk hall = NewChunk(1);
 		Chunk office = NewChunk(1);
-		Computer officeComputer = Spawn<Computer>(gc, "Computer", 3.52f, 5.76f, office, 2);
+		Computer officeComputer = Spawn<Computer>(gc, "Computer", 3.52f, 5.76f, office, 3);
 		Door roomDoor = Spawn<Door>(gc, "Door", 5.12f, 2.24f, direction: "N");
-		Door hallDoor = Spawn<Door>(gc, "Door", 7.04f, 2.24f, hall, 1, "N");
-		Door officeDoor = Spawn<Door>(gc, "Door", 3.52f, 2.24f, office, 2, "N");
+		Door hallDoor = Spawn<Door>(gc, "Door", 7.04f, 2.24f, hall, 2, "N");
+		Door officeDoor = Spawn<Door>(gc, "Door", 3.52f, 2.24f, office, 3, "N");
 		roomDoor.Lock();
 		hallDoor.Lock();
 		officeDoor.Lock();

@@ -427,6 +427,20 @@ public class InvDatabase : MonoBehaviour
 	}
 //---
 
+	// The agent took the item from someone: a theft unless it is the agent's friends' own, which earns the points
+	// of the kind of theft; the Law is punished for stealing from the innocent. A stacked item keeps its old holder.
+	public void CountTheft(InvItem item, string pointsType)
+	{
+		if (item.ownerID != 0 && !item.CanSteal(agent))
+		{
+			return;
+		}
+		item.agent = agent;
+		gc.stats.stoleItems[agent.isPlayer]++;
+		agent.skillPoints.AddPoints(item.StealFromInnocent(agent) ? "StealPointsNegative" : pointsType);
+	}
+//---
+
 	// Thieves take something that can be taken: not worn, not the fist, not a quest item.
 	public InvItem StealItem()
 	{

@@ -464,6 +464,10 @@ public class InvSlot : MonoBehaviour
 		database.DestroyItem(takenItem);
 		playerDatabase.AddItem(takenItem);
 		takenItem.ShowPickingUpText(agent);
+		if (takenItem.ownerID != 0)
+		{
+			playerDatabase.CountTheft(takenItem, "StealPoints");
+		}
 		gc.audioHandler.Play(agent, "PickUp");
 		item = null;
 	}

@@ -222,6 +222,7 @@ public class LoadLevel : MonoBehaviour
 			spawnerObject.transform.SetParent(chunkObject.transform);
 			spawnerObject.transform.position = new Vector3(levelObject.Value.x, levelObject.Value.y, 0f);
 			SpawnerObject spawner = spawnerObject.AddComponent<SpawnerObject>();
+			spawner.startingChunk = 1;
 			// A door stands in a wall: the cell's faces east
 			spawner.direction = levelObject.Key == "Door" ? "E" : string.Empty;
 			spawners.Add(spawner);
@@ -244,8 +245,8 @@ public class LoadLevel : MonoBehaviour
 		for (int i = 0; i < spawners.Count; i++)
 			spawners[i].spawn(spawnNames[i]);
 
-		// The room's owner, who sleeps in its bed, someone standing on the trap door, a shopkeeper behind the counter,
-		// and a prisoner in the cell
+		// The room's owner, who sleeps in its bed and owns its chest, someone standing on the trap door, a shopkeeper
+		// behind the counter, and a prisoner in the cell
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
 			if (objectReal is Bars)
@@ -266,6 +267,7 @@ public class LoadLevel : MonoBehaviour
 				objectReal.owner = 2;
 				Agent shopkeeper = gc.spawnerMain.SpawnAgent(objectReal.tr.position + new Vector3(0f, -0.48f, 0f), null, "Shopkeeper");
 				shopkeeper.ownerID = 2;
+				shopkeeper.startingChunk = objectReal.startingChunk;
 				shopkeeper.inventory.AddItem("Banana", 2);
 				shopkeeper.inventory.AddItem("Knife", 100);
 			}
@@ -273,11 +275,15 @@ public class LoadLevel : MonoBehaviour
 			{
 				gc.spawnerMain.SpawnAgent(objectReal.tr.position, null, "Worker");
 			}
-			if (objectReal is Bed)
+			if (objectReal is Bed || objectReal is ChestBasic)
 			{
 				objectReal.owner = 1;
+			}
+			if (objectReal is Bed)
+			{
 				Agent owner = gc.spawnerMain.SpawnAgent(objectReal.tr.position, null, "Worker");
 				owner.ownerID = 1;
+				owner.startingChunk = objectReal.startingChunk;
 				owner.defaultGoal = "Sleep";
 			}
 		}

@@ -244,8 +244,7 @@ public class MeleeHitbox : MonoBehaviour
 														gc.playerControl.Vibrate(i.isPlayer, 0.15f, 0.2f);
 														gc.audioHandler.Play(myMelee.agent, "SelectItem");
 														if(i.relationships.GetRel(myMelee.agent) != "Aligned"){
-															gc.stats.stoleItems[myMelee.agent.isPlayer]++;
-															myMelee.agent.skillPoints.AddPoints("PickpocketPoints");
+															myMelee.agent.inventory.CountTheft(stoleItem, "PickpocketPoints");
 														}
 														if(gc.percentChance(10)){
 															myMelee.agent.SayDialogue("Yoink");

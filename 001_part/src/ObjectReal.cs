@@ -858,6 +858,12 @@ public class ObjectReal : PlayfieldObject
 				objectInvDatabase.AddItem(treasure);
 			}
 		}
+		// What a chest holds is its owner's
+		foreach (InvItem item in objectInvDatabase.InvItemList)
+		{
+			item.ownerID = owner;
+			item.startingChunk = startingChunk;
+		}
 	}
 //---
 

@@ -26,6 +26,9 @@ public class SkillPoints : MonoBehaviour
 			case "PoisonAirPoints":
 				points = 30;
 				break;
+			case "StealPointsNegative":
+				points = -10;
+				break;
 			case "Destruction":
 			case "NoDestruction":
 			case "StoleLots":

@@ -289,6 +289,10 @@ public class WorldSpaceGUI : MonoBehaviour
 			chestDatabase.DestroyItem(item);
 			agent.inventory.AddItem(item);
 			item.ShowPickingUpText(agent);
+			if (item.ownerID != 0)
+			{
+				agent.inventory.CountTheft(item, "StealPoints");
+			}
 		}
 		gc.audioHandler.Play(agent, "PickUp");
 	}
