@@ -527,7 +527,11 @@ public class WorldObjectTests
 		GameController gc = Game();
 		Agent player = gc.playerAgent;
 		ChestBasic chest = gc.objectRealList.OfType<ChestBasic>().Single();
+		// Only the Syringe unlocked: the treasure is a new one, with drawn contents
+		foreach (Unlock unlock in gc.sessionDataBig.itemUnlocks)
+			unlock.unlocked = unlock.unlockName == "Syringe";
 		ChestBasic chest2 = Spawn<ChestBasic>(gc, "ChestBasic", 3.52f, 5.76f);
+		Assert.Single(chest2.objectInvDatabase.InvItemList.Single(i => i.invItemName == "Syringe").contents);
 
 		chest.Interact(player);
 		Assert.True(player.worldSpaceGUI.openedChest);
