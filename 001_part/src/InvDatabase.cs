@@ -427,6 +427,19 @@ public class InvDatabase : MonoBehaviour
 	}
 //---
 
+	// The agent takes the item out of a chest; what is someone's is stolen.
+	public void TakeFromChest(InvItem item, InvDatabase chest)
+	{
+		chest.DestroyItem(item);
+		AddItem(item);
+		item.ShowPickingUpText(agent);
+		if (item.ownerID != 0)
+		{
+			CountTheft(item, "StealPoints");
+		}
+	}
+//---
+
 	// The agent took the item from someone: a theft unless it is the agent's friends' own, which earns the points
 	// of the kind of theft; the Law is punished for stealing from the innocent. A stacked item keeps its old holder.
 	public void CountTheft(InvItem item, string pointsType)

@@ -460,14 +460,7 @@ public class InvSlot : MonoBehaviour
 			playerDatabase.PlayerFullResponse(agent);
 			return;
 		}
-		InvItem takenItem = item;
-		database.DestroyItem(takenItem);
-		playerDatabase.AddItem(takenItem);
-		takenItem.ShowPickingUpText(agent);
-		if (takenItem.ownerID != 0)
-		{
-			playerDatabase.CountTheft(takenItem, "StealPoints");
-		}
+		playerDatabase.TakeFromChest(item, database);
 		gc.audioHandler.Play(agent, "PickUp");
 		item = null;
 	}

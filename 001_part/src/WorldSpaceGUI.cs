@@ -286,13 +286,7 @@ public class WorldSpaceGUI : MonoBehaviour
 				agent.inventory.PlayerFullResponse(agent);
 				break;
 			}
-			chestDatabase.DestroyItem(item);
-			agent.inventory.AddItem(item);
-			item.ShowPickingUpText(agent);
-			if (item.ownerID != 0)
-			{
-				agent.inventory.CountTheft(item, "StealPoints");
-			}
+			agent.inventory.TakeFromChest(item, chestDatabase);
 		}
 		gc.audioHandler.Play(agent, "PickUp");
 	}
