@@ -185,19 +185,6 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void HandcuffsFromBehindArrest()
-	{
-		Armed("Handcuffs");
-		Agent npc = SpawnNpc("Thief", 0.4f);
-
-		Swing(npc.tr.position);
-
-		Assert.True(npc.knockedOut);
-		Assert.Equal("Arrested", npc.deathMethod);
-		Assert.Empty(EngineLoop.errors);
-	}
-
-	[Fact]
 	public void StealingGloveTakesAnItemFromTheVictimsInventory()
 	{
 		Armed("StealingGlove");

@@ -60,12 +60,14 @@ public class InventoryInterfaceTests
 		Assert.Contains("+15 Health", inv.tooltipText1[0].text);
 		Assert.Equal("TooltipUseKey", inv.tooltipText2[0].text);
 
-		Boot.Point(inv.Slots[2]);
+		// A usable item goes on the toolbar
+		InvSlot toolbar = inv.Slots.First(s => s.slotType == "Toolbar");
+		Boot.Point(toolbar);
 		Assert.Equal("Syringe (????)", inv.tooltipText0[0].text);
 		Boot.PointAway();
-		gc.syringesIdentified.Add(player.inventory.InvItemList[2].contents[0]);
-		Boot.Point(inv.Slots[2]);
-		Assert.Equal("Syringe (" + gc.nameDB.GetName(player.inventory.InvItemList[2].contents[0], "StatusEffect") + ")", inv.tooltipText0[0].text);
+		gc.syringesIdentified.Add(toolbar.item.contents[0]);
+		Boot.Point(toolbar);
+		Assert.Equal("Syringe (" + gc.nameDB.GetName(toolbar.item.contents[0], "StatusEffect") + ")", inv.tooltipText0[0].text);
 		Assert.Empty(EngineLoop.errors);
 	}
 
@@ -232,7 +234,7 @@ public class InventoryInterfaceTests
 		player.inventory.AddItem("HackingTool", 1);
 		OpenInventory(player);
 
-		Boot.Click(inv.Slots[0]);
+		Boot.Click(inv.Slots.First(s => s.slotType == "Toolbar"));
 
 		Assert.True(player.mainGUI.showingTarget);
 		Assert.Equal("HackingTool", player.mainGUI.targetItem.invItemName);
@@ -396,6 +398,15 @@ public class InventoryInterfaceTests
 		ChooseItemButton(inv, 3, 3);
 		Assert.Same(rock, inv.thrownItem);
 		Assert.False(player.mainGUI.openedInventory);
+
+		// Aimed east with the stick, attack throws it
+		HostInput.SetAxis("AimXJ", 1f);
+		EngineLoop.Run(10);
+		Tap("AttackJ");
+		HostInput.SetAxis("AimXJ", 0f);
+		Assert.Null(inv.thrownItem);
+		Assert.False(player.inventory.InvItemList.Contains(rock));
+		Assert.True(gc.itemDic.Values.Single(i => i.invItem == rock).tr.position.x > player.tr.position.x + 0.64f);
 		Assert.Empty(EngineLoop.errors);
 	}
 

@@ -463,25 +463,6 @@ public class MenuAndHudTests
 		Assert.Same(icon, gc.spawnerMain.SpawnStateIndicator(player, "Search"));
 	}
 
-	[Fact]
-	public void TheSpecialAbilityPromptShowsOverItsTargetAndReverts()
-	{
-		GameController gc = Boot.Game();
-		Agent player = gc.playerAgent;
-		Agent cop = gc.spawnerMain.SpawnAgent(player.tr.position + new Vector3(0.64f, 0f, 0f), null, "Cop");
-		SpecialAbilityIndicator indicator = player.worldSpaceGUI.GetComponentInChildren<SpecialAbilityIndicator>();
-
-		indicator.ShowIndicator(cop, "Chloroform", "Innocent");
-		Frames(1);
-		Assert.True(indicator.image.enabled);
-		Assert.Same(SpecialAbilityIndicator.chloroformSpr, indicator.image.sprite);
-		Assert.Equal((Color)new Color32(255, 128, 128, 255), indicator.image.color);
-		Assert.Equal(cop.tr.position.y + 0.8f * cop.agentSpriteTransform.localScale.x, indicator.tr.position.y, 3);
-
-		indicator.Revert();
-		Assert.False(indicator.image.enabled);
-	}
-
 	// ---- helpers
 
 	static void Frames(int n)

@@ -222,7 +222,15 @@ public class PlayerControlTests
 		Tap("UISubmit");
 		Assert.True(gc.mainGUI.openedCharacterSelect);
 
-		gc.mainGUI.HideCharacterSelect();
+		// The run chosen there starts on the first level again
+		InvInterface inv = player.mainGUI.invInterface;
+		Boot.Click(inv.Slots[inv.firstCharacterSelectSlot + System.Array.IndexOf(CharacterSelect.characters, "Cop")]);
+		Assert.Equal("Cop", gc.playerAgent.agentName);
+		Assert.Equal(1, gc.sessionDataBig.curLevel);
+
+		player = gc.playerAgent;
+		player.Suicide();
+		EngineLoop.Run(185);
 		Tap("UIExtra");
 		Assert.NotSame(player, gc.playerAgent);
 		Assert.False(gc.playerAgent.dead);

@@ -62,11 +62,11 @@ public class WorldObjectTests
 		return player.worldSpaceGUI.openedObjectButtons ? player.worldSpaceGUI.buttonTexts : new List<string>();
 	}
 
-	// Uses the item on the object from the open use-on grid, as a click on its box does.
+	// Uses the item on the object from the open use-on grid, or the toolbar beside it, as a click on its box does.
 	static void UseOn(Agent player, InvItem item)
 	{
 		Assert.True(player.worldSpaceGUI.openedUseOn);
-		InvSlot slot = player.mainGUI.invInterface.Slots.First(s => s.slotType == "UseOn" && s.item == item);
+		InvSlot slot = player.mainGUI.invInterface.Slots.First(s => (s.slotType == "UseOn" || s.slotType == "Toolbar") && s.item == item);
 		Boot.Click(slot);
 	}
 
@@ -321,6 +321,16 @@ public class WorldObjectTests
 		EngineLoop.Frame();
 	}
 
+	// The move key held until the player is where it should be, or stopped.
+	static void WalkUntil(string button, System.Func<bool> there)
+	{
+		HostInput.PressButton(button);
+		for (int i = 0; i < 120 && !there(); i++)
+			EngineLoop.Frame();
+		HostInput.ReleaseButton(button);
+		EngineLoop.Frame();
+	}
+
 	static bool Alarm()
 	{
 		GameObject noise = GameObject.Find("Noise");
@@ -381,8 +391,10 @@ public class WorldObjectTests
 		player.inventory.EquipWeapon(player.inventory.AddItem("Sledgehammer", 100));
 		player.statusEffects.AddStatusEffect("Strength");
 		player.statusEffects.AddStatusEffect("Enraged");
-		player.Teleport(bars.tr.position + new Vector3(0f, 0.5f, 0f));
-		EngineLoop.Frame();
+		// The cell stands in the start room's corner: the player walks over to its bars, which stop it
+		WalkUntil("MoveLeftK", () => player.tr.position.x <= bars.tr.position.x);
+		WalkUntil("MoveDownK", () => player.tr.position.y < bars.tr.position.y + 0.4f);
+		Assert.True(player.tr.position.y > bars.tr.position.y);
 		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(bars.tr.position);
 		Press("AttackK");
 		Frames(30);
@@ -577,6 +589,26 @@ public class WorldObjectTests
 		Press("InteractK");
 		Assert.Equal(2, gc.stats.stoleItems[1]);
 		Assert.Equal(points, player.skillPoints.skillPoints);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void AUsableItemTakenFromAChestGoesOnTheToolbarWhereItsKeyUsesIt()
+	{
+		GameController gc = LevelGame();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		foreach (Unlock unlock in gc.sessionDataBig.itemUnlocks)
+			unlock.unlocked = unlock.unlockName == "Syringe";
+		Spawn<ChestBasic>(gc, "ChestBasic", player.tr.position.x, player.tr.position.y + 0.64f);
+		Press("InteractK");
+		Boot.Click(inv.Slots.First(s => s.slotType == "Chest" && s.item != null && s.item.invItemName == "Syringe"));
+		InvItem syringe = player.inventory.FindItem("Syringe");
+		Assert.Equal(player.inventory.playerInvSlots, syringe.slotNum);
+
+		Press("Item1K");
+		Assert.False(player.inventory.HasItem("Syringe"));
+		Assert.True(player.statusEffects.hasStatusEffect(syringe.contents[0]));
 		Assert.Empty(EngineLoop.errors);
 	}
 

@@ -353,6 +353,16 @@ public class Agent : PlayfieldObject
 		if (isPlayer > 0 && !dead && inventory.equippedWeapon != null && inventory.equippedWeapon.itemType == "WeaponMelee" && gc.playerControl.keyCheck("Attack", this))
 			melee.CheckAttack(false);
 
+		// The player's attack press throws the item picked with the pad's Throw: it leaves the inventory for the aim
+		if (isPlayer > 0 && !dead && mainGUI.invInterface.thrownItem != null && gc.playerControl.keyCheck("Attack", this))
+		{
+			InvItem thrownItem = mainGUI.invInterface.thrownItem;
+			melee.Throw();
+			mainGUI.invInterface.HideThrownItem();
+			inventory.DestroyItem(thrownItem);
+			gc.spawnerMain.SpillItem(target.tr.position, thrownItem);
+		}
+
 		// A follower sent to cause a ruckus makes a racket once it is there
 		if (job == "Ruckus" && !dead && Vector2.Distance(tr.position, assignedPos) < 0.16f && Time.time >= nextRuckusNoise)
 		{

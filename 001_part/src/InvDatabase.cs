@@ -245,6 +245,15 @@ public class InvDatabase : MonoBehaviour
 			return stack;
 		}
 		int slot = FirstEmptySlot();
+		// A player's usable item goes on the toolbar by itself when a box there is free
+		if (item.goesInToolbar && agent != null && agent.isPlayer > 0)
+		{
+			int toolbarSlot = InvItemList.FindIndex(playerInvSlots, IsEmpty);
+			if (toolbarSlot != -1)
+			{
+				slot = toolbarSlot;
+			}
+		}
 		if (slot == -1)
 		{
 			return null;

@@ -161,7 +161,8 @@ public class InvSlot : MonoBehaviour
 			item.invInterface = invInterface;
 		}
 
-		if (slotType == "UseOn")
+		// The toolbar, outside the keyboard's use-on grid, takes part in it while it is open
+		if (slotType == "UseOn" || slotType == "Toolbar")
 		{
 			ObjectReal useOnObject = UseOnObject();
 			if (item != null && useOnObject != null && useOnObject.UseItemOnObject(item, slotNumber, string.Empty, invInterface.useOnType))
@@ -334,7 +335,7 @@ public class InvSlot : MonoBehaviour
 			return;
 		}
 
-		if (slotType == "Player" || slotType == "Toolbar")
+		if (slotType == "Player" || (slotType == "Toolbar" && UseOnObject() == null))
 		{
 			if (item == null || gc.playerControl.cantPressGameplayButtonsP[agent.isPlayer - 1] == 1)
 			{
@@ -361,7 +362,7 @@ public class InvSlot : MonoBehaviour
 		{
 			gc.mainGUI.characterSelectScript.ChooseCharacter(agent, slotNumber);
 		}
-		else if (slotType == "UseOn")
+		else if (slotType == "UseOn" || slotType == "Toolbar")
 		{
 			ObjectReal useOnObject = UseOnObject();
 			if (item != null && useOnObject != null && myImage.sprite == invBoxCanUse)

@@ -301,9 +301,9 @@ public class LoadLevel : MonoBehaviour
 		new KeyValuePair<string, Vector2>("TrapDoor", new Vector2(7.36f, 7.36f)),
 		new KeyValuePair<string, Vector2>("LaserEmitter", new Vector2(0.96f, 4.8f)),
 		new KeyValuePair<string, Vector2>("Counter", new Vector2(8.16f, 1.6f)),
-		// A cell in the next room: its bars and its locked door
-		new KeyValuePair<string, Vector2>("Bars", new Vector2(11.52f, 2.24f)),
-		new KeyValuePair<string, Vector2>("Door", new Vector2(12.16f, 1.6f)),
+		// A cell in the free corner: its bars and its locked door
+		new KeyValuePair<string, Vector2>("Bars", new Vector2(0.96f, 1.6f)),
+		new KeyValuePair<string, Vector2>("Door", new Vector2(1.6f, 0.96f)),
 	};
 
 	private void AddWallSpawner(Chunk chunk, List<Spawner> spawners, List<string> spawnNames, string wallName, Vector3 center, Vector3 size)

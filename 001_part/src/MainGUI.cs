@@ -885,8 +885,10 @@ public class MainGUI : MonoBehaviour
 	}
 //---
 
+	// A run chosen here starts on the first level, unless the Floors menu that opened it then picks another floor.
 	public void ShowCharacterSelect()
 	{
+		gc.sessionDataBig.curLevel = 0;
 		openedCharacterSelect = true;
 		characterSelect.SetActive(true);
 		RefreshShowingInterface();
