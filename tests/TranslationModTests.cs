@@ -63,6 +63,18 @@ public class TranslationModTests
 
 		Assert.Equal("Portable", gc.nameDB.GetName("Laptop", "Item"));
 		Assert.Equal("Fist", gc.nameDB.GetName("Fist", "Item"));
+
+		// A file from another version, without the table's first row and the rest reversed: rows go by their ids.
+		string first = gc.ItemNames.rowNames[0];
+		XDocument older = XDocument.Load(path + ".xml");
+		XElement rows = older.Root.Element("rows");
+		rows.ReplaceNodes(rows.Elements("RowDump").Where(r => (string)r.Attribute("id") != first).Reverse().ToList());
+		older.Save(path + ".xml");
+		DBDump<ItemNameDB, ItemNameDBRow>.Load(gc.ItemNames, path + ".xml");
+
+		Assert.Equal(first, gc.nameDB.GetName(first, "Item"));
+		Assert.Equal("Portable", gc.nameDB.GetName("Laptop", "Item"));
+		Assert.Equal("Fist", gc.nameDB.GetName("Fist", "Item"));
 	}
 
 	[Fact]

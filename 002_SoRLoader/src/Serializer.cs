@@ -57,9 +57,13 @@ namespace SoRLoader
             }
 
             List<K> rows = GetInstanceField (typeof (T), db, "Rows") as List<K>;
+            string[] rowNames = GetInstanceField (typeof (T), db, "rowNames") as string[];
 
+            // each row takes the text saved under its id; a row the file lacks keeps its text
             for (int i = 0; i < rows.Count; i++) {
-                SetInstanceField (typeof (K), rows [i], "_English", dump.rows [i].text);
+                RowDump row = dump.rows.Find (r => r.id == rowNames [i]);
+                if (row != null)
+                    SetInstanceField (typeof (K), rows [i], "_English", row.text);
             }
         }
 
