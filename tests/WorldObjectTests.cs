@@ -705,6 +705,28 @@ public class WorldObjectTests
 		Assert.Empty(EngineLoop.errors);
 	}
 
+	// The clone made in the middle of a fight takes up its maker's fight.
+	[Fact]
+	public void ACloneTakesUpTheFightOfThePlayerWhoMadeIt()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		CloneMachine clone = Spawn<CloneMachine>(gc, "CloneMachine", 3.52f, 5.76f);
+		player.inventory.AddItem("Money", 100);
+		Agent thief = NewAgent(gc, "Thief", player.tr.position.x + 0.4f, player.tr.position.y);
+		HostInput.mousePosition = player.agentCamera.actualCamera.ScreenCamera.WorldToScreenPoint(thief.tr.position);
+		Press("AttackK");
+		Frames(30);
+		Assert.Equal("Hateful", thief.relationships.GetRel(player));
+
+		clone.Interact(player);
+		Click(player, "CloneSelf");
+		Agent follower = gc.agentList.Single(a => a.employer == player);
+		Assert.Equal("Hateful", follower.relationships.GetRel(thief));
+		Assert.Same(thief, follower.opponent);
+		Assert.Empty(EngineLoop.errors);
+	}
+
 	[Fact]
 	public void ComputerOpensTheRoomsLockedDoorsAndClosesThemAgain()
 	{
@@ -815,6 +837,7 @@ public class WorldObjectTests
 		Door roomDoor = Spawn<Door>(gc, "Door", 5.12f, 2.24f, direction: "N");
 		Door hallDoor = Spawn<Door>(gc, "Door", 7.04f, 2.24f, hall, 2, "N");
 		Door officeDoor = Spawn<Door>(gc, "Door", 3.52f, 2.24f, office, 3, "N");
+		Safe hallSafe = Spawn<Safe>(gc, "Safe", 7.04f, 7.04f, hall, 2);
 		roomDoor.Lock();
 		hallDoor.Lock();
 		officeDoor.Lock();
@@ -830,6 +853,8 @@ public class WorldObjectTests
 		Click(player, "OpenDoors");
 		Assert.True(hallDoor.open);
 		Assert.True(officeDoor.open);
+		Click(player, "UnlockSafe");
+		Assert.False(hallSafe.locked);
 		Assert.Empty(EngineLoop.errors);
 	}
 

@@ -28,6 +28,8 @@ public class AgentInteractions : MonoBehaviour
 				continue;
 			if (otherAgent.isPlayer > 0 && employerAgent.isPlayer > 0)
 				hiredAgent.relationships.SetRel(otherAgent, "Aligned");
+			else if (employerAgent.relationships.GetRel(otherAgent) == "Hateful" || otherAgent.relationships.GetRel(employerAgent) == "Hateful")
+				hiredAgent.relationships.SetRelHate(otherAgent, 5);
 		}
 	}
 //---

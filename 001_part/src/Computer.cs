@@ -269,7 +269,7 @@ public class Computer : ObjectReal
 				{
 					if (pair.Value.objectName == "GasVent")
 					{
-						if (startingChunk == pair.Value.startingChunk)
+						if (startingChunk == pair.Value.startingChunk || (startingSector == pair.Value.startingSector && startingSector != 0))
 						{
 							GasVent gasVent = (GasVent)pair.Value;
 							gasVent.contents.Add("Poisoned");
@@ -316,7 +316,7 @@ public class Computer : ObjectReal
 			{
 				if (pair.Value.objectName == "Safe")
 				{
-					if (startingChunk == pair.Value.startingChunk)
+					if (startingChunk == pair.Value.startingChunk || (startingSector == pair.Value.startingSector && startingSector != 0))
 					{
 						Safe safe = (Safe)pair.Value;
 						safe.UnlockSafe();
@@ -372,9 +372,9 @@ public class Computer : ObjectReal
 			SwitchLinkOperate("LaserEmitters", "Off", lastHitByAgent);
 			SwitchLinkOperate("SecurityCams", "Off", lastHitByAgent);
 			SwitchLinkOperate("Turrets", "Off", lastHitByAgent);
-			SwitchLinkOperate("FireSpewers", "Off", interactingAgent);
-			SwitchLinkOperate("SwitchFloors", "Off", interactingAgent);
-			SwitchLinkOperate("Safes", "Off", interactingAgent);
+			SwitchLinkOperate("FireSpewers", "Off", lastHitByAgent);
+			SwitchLinkOperate("SwitchFloors", "Off", lastHitByAgent);
+			SwitchLinkOperate("Safes", "Off", lastHitByAgent);
 		}
 	}
 	

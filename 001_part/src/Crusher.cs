@@ -30,7 +30,10 @@ public class Crusher : ObjectReal
 			functional = true;
 			return;
 		}
-		Crush(linkAgent);
+		if (functional)
+		{
+			Crush(linkAgent);
+		}
 	}
 //---
 
