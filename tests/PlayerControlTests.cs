@@ -364,6 +364,13 @@ public class PlayerControlTests
 				steps++;
 		}
 		Assert.InRange(steps, 2, 4);
+
+		// Opening the menu while the stick is held pauses the game, and the game goes on
+		for (int i = 0; i < 10; i++)
+		{
+			Assert.True(System.Threading.Tasks.Task.Run(() => { Tap("MenuJJ"); Tap("MenuJJ"); }).Wait(10000), "the game froze");
+		}
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -491,6 +498,15 @@ public class PlayerControlTests
 
 		audio.Play(player, "NoSuchSound");
 		Assert.Empty(gc.soundHelperList);
+
+		// A gun's 2D sound plays flat; the player's spawn sound (a select sound) plays in place, at full speed
+		audio.Play(player, "PistolFire");
+		Assert.Equal(0f, gc.soundHelperList.Single().audioSource.spatialBlend);
+		EngineLoop.Run(2);
+		audio.Play(player, "Spawn");
+		Assert.False(gc.soundHelperList.Single().twoDSound);
+		Assert.True(gc.soundHelperList.Single().noSlowdown);
+		EngineLoop.Run(2);
 
 		audio.Play(player, "Boombox");
 		EngineLoop.Run(5);

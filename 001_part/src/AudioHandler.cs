@@ -488,6 +488,10 @@ public class AudioHandler : MonoBehaviour
 	private IEnumerator MusicLoad2()
 	{
 		yield return new WaitForSeconds(0.1f);
+		while (musicTracks.Count == 0 || !musicTrackDic.ContainsKey(musicTracks[0]))
+		{
+			yield return null;
+		}
 		if (musicTrackDic.Count > 0)
 		{
 			gc.musicPlayer.clip = musicTrackDic[musicTracks[0]];
@@ -1368,7 +1372,7 @@ public class AudioHandler : MonoBehaviour
 			soundList.Add(text);
 			soundsPlaying.Add(text);
 			soundsPlayingRecently.Add(text);
-			StartCoroutine(PlayClipAt(audioClipDic[text], clipName, playfieldObject.tr.position, pitch, vol, twoDSound, select, clearable, delayBeforeOthersCanPlay, looping, stopOnDeath, playOnEnd, playOnStop, maxDistance, playfieldObject));
+			StartCoroutine(PlayClipAt(audioClipDic[text], clipName, playfieldObject.tr.position, pitch, vol, yes, twoDSound, select, delayBeforeOthersCanPlay, looping, stopOnDeath, playOnEnd, playOnStop, maxDistance, playfieldObject));
 		}
 	}
 
@@ -1394,7 +1398,7 @@ public class AudioHandler : MonoBehaviour
 		if (www.error == null)
 		{
 			AudioClip myAudioClip = www.GetAudioClip(true, false, AudioType.WAV);
-			audioClipDic.Add(clipName, myAudioClip);
+			audioClipDic[clipName] = myAudioClip;
 			audioClipList.Add(clipName);
 		}
 	}

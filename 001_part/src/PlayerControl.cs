@@ -996,7 +996,7 @@ public class PlayerControl : MonoBehaviour
 			}
 			if (gc.demoMode)
 			{
-				if (Input.GetKey("m") && Input.GetKey("l") && Input.GetKey("i"))
+				if (Input.GetKey("m") && Input.GetKey("l") && Input.GetKey("i") && (Input.GetKeyDown("m") || Input.GetKeyDown("l") || Input.GetKeyDown("i")))
 				{
 					if (!gc.sessionDataBig.extraLifeMode)
 					{
@@ -2240,6 +2240,11 @@ public class PlayerControl : MonoBehaviour
 			{
 				yield return new WaitForSeconds(0.17f * Time.timeScale);
 			}
+			else
+			{
+				yield return null;
+				continue;
+			}
 			if (analogNewsUpdateHelperRunning[0])
 			{
 				doAnalogNewsChange[0] = true;
@@ -2256,6 +2261,11 @@ public class PlayerControl : MonoBehaviour
 			if (Time.timeScale > 0f)
 			{
 				yield return new WaitForSeconds(0.17f * Time.timeScale);
+			}
+			else
+			{
+				yield return null;
+				continue;
 			}
 			if (analogNewsUpdateHelperRunning[1])
 			{
@@ -2864,6 +2874,7 @@ public class PlayerControl : MonoBehaviour
 					}
 					catch
 					{
+						player[i].interactionHelper.interactionObject.GetComponent<PlayfieldObject>().StopInteraction();
 					}
 				}
 			}
