@@ -2242,8 +2242,7 @@ public class PlayerControl : MonoBehaviour
 			}
 			else
 			{
-				yield return null;
-				continue;
+				yield return new WaitForSecondsRealtime(0.17f);
 			}
 			if (analogNewsUpdateHelperRunning[0])
 			{
@@ -2264,8 +2263,7 @@ public class PlayerControl : MonoBehaviour
 			}
 			else
 			{
-				yield return null;
-				continue;
+				yield return new WaitForSecondsRealtime(0.17f);
 			}
 			if (analogNewsUpdateHelperRunning[1])
 			{
