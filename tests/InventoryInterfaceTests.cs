@@ -174,6 +174,39 @@ public class InventoryInterfaceTests
 	}
 
 	[Fact]
+	public void WithAutoSortTheDraggedItemLeavesItsOwnBoxAndLandsInTheBoxItIsDroppedOn()
+	{
+		GameController gc = Boot.Game();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		InvItem rock = player.inventory.AddItem("Rock", 3);
+		InvItem vest = player.inventory.AddItem("BulletproofVest", 100);
+		InvItem hat = player.inventory.AddItem("HardHat", 100);
+		InvItem pistol = player.inventory.AddItem("Pistol", 12);
+		InvSlot.autoSort = true;
+		try
+		{
+			OpenInventory(player);
+			Assert.Equal(new[] { hat, vest, pistol, rock }, inv.Slots.Take(4).Select(s => s.item));
+
+			// Picked up, the others close up: vest, pistol, rock, a free box
+			Drag(inv.Slots[0], inv.Slots[3].transform.position);
+			Assert.Equal(new[] { rock, vest, hat, pistol }, player.inventory.InvItemList.Take(4));
+
+			// Dropped on the rock, the two swap boxes
+			Drag(inv.Slots[0], inv.Slots[2].transform.position);
+			Assert.Equal(new[] { hat, vest, rock, pistol }, player.inventory.InvItemList.Take(4));
+			Assert.Equal(4, player.inventory.InvItemList.Count(i => i.invItemName != null));
+			Assert.Null(inv.draggedInvItem);
+		}
+		finally
+		{
+			InvSlot.autoSort = false;
+		}
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
 	public void ALeftClickOffTheSlotsThrowsTheDraggedItemNotAnotherOfItsName()
 	{
 		GameController gc = Boot.Game();
@@ -407,6 +440,29 @@ public class InventoryInterfaceTests
 		Assert.Null(inv.thrownItem);
 		Assert.False(player.inventory.InvItemList.Contains(rock));
 		Assert.True(gc.itemDic.Values.Single(i => i.invItem == rock).tr.position.x > player.tr.position.x + 0.64f);
+		Assert.Empty(EngineLoop.errors);
+	}
+
+	[Fact]
+	public void WithAutoSortTheGamepadItemMenuActsOnTheItemTheBoxShows()
+	{
+		GameController gc = Boot.GamepadGame();
+		Agent player = gc.playerAgent;
+		InvInterface inv = player.mainGUI.invInterface;
+		player.inventory.AddItem("Rock", 3);
+		InvItem hat = player.inventory.AddItem("HardHat", 100);
+		InvSlot.autoSort = true;
+		try
+		{
+			OpenInventory(player);
+			Assert.Same(hat, inv.Slots[0].item);
+			ChooseItemButton(inv, 0, 1);
+			Assert.Same(hat, player.inventory.equippedArmorHead);
+		}
+		finally
+		{
+			InvSlot.autoSort = false;
+		}
 		Assert.Empty(EngineLoop.errors);
 	}
 

@@ -347,7 +347,7 @@ public class InvSlot : MonoBehaviour
 			}
 			else
 			{
-				invInterface.ShowItemButtons(slotNumber, totalSlotNumber);
+				invInterface.ShowItemButtons(item.slotNum, totalSlotNumber);
 			}
 		}
 		else if (slotType == "Chest")
@@ -389,8 +389,8 @@ public class InvSlot : MonoBehaviour
 			return;
 		}
 		InvItem dragged = item;
-		database.InvItemList[slotNumber] = new InvItem();
-		database.InvItemList[slotNumber].slotNum = slotNumber;
+		database.InvItemList[dragged.slotNum] = new InvItem();
+		database.InvItemList[dragged.slotNum].slotNum = dragged.slotNum;
 		item = null;
 		invInterface.ShowDraggedItem(dragged);
 	}
@@ -405,18 +405,20 @@ public class InvSlot : MonoBehaviour
 		}
 		if (agent.controllerType == "Keyboard")
 		{
+			// With auto-sort the box shows sortedItemList: its place in InvItemList is that entry's slotNum
+			int slot = autoSort ? database.sortedItemList[slotNumber].slotNum : slotNumber;
 			if (item == null)
 			{
-				database.ReplaceItem(dragged, slotNumber);
+				database.ReplaceItem(dragged, slot);
 				invInterface.HideDraggedItem();
 			}
-			else if (!dragged.CombineItems(item, slotNumber, "Combine", agent))
+			else if (!dragged.CombineItems(item, slot, "Combine", agent))
 			{
 				// Not a pair: the two swap boxes
 				InvItem other = item;
 				int oldSlot = dragged.slotNum;
-				database.InvItemList[slotNumber] = dragged;
-				dragged.slotNum = slotNumber;
+				database.InvItemList[slot] = dragged;
+				dragged.slotNum = slot;
 				if (oldSlot >= 0 && oldSlot < database.InvItemList.Count && database.InvItemList[oldSlot].invItemName == null)
 				{
 					database.InvItemList[oldSlot] = other;
@@ -424,7 +426,7 @@ public class InvSlot : MonoBehaviour
 				}
 				else
 				{
-					database.InvItemList[slotNumber] = other;
+					database.InvItemList[slot] = other;
 					database.AddItemAtEmptySlot(dragged, false, false);
 				}
 				invInterface.HideDraggedItem();
