@@ -57,7 +57,7 @@ public class SelectableHelper : MonoBehaviour {
 	{
 		if (agent != null && agent.controllerType!="Keyboard") 
 		{
-			if (gc.playerAgent.mainGUI.curSelected != null) 
+			if (gc.playerAgent==agent && gc.playerAgent.mainGUI.curSelected != null) 
 			{
 				if (gc.playerAgent.mainGUI.curSelected == selectable) 
 				{
