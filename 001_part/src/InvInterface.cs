@@ -835,10 +835,10 @@ public class InvInterface : MonoBehaviour {
 	public string AddSyringeText (InvItem item, bool isTitle) {
 		string myText = string.Empty;
 		if (item.invItemName == "Syringe" || item.invItemName == "Cocktail") {
+			if (isTitle) {
+				myText += " (";
+			}
 			if (item.contents.Count > 0) {
-				if (isTitle) {
-					myText += " (";
-				}
 				if (gc.syringesIdentified.Contains(item.contents[0]) || mainGUI.agent.statusEffects.hasTrait ("IdentifyScience") || item.identifiedContents) {	// first syringe color unlocked the name, otherwise they're question
 					myText += gc.nameDB.GetName (item.contents [0], "StatusEffect");
 				} else {
@@ -957,7 +957,7 @@ public class InvInterface : MonoBehaviour {
 							} else {
 								tooltipText1[tooltipSetter].text += " ";
 							}
-							if (gc.syringesIdentified.Contains(item.contents[0]) || mainGUI.agent.statusEffects.hasTrait ("IdentifyScience") || item.identifiedContents) {	// first syringe color unlocked the name, otherwise they're question
+							if (gc.syringesIdentified.Contains(myContent) || mainGUI.agent.statusEffects.hasTrait ("IdentifyScience") || item.identifiedContents) {	// first syringe color unlocked the name, otherwise they're question
 								string myContentText = gc.nameDB.GetName (myContent, "StatusEffect");
 								tooltipText0[tooltipSetter].text += " (" + myContentText + ")";
 								tooltipText1[tooltipSetter].text += myContentText;
