@@ -664,6 +664,7 @@ public class ItemTests
 		Assert.True(count.enabled);
 		Assert.Equal(pistol.invItemCount.ToString(), count.text);
 		Assert.False(armorSlot.transform.GetChild(1).GetComponent<Text>().enabled);
+		Assert.False(armorSlot.transform.GetChild(0).GetComponent<Image>().enabled);
 
 		pistol.invItemCount = 2;
 		EngineLoop.Frame();

@@ -100,7 +100,7 @@ public class EquippedItemSlot : MonoBehaviour
 					this.item = this.database.equippedSpecialAbility;
 					break;
 			}
-			this.itemImage.enabled = true;
+			this.itemImage.enabled = this.item.invItemName != null;
 			this.itemImage.sprite = this.item.itemIcon;
 			if (this.slotType == "WeaponSlot" && ((this.item.itemType == "WeaponProjectile" || this.item.itemType == "WeaponThrown" || this.item.itemType == "WeaponMelee") && this.item.invItemName != "Fist") || this.slotType == "ArmorSlot" && this.item.isArmor || this.slotType == "ArmorHeadSlot" && this.item.isArmorHead || this.slotType == "SpecialAbilitySlot" && this.item.stackable)
 			{
