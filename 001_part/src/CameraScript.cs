@@ -253,7 +253,7 @@ public class CameraScript : MonoBehaviour {
                                 myAgent.target.playfieldObject = p;
                                 foundObject = true;
                                 closestObject = distance;
-                                break;
+                                continue;
                             }
                         }
                         p.objectSprite.SetHighlight("Off", myAgent);

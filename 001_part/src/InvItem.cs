@@ -436,7 +436,7 @@ public class InvItem : System.IComparable<InvItem> {
 					// Make a new status effect and color, add to the list
 					SyringeReference myReference = new SyringeReference();
 					myReference.myEffect = contents[0];
-					int colorNum = Random.Range (0, gc.syringeColorsAvailable.Count - 1);
+					int colorNum = Random.Range (0, gc.syringeColorsAvailable.Count);
 					myReference.myColor = gc.syringeColorsAvailable[colorNum];
 					gc.syringeReferences.Add (myReference); // Add to global list
 					LoadItemSprite("Syringe" + myReference.myColor);
