@@ -380,6 +380,7 @@ public class MeleeHitbox : MonoBehaviour
                                             gc.audioHandler.Play(myMelee.agent, "MeleeHitAgentLarge");
                                             break;
                                     }
+	                                gc.audioHandler.Play(myMelee.agent, "MeleeHitAgentLarge");
 	                                if (i.inhuman)
 	                                {
 	                                    gc.spawnerMain.SpawnParticleEffect("BloodHitYellowLarge", i.tr.position, myMelee.meleeContainerTr.eulerAngles.z - 90);
