@@ -99,6 +99,22 @@ public class PlayerControlTests
 		Tap("Item4K");
 
 		Assert.Same(banana, inv.InvItemList[inv.playerInvSlots + 3]);
+
+		// With auto-sort the box shows the sorted items: the one it shows goes on the toolbar
+		inv.AddItem("Rock", 3);
+		InvItem hat = inv.AddItem("HardHat", 100);
+		InvSlot.autoSort = true;
+		try
+		{
+			EngineLoop.Frame();
+			Assert.Same(hat, slot.item);
+			Tap("Item5K");
+			Assert.Same(hat, inv.InvItemList[inv.playerInvSlots + 4]);
+		}
+		finally
+		{
+			InvSlot.autoSort = false;
+		}
 	}
 
 	[Fact]
