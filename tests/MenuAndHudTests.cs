@@ -216,6 +216,10 @@ public class MenuAndHudTests
 		Assert.False(player.mainGUI.openedScrollingMenu);
 		Assert.Contains(player.inventory.InvItemList, i => i.invItemName == item);
 		Assert.Equal(gc.selectedTimeScale, gc.mainTimeScale);
+		// The picked-up text over the player is drawn on the world's canvas
+		Text said = GameObject.Find("StatusText").GetComponent<Text>();
+		Assert.StartsWith(gc.nameDB.GetName(item, "Item"), said.text);
+		Assert.NotNull(said.GetComponentInParent<Canvas>());
 	}
 
 	[Fact]
@@ -320,6 +324,19 @@ public class MenuAndHudTests
 		Tap("UIPageDown");
 		Assert.Equal(20, menu.curSelectedButtonNum);
 		Assert.Same(menu.buttons[20].button, player.mainGUI.curSelected);
+	}
+
+	[Fact]
+	public void APadPlayerWithEveryTraitGetsAnEmptyTraitMenuThatStillPages()
+	{
+		GameController gc = Boot.GamepadGame();
+		Agent player = gc.playerAgent;
+		foreach (Unlock trait in gc.sessionDataBig.traitUnlocks.Where(u => u.unlocked))
+			player.statusEffects.AddTrait(trait.unlockName);
+		ScrollingMenu menu = LevelUpTraits(player);
+		Assert.Empty(menu.buttons);
+		Tap("UIPageDown");
+		Assert.Empty(EngineLoop.errors);
 	}
 
 	[Fact]

@@ -371,12 +371,12 @@ public class ScrollingMenu : MonoBehaviour //The text and buttons that appear wh
                     do
                     {
                         newChoice = gc.sessionDataBig.traitUnlocks[UnityEngine.Random.Range(0, gc.sessionDataBig.traitUnlocks.Count)];
-                        attempts++;
                         
                         if (!smallTraitList.Contains(newChoice) && !agent.statusEffects.hasTrait(newChoice.unlockName) && newChoice.unlocked && newChoice.agents.Contains(agent.agentName))
                         {
                             break;
                         }
+                        attempts++;
                     } while (attempts < 500);
                 }
                 else
@@ -384,12 +384,12 @@ public class ScrollingMenu : MonoBehaviour //The text and buttons that appear wh
                     do
                     {
                         newChoice = gc.sessionDataBig.traitUnlocks[UnityEngine.Random.Range(0, gc.sessionDataBig.traitUnlocks.Count)];
-                        attempts++;
                         
                         if (!smallTraitList.Contains(newChoice) && !agent.statusEffects.hasTrait(newChoice.unlockName) && newChoice.unlocked && !newChoice.agents.Contains(agent.agentName))
                         {
                             break;
                         }
+                        attempts++;
                     } while (attempts < 500);
                 }
 
@@ -475,7 +475,7 @@ public class ScrollingMenu : MonoBehaviour //The text and buttons that appear wh
             gc.unlocks.SaveUnlockData();
         }
 
-        if (agent.controllerType == "Gamepad")
+        if (agent.controllerType == "Gamepad" && buttons.Count > 0)
         {
             agent.mainGUI.curSelected = buttons[0].GetComponent<Selectable>();
             agent.mainGUI.curSelectedChild = 0;
@@ -1273,7 +1273,7 @@ public class ScrollingMenu : MonoBehaviour //The text and buttons that appear wh
                         gc.playerAgent.mainGUI.HideScrollingMenu();
                     }
 
-                    if (agent.controllerType == "Gamepad")
+                    if (agent.controllerType == "Gamepad" && buttons.Count > 0)
                     {
                         if (gc.playerControl.pressButtonDown("UIPageDown", agent))
                         {
@@ -1297,7 +1297,7 @@ public class ScrollingMenu : MonoBehaviour //The text and buttons that appear wh
                         gc.playerAgent2.mainGUI.HideScrollingMenu();
                     }
 
-                    if (agent.controllerType == "Gamepad")
+                    if (agent.controllerType == "Gamepad" && buttons.Count > 0)
                     {
                         if (gc.playerControl.pressButtonDown("UIPageDown", agent))
                         {

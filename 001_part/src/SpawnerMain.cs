@@ -174,6 +174,7 @@ public class SpawnerMain : MonoBehaviour
 	{
 		GameObject statusTextObject = new GameObject("StatusText");
 		statusTextObject.transform.position = new Vector3(myObject.tr.position.x, myObject.tr.position.y + 0.64f, myObject.tr.position.z);
+		statusTextObject.transform.SetParent(gc.worldSpaceGUI.transform);
 		Text statusText = statusTextObject.AddComponent<Text>();
 		statusText.text = myText;
 		Destroy(statusTextObject, 2f);

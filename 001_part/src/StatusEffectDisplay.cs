@@ -277,12 +277,14 @@ public class StatusEffectDisplay : MonoBehaviour {
 					if ( agent.isPlayer == 1 ){ 
 						if ( textPieces[i].tr.localPosition.x < pieceXPosition + 20.0f ){
 							DestroyDisplayPiece(textPieces[i]);
+							i--;
 							continue;
 						}
 					}
 					if ( agent.isPlayer == 2 ){ 
 						if ( textPieces[i].tr.localPosition.x > pieceXPosition - 20.0f ){
 							DestroyDisplayPiece(textPieces[i]);
+							i--;
 						}
 					}
 				}
