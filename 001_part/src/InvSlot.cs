@@ -405,8 +405,7 @@ public class InvSlot : MonoBehaviour
 		}
 		if (agent.controllerType == "Keyboard")
 		{
-			// With auto-sort the box shows sortedItemList: its place in InvItemList is that entry's slotNum
-			int slot = autoSort ? database.sortedItemList[slotNumber].slotNum : slotNumber;
+			int slot = ListSlot();
 			if (item == null)
 			{
 				database.ReplaceItem(dragged, slot);
@@ -494,6 +493,13 @@ public class InvSlot : MonoBehaviour
 		playerDatabase.AddItem(boughtItem);
 		gc.audioHandler.Play(agent, "BuyItem");
 		item = null;
+	}
+//---
+
+	// The box's place in InvItemList: with auto-sort the box shows sortedItemList, whose entry keeps its slotNum
+	public int ListSlot()
+	{
+		return autoSort ? database.sortedItemList[slotNumber].slotNum : slotNumber;
 	}
 //---
 

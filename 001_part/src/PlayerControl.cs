@@ -1360,7 +1360,7 @@ public class PlayerControl : MonoBehaviour
 										}
 										if (num3 != -1 && invSlot.slotType != "Chest" && invSlot.slotType != "NPCChest" && invSlot.slotType != "UseOn")
 										{
-											invSlot.database.MoveItemToToolbarSlot(InvSlot.autoSort ? invSlot.database.sortedItemList[invSlot.slotNumber].slotNum : invSlot.slotNumber, invSlot.database.playerInvSlots + num3);
+											invSlot.database.MoveItemToToolbarSlot(invSlot.ListSlot(), invSlot.database.playerInvSlots + num3);
 											StartCoroutine(invInterface[i].SwitchTooltip(invSlot));
 										}
 										if (invSlot.rightClickSlot() && !rightClickSuccess)
@@ -1435,7 +1435,7 @@ public class PlayerControl : MonoBehaviour
 												invSlot2.slotType != "NPCChest" && invSlot2.slotType != "UseOn" &&
 												mainGUI[i].openedInventory && !mainGUI[i].invInterface.transparentInventory )
 										{
-											invSlot2.database.MoveItemToToolbarSlot(InvSlot.autoSort ? invSlot2.database.sortedItemList[invSlot2.slotNumber].slotNum : invSlot2.slotNumber, invSlot2.database.playerInvSlots + num4);
+											invSlot2.database.MoveItemToToolbarSlot(invSlot2.ListSlot(), invSlot2.database.playerInvSlots + num4);
 											StartCoroutine(invInterface[i].SwitchTooltip(invSlot2));
 											justMovedToToolbar[i] = true;
 										}
