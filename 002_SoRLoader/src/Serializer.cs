@@ -31,8 +31,8 @@ namespace SoRLoader
 
             // Write row IDs and texts to lists
             for (int i = 0; i < rowNames.Length; i++) {
-                string o = GetInstanceField (typeof (K), rowList [i], "_English") as string;
-                rows.Add (new RowDump (rowNames [i], o));
+                string text = GetInstanceField (typeof (K), rowList [i], "_English") as string;
+                rows.Add (new RowDump (rowNames [i], text));
             }
 
         }
