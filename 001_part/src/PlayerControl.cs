@@ -652,56 +652,56 @@ public class PlayerControl : MonoBehaviour
 
 		for (int i = 0; i < players; i++)
 		{
-			string text = string.Empty;
+			string inputSuffix = string.Empty;
 			if (i == 0)
 			{
 				if (gc.playerAgent.controllerTypeSpecific == "Keyboard")
 				{
-					text = "K";
+					inputSuffix = "K";
 				}
 				else
 				{
-					text = "J";
+					inputSuffix = "J";
 				}
 			}
 			else
 			{
-				text = "J";
+				inputSuffix = "J";
 			}
 
-			leftStr[i] = "MoveLeft" + text;
-			rightStr[i] = "MoveRight" + text;
-			downStr[i] = "MoveDown" + text;
-			upStr[i] = "MoveUp" + text;
-			aimLeftStr[i] = "AimLeft" + text;
-			aimRightStr[i] = "AimRight" + text;
-			aimDownStr[i] = "AimDown" + text;
-			aimUpStr[i] = "AimUp" + text;
+			leftStr[i] = "MoveLeft" + inputSuffix;
+			rightStr[i] = "MoveRight" + inputSuffix;
+			downStr[i] = "MoveDown" + inputSuffix;
+			upStr[i] = "MoveUp" + inputSuffix;
+			aimLeftStr[i] = "AimLeft" + inputSuffix;
+			aimRightStr[i] = "AimRight" + inputSuffix;
+			aimDownStr[i] = "AimDown" + inputSuffix;
+			aimUpStr[i] = "AimUp" + inputSuffix;
 			selectLeftStr[i] = "SelectLeftJ";
 			selectRightStr[i] = "SelectRightJ";
 			selectDownStr[i] = "SelectDownJ";
 			selectUpStr[i] = "SelectUpJ";
-			selectNextStr[i] = "SelectNext" + text;
-			selectPrevStr[i] = "SelectPrev" + text;
-			attackStr[i] = "Attack" + text;
-			cancelStr[i] = "Cancel" + text;
-			specialAbilityStr[i] = "SpecialAbility" + text;
-			interactStr[i] = "Interact" + text;
-			inventoryStr[i] = "Inventory" + text;
-			questsStr[i] = "Quests" + text;
-			statsStr[i] = "Stats" + text;
-			useItemStr[i] = "UseItem" + text;
-			useHealthStr[i] = "UseHealth" + text;
-			itemAStr[i] = "ItemA" + text;
-			itemBStr[i] = "ItemB" + text;
-			itemXStr[i] = "ItemX" + text;
-			itemYStr[i] = "ItemY" + text;
-			item1Str[i] = "Item1" + text;
-			item2Str[i] = "Item2" + text;
-			item3Str[i] = "Item3" + text;
-			item4Str[i] = "Item4" + text;
-			item5Str[i] = "Item5" + text;
-			menuJStr[i] = "MenuJ" + text;
+			selectNextStr[i] = "SelectNext" + inputSuffix;
+			selectPrevStr[i] = "SelectPrev" + inputSuffix;
+			attackStr[i] = "Attack" + inputSuffix;
+			cancelStr[i] = "Cancel" + inputSuffix;
+			specialAbilityStr[i] = "SpecialAbility" + inputSuffix;
+			interactStr[i] = "Interact" + inputSuffix;
+			inventoryStr[i] = "Inventory" + inputSuffix;
+			questsStr[i] = "Quests" + inputSuffix;
+			statsStr[i] = "Stats" + inputSuffix;
+			useItemStr[i] = "UseItem" + inputSuffix;
+			useHealthStr[i] = "UseHealth" + inputSuffix;
+			itemAStr[i] = "ItemA" + inputSuffix;
+			itemBStr[i] = "ItemB" + inputSuffix;
+			itemXStr[i] = "ItemX" + inputSuffix;
+			itemYStr[i] = "ItemY" + inputSuffix;
+			item1Str[i] = "Item1" + inputSuffix;
+			item2Str[i] = "Item2" + inputSuffix;
+			item3Str[i] = "Item3" + inputSuffix;
+			item4Str[i] = "Item4" + inputSuffix;
+			item5Str[i] = "Item5" + inputSuffix;
+			menuJStr[i] = "MenuJ" + inputSuffix;
 		}
 		doAnalogNewsChange = new bool[2];
 		analogNewsUpdateHelperRunning = new bool[2];
@@ -1013,31 +1013,31 @@ public class PlayerControl : MonoBehaviour
 				}
 				if (Input.GetKeyDown("o"))
 				{
-					int number = gc.sessionDataBig.musicVolume;
-					number -= 5;
-					if (number < 0)
+					int musicVolume = gc.sessionDataBig.musicVolume;
+					musicVolume -= 5;
+					if (musicVolume < 0)
 					{
-						number = 0;
+						musicVolume = 0;
 					}
-					gc.sessionDataBig.musicVolume = number;
-					gc.musicVolume = number;
+					gc.sessionDataBig.musicVolume = musicVolume;
+					gc.musicVolume = musicVolume;
 					gc.audioHandler.SetMusicVol();
 					gc.saveLoad.SaveSettings();
-					Debug.Log(number);
+					Debug.Log(musicVolume);
 				}
 				if (Input.GetKeyDown("p"))
 				{
-					int num2 = gc.sessionDataBig.musicVolume;
-					num2 += 5;
-					if (num2 > 100)
+					int musicVolume = gc.sessionDataBig.musicVolume;
+					musicVolume += 5;
+					if (musicVolume > 100)
 					{
-						num2 = 100;
+						musicVolume = 100;
 					}
-					gc.sessionDataBig.musicVolume = num2;
-					gc.musicVolume = num2;
+					gc.sessionDataBig.musicVolume = musicVolume;
+					gc.musicVolume = musicVolume;
 					gc.audioHandler.SetMusicVol();
 					gc.saveLoad.SaveSettings();
-					Debug.Log(num2);
+					Debug.Log(musicVolume);
 				}
 			}
 			for (int i = 0; i < players; i++)
@@ -1332,35 +1332,35 @@ public class PlayerControl : MonoBehaviour
 								{
 									if (invSlot.isActiveAndEnabled)
 									{
-										int num3 = -1;
+										int toolbarSlot = -1;
 										if (pressedItem1[i] && pressedShift && invSlot.overSlot)
 										{
 											pressedItem1[i] = false;
-											num3 = 0;
+											toolbarSlot = 0;
 										}
 										if (pressedItem2[i] && pressedShift && invSlot.overSlot)
 										{
 											pressedItem2[i] = false;
-											num3 = 1;
+											toolbarSlot = 1;
 										}
 										if (pressedItem3[i] && pressedShift && invSlot.overSlot)
 										{
 											pressedItem3[i] = false;
-											num3 = 2;
+											toolbarSlot = 2;
 										}
 										if (pressedItem4[i] && pressedShift && invSlot.overSlot)
 										{
 											pressedItem4[i] = false;
-											num3 = 3;
+											toolbarSlot = 3;
 										}
 										if (pressedItem5[i] && pressedShift && invSlot.overSlot)
 										{
 											pressedItem5[i] = false;
-											num3 = 4;
+											toolbarSlot = 4;
 										}
-										if (num3 != -1 && invSlot.slotType != "Chest" && invSlot.slotType != "NPCChest" && invSlot.slotType != "UseOn")
+										if (toolbarSlot != -1 && invSlot.slotType != "Chest" && invSlot.slotType != "NPCChest" && invSlot.slotType != "UseOn")
 										{
-											invSlot.database.MoveItemToToolbarSlot(invSlot.ListSlot(), invSlot.database.playerInvSlots + num3);
+											invSlot.database.MoveItemToToolbarSlot(invSlot.ListSlot(), invSlot.database.playerInvSlots + toolbarSlot);
 											StartCoroutine(invInterface[i].SwitchTooltip(invSlot));
 										}
 										if (invSlot.rightClickSlot() && !rightClickSuccess)
@@ -1410,32 +1410,32 @@ public class PlayerControl : MonoBehaviour
 								{
 									if (invSlot2.isActiveAndEnabled)
 									{
-										int num4 = -1;
+										int toolbarSlot = -1;
 										if (rewiredPlayer[i].GetButtonDown(selectUpStr[i]) && invSlot2.overSlot)
 										{
-											num4 = 0;
+											toolbarSlot = 0;
 											heldItemYTime[i] = 0f;
 										}
 										if (rewiredPlayer[i].GetButtonDown(selectLeftStr[i]) && invSlot2.overSlot)
 										{
-											num4 = 1;
+											toolbarSlot = 1;
 											heldItemXTime[i] = 0f;
 										}
 										if (rewiredPlayer[i].GetButtonDown(selectRightStr[i]) && invSlot2.overSlot)
 										{
-											num4 = 2;
+											toolbarSlot = 2;
 											heldItemBTime[i] = 0f;
 										}
 										if (rewiredPlayer[i].GetButtonDown(selectDownStr[i]) && invSlot2.overSlot)
 										{
-											num4 = 3;
+											toolbarSlot = 3;
 											heldItemATime[i] = 0f;
 										}
-										if (	num4 != -1 && invSlot2.slotType != "Chest" &&
+										if (	toolbarSlot != -1 && invSlot2.slotType != "Chest" &&
 												invSlot2.slotType != "NPCChest" && invSlot2.slotType != "UseOn" &&
 												mainGUI[i].openedInventory && !mainGUI[i].invInterface.transparentInventory )
 										{
-											invSlot2.database.MoveItemToToolbarSlot(invSlot2.ListSlot(), invSlot2.database.playerInvSlots + num4);
+											invSlot2.database.MoveItemToToolbarSlot(invSlot2.ListSlot(), invSlot2.database.playerInvSlots + toolbarSlot);
 											StartCoroutine(invInterface[i].SwitchTooltip(invSlot2));
 											justMovedToToolbar[i] = true;
 										}
@@ -2275,37 +2275,35 @@ public class PlayerControl : MonoBehaviour
 
 	public string GetAnalogNEWS(int playerNum)
 	{
-		Vector2 vector = new Vector2(0f, 0f);
+		Vector2 stick = new Vector2(0f, 0f);
 		if (gc.menuGUI.titleScreen && playerNum == 2)
 		{
-			string axisName = "Joy2 Axis 1";
-			string axisName2 = "Joy2 Axis 2";
-			vector = new Vector2(Input.GetAxis(axisName), Input.GetAxis(axisName2));
+			stick = new Vector2(Input.GetAxis("Joy2 Axis 1"), Input.GetAxis("Joy2 Axis 2"));
 
 			float x = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIHorizontal2");
 			float y = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIVertical2");
-			vector = new Vector2(x, y);
+			stick = new Vector2(x, y);
 
-			if (vector != Vector2.zero)
+			if (stick != Vector2.zero)
 			{
-				float num = Mathf.Atan2(vector.normalized.y, vector.normalized.x) * 57.29578f;
+				float angle = Mathf.Atan2(stick.normalized.y, stick.normalized.x) * Mathf.Rad2Deg;
 
-				if (num > -135f && num <= -45f && y < 0.3f)
+				if (angle > -135f && angle <= -45f && y < 0.3f)
 				{
 					return "S";
 				}
-				if (num > 135f || num <= -135f)
+				if (angle > 135f || angle <= -135f)
 				{
 					if (x < -0.3f)
 					{
 						return "W";
 					}
 				}
-				if (num > 45f && num <= 135f && y > -0.3f)
+				if (angle > 45f && angle <= 135f && y > -0.3f)
 				{
 					return "N";
 				}
-				if (num > -45f && num <= 45f && x > 0.3f)
+				if (angle > -45f && angle <= 45f && x > 0.3f)
 				{
 					return "E";
 				}
@@ -2332,29 +2330,29 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (agent.controllerType != "Keyboard")
 		{
-			float x2 = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIHorizontal2");
-			float y2 = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIVertical2");
-			vector = new Vector2(x2, y2);
+			float x = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIHorizontal2");
+			float y = gc.playerControl.rewiredPlayer[playerNum - 1].GetAxis("UIVertical2");
+			stick = new Vector2(x, y);
 
-			if (vector != Vector2.zero)
+			if (stick != Vector2.zero)
 			{
-				float num2 = Mathf.Atan2(vector.normalized.y, vector.normalized.x) * 57.29578f;
-				if (num2 > -135f && num2 <= -45f && y2 < 0.3f)
+				float angle = Mathf.Atan2(stick.normalized.y, stick.normalized.x) * Mathf.Rad2Deg;
+				if (angle > -135f && angle <= -45f && y < 0.3f)
 				{
 					return "S";
 				}
-				if (num2 > 135f || num2 <= -135f)
+				if (angle > 135f || angle <= -135f)
 				{
-					if (x2 < -0.3f)
+					if (x < -0.3f)
 					{
 						return "W";
 					}
 				}
-				if (num2 > 45f && num2 <= 135f && y2 > -0.3f)
+				if (angle > 45f && angle <= 135f && y > -0.3f)
 				{
 					return "N";
 				}
-				if (num2 > -45f && num2 <= 45f && x2 > 0.3f)
+				if (angle > -45f && angle <= 45f && x > 0.3f)
 				{
 					return "E";
 				}
@@ -2453,42 +2451,42 @@ public class PlayerControl : MonoBehaviour
 				return false;
 			}
 
-			string text;
-			float num = 0f;
+			string inputSuffix;
+			float triggerAxis = 0f;
 			switch (playerToCheck)
 			{
 				case 1:
-					text = string.Empty;
+					inputSuffix = string.Empty;
 					if (gc.playerAgent.controllerType != "Keyboard")
 					{
-						num = Input.GetAxis("Joy1 Axis 3"); // 1 right, -1 left
+						triggerAxis = Input.GetAxis("Joy1 Axis 3"); // 1 right, -1 left
 					}
 					break;
 
 				default:
-					text = "2";
+					inputSuffix = "2";
 					if (gc.playerAgent.controllerType != "Keyboard")
 					{
-						num = Input.GetAxis("Joy2 Axis 3");
+						triggerAxis = Input.GetAxis("Joy2 Axis 3");
 					}
 					break;
 			}
 
-			text = string.Empty;
+			inputSuffix = string.Empty;
 			if (playerToCheck == 1)
 			{
 				if (gc.playerAgent.controllerTypeSpecific == "Keyboard")
 				{
-					text = "K";
+					inputSuffix = "K";
 				}
 				else
 				{
-					text = "J";
+					inputSuffix = "J";
 				}
 			}
 			else
 			{
-				text = "J";
+				inputSuffix = "J";
 			}
 
 
@@ -2501,7 +2499,7 @@ public class PlayerControl : MonoBehaviour
 			{
 				if (button == "Attack")
 				{
-					if (num < -0.01f || rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + text))
+					if (triggerAxis < -0.01f || rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + inputSuffix))
 					{
 						if (useItemCheck(button, playerToCheck))
 						{
@@ -2543,52 +2541,52 @@ public class PlayerControl : MonoBehaviour
 						}
 					}
 				}
-				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + text) && useItemCheck(button, playerToCheck - 1) && !(button == "Attack" && myAgent.controllerType != "Keyboard") && !(button == "UseHealth" && myAgent.controllerType != "Keyboard"))
+				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + inputSuffix) && useItemCheck(button, playerToCheck - 1) && !(button == "Attack" && myAgent.controllerType != "Keyboard") && !(button == "UseHealth" && myAgent.controllerType != "Keyboard"))
 				{
 					return true;
 				}
-				if (button == "Attack" && num < -0.3f && !initialPressAttackTrigger[playerToCheck - 1] && num <= lastRightTriggerVal[playerToCheck - 1] && useItemCheck(button, playerToCheck - 1))
+				if (button == "Attack" && triggerAxis < -0.3f && !initialPressAttackTrigger[playerToCheck - 1] && triggerAxis <= lastRightTriggerVal[playerToCheck - 1] && useItemCheck(button, playerToCheck - 1))
 				{
 					initialPressAttackTrigger[playerToCheck - 1] = true;
 					return true;
 				}
-				if (button == "UseHealth" && num > 0.3f && !initialPressSpecialAbilityTrigger[playerToCheck - 1] && num >= lastLeftTriggerVal[playerToCheck - 1] && useItemCheck(button, playerToCheck - 1))
+				if (button == "UseHealth" && triggerAxis > 0.3f && !initialPressSpecialAbilityTrigger[playerToCheck - 1] && triggerAxis >= lastLeftTriggerVal[playerToCheck - 1] && useItemCheck(button, playerToCheck - 1))
 				{
 					initialPressSpecialAbilityTrigger[playerToCheck - 1] = true;
 					return true;
 				}
-				if (num > lastRightTriggerVal[playerToCheck - 1])
+				if (triggerAxis > lastRightTriggerVal[playerToCheck - 1])
 				{
 					initialPressAttackTrigger[playerToCheck - 1] = false;
 				}
-				else if (num < lastLeftTriggerVal[playerToCheck - 1])
+				else if (triggerAxis < lastLeftTriggerVal[playerToCheck - 1])
 				{
 					initialPressSpecialAbilityTrigger[playerToCheck - 1] = false;
 				}
-				if (button + text == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
+				if (button + inputSuffix == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
 				{
-					if (num < -0.3f && lastRightTriggerVal[playerToCheck - 1] >= -0.3f && !initialPressAttackTrigger[playerToCheck - 1])
+					if (triggerAxis < -0.3f && lastRightTriggerVal[playerToCheck - 1] >= -0.3f && !initialPressAttackTrigger[playerToCheck - 1])
 					{
-						lastRightTriggerVal[playerToCheck - 1] = num;
+						lastRightTriggerVal[playerToCheck - 1] = triggerAxis;
 						return true;
 					}
-					lastRightTriggerVal[playerToCheck - 1] = num;
+					lastRightTriggerVal[playerToCheck - 1] = triggerAxis;
 					return false;
 				}
-				else if (button + text == leftTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
+				else if (button + inputSuffix == leftTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
 				{
-					if (num > 0.3f && lastLeftTriggerVal[playerToCheck - 1] <= 0.3f && !initialPressSpecialAbilityTrigger[playerToCheck - 1])
+					if (triggerAxis > 0.3f && lastLeftTriggerVal[playerToCheck - 1] <= 0.3f && !initialPressSpecialAbilityTrigger[playerToCheck - 1])
 					{
-						lastLeftTriggerVal[playerToCheck - 1] = num;
+						lastLeftTriggerVal[playerToCheck - 1] = triggerAxis;
 						return true;
 					}
-					lastLeftTriggerVal[playerToCheck - 1] = num;
+					lastLeftTriggerVal[playerToCheck - 1] = triggerAxis;
 					return false;
 				}
 			}
 			else
 			{
-				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + text) && useItemCheck(button, playerToCheck))
+				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + inputSuffix) && useItemCheck(button, playerToCheck))
 				{
 					if (myAgent.inventory.weaponSelectImageList[0].parentCanvasGroup.alpha != 0f && !myAgent.mainGUI.invInterface.itemButtons.activeSelf)
 					{
@@ -2626,11 +2624,11 @@ public class PlayerControl : MonoBehaviour
 						return true;
 					}
 				}
-				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + text) && useItemCheck(button, playerToCheck - 1) && !(button == "Attack" && myAgent.controllerType != "Keyboard"))
+				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + inputSuffix) && useItemCheck(button, playerToCheck - 1) && !(button == "Attack" && myAgent.controllerType != "Keyboard"))
 				{
 					return true;
 				}
-				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + text) && useItemCheck(button, playerToCheck - 1))
+				if (rewiredPlayer[myAgent.isPlayer - 1].GetButtonDown(button + inputSuffix) && useItemCheck(button, playerToCheck - 1))
 				{
 					if (button == "Attack")
 					{
@@ -2642,7 +2640,7 @@ public class PlayerControl : MonoBehaviour
 				{
 					initialPressAttackTrigger[playerToCheck - 1] = false;
 				}
-				if (button + text == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
+				if (button + inputSuffix == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard")
 				{
 					if (rewiredPlayer[myAgent.isPlayer - 1].GetAxis("AttackTriggerJ") > 0.3f && lastRightTriggerVal[playerToCheck - 1] <= 0.3f && !initialPressAttackTrigger[playerToCheck - 1])
 					{
@@ -2660,44 +2658,44 @@ public class PlayerControl : MonoBehaviour
 	public bool keyCheckHeld(string button, Agent myAgent)
 	{
 		int playerToCheck = myAgent.isPlayer;
-		string text;
-		float num = 0f;
+		string inputSuffix;
+		float triggerAxis = 0f;
 		if (playerToCheck == 0)
 		{
 			return false;
 		}
 		if (playerToCheck == 1)
 		{
-			text = string.Empty;
+			inputSuffix = string.Empty;
 			if (gc.playerAgent.controllerType != "Keyboard")
 			{
-				num = Input.GetAxis("Joy1 Axis 3");
+				triggerAxis = Input.GetAxis("Joy1 Axis 3");
 			}
 		}
 		else
 		{
-			text = "2";
+			inputSuffix = "2";
 			if (gc.playerAgent.controllerType != "Keyboard")
 			{
-				num = Input.GetAxis("Joy2 Axis 3");
+				triggerAxis = Input.GetAxis("Joy2 Axis 3");
 			}
 		}
 
-		text = string.Empty;
+		inputSuffix = string.Empty;
 		if (playerToCheck == 1)
 		{
 			if (gc.playerAgent.controllerTypeSpecific == "Keyboard")
 			{
-				text = "K";
+				inputSuffix = "K";
 			}
 			else
 			{
-				text = "J";
+				inputSuffix = "J";
 			}
 		}
 		else
 		{
-			text = "J";
+			inputSuffix = "J";
 		}
 
 		if (mainGUI[playerToCheck - 1].invInterface.justPressedAttackOnInterface)
@@ -2706,26 +2704,26 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (alternativeTriggerMode)
 		{
-			if (button + text == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && num < -0.3f)
+			if (button + inputSuffix == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && triggerAxis < -0.3f)
 			{
 				return true;
 			}
-			if (rewiredPlayer[myAgent.isPlayer - 1].GetButton(button + text) && useItemCheck(button, playerToCheck) && heldAttack[playerToCheck - 1])
+			if (rewiredPlayer[myAgent.isPlayer - 1].GetButton(button + inputSuffix) && useItemCheck(button, playerToCheck) && heldAttack[playerToCheck - 1])
 			{
 				return true;
 			}
 		}
 		else
 		{
-			if (button + text == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && rewiredPlayer[myAgent.isPlayer - 1].GetAxis("AttackTriggerJ") > 0.3f)
+			if (button + inputSuffix == rightTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && rewiredPlayer[myAgent.isPlayer - 1].GetAxis("AttackTriggerJ") > 0.3f)
 			{
 				return true;
 			}
-			if (button + text == leftTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && rewiredPlayer[myAgent.isPlayer - 1].GetAxis("LeftTrigger") > 0.3f)
+			if (button + inputSuffix == leftTriggerKey[playerToCheck - 1] && myAgent.controllerType != "Keyboard" && rewiredPlayer[myAgent.isPlayer - 1].GetAxis("LeftTrigger") > 0.3f)
 			{
 				return true;
 			}
-			if (rewiredPlayer[myAgent.isPlayer - 1].GetButton(button + text) && useItemCheck(button, playerToCheck) && heldAttack[playerToCheck - 1])
+			if (rewiredPlayer[myAgent.isPlayer - 1].GetButton(button + inputSuffix) && useItemCheck(button, playerToCheck) && heldAttack[playerToCheck - 1])
 			{
 				return true;
 			}
