@@ -665,13 +665,13 @@ public class AudioHandler : MonoBehaviour
 		{
 			return;
 		}
-		string text = clipName;
+		string clipToPlay = clipName;
 		float pitch = 1f;
 		float vol = 1f;
 		bool twoDSound = false;
 		bool select = false;
 		bool clearable = false;
-		bool yes = false;
+		bool cancelSameSound = false;
 		bool looping = false;
 		bool stopOnDeath = false;
 		string playOnEnd = string.Empty;
@@ -681,7 +681,7 @@ public class AudioHandler : MonoBehaviour
 		switch (clipName)
 		{
 		case "ArmedMine":
-			text = "FloorTrap";
+			clipToPlay = "FloorTrap";
 			break;
 		case "ChestOpen":
 			break;
@@ -731,11 +731,11 @@ public class AudioHandler : MonoBehaviour
 			delayBeforeOthersCanPlay = 0.35f;
 			break;
 		case "Boombox":
-			text = gc.Choose("Boombox1", "Boombox2");
+			clipToPlay = gc.Choose("Boombox1", "Boombox2");
 			looping = true;
 			break;
 		case "Spawn":
-			text = "Teleport";
+			clipToPlay = "Teleport";
 			if (playfieldObject.playfieldObjectType == "Agent")
 			{
 				Agent agent = (Agent)playfieldObject;
@@ -746,7 +746,7 @@ public class AudioHandler : MonoBehaviour
 			}
 			break;
 		case "GhostGibberFire":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			playOnEnd = "GhostGibberLoop";
 			break;
@@ -756,11 +756,11 @@ public class AudioHandler : MonoBehaviour
 			looping = true;
 			break;
 		case "GhostGibberEnd":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "FireExtinguisherFire":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			playOnEnd = "FireExtinguisherLoop";
 			break;
@@ -770,23 +770,23 @@ public class AudioHandler : MonoBehaviour
 			looping = true;
 			break;
 		case "FireExtinguisherEnd":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "FirePersist":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			maxDistance = 18;
 			break;
 		case "FireSpewerFire":
 			vol *= 1.2f;
 			looping = true;
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			maxDistance = 18;
 			break;
 		case "FlamethrowerFire":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			playOnEnd = "FlamethrowerLoop";
 			break;
@@ -796,14 +796,14 @@ public class AudioHandler : MonoBehaviour
 			looping = true;
 			break;
 		case "FlamethrowerEnd":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "FreezeRayFire":
 			twoDSound = true;
 			break;
 		case "LeafBlowerFire":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			playOnEnd = "LeafBlowerLoop";
 			break;
@@ -813,7 +813,7 @@ public class AudioHandler : MonoBehaviour
 			looping = true;
 			break;
 		case "LeafBlowerEnd":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "MachineGun1":
@@ -854,7 +854,7 @@ public class AudioHandler : MonoBehaviour
 		case "TranquilizerFire":
 			break;
 		case "WaterBlastFire":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			playOnEnd = "WaterBlastLoop";
 			break;
@@ -864,13 +864,13 @@ public class AudioHandler : MonoBehaviour
 			looping = true;
 			break;
 		case "WaterBlastEnd":
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "WaterPistolFire":
 			break;
 		case "ChainsawSwing":
-			text = gc.Choose("ChainsawSwing", "ChainsawSwing2");
+			clipToPlay = gc.Choose("ChainsawSwing", "ChainsawSwing2");
 			pitch = Random.Range(0.85f, 1.15f);
 			vol = Random.Range(0.8f, 1f);
 			break;
@@ -901,55 +901,55 @@ public class AudioHandler : MonoBehaviour
 			twoDSound = true;
 			break;
 		case "Explode":
-			text = "Explosion";
+			clipToPlay = "Explosion";
 			break;
 		case "ExplodeBig":
-			text = "Explosion";
+			clipToPlay = "Explosion";
 			maxDistance = 35;
 			break;
 		case "ExplodeHuge":
-			text = "Explosion";
+			clipToPlay = "Explosion";
 			maxDistance = 60;
 			break;
 		case "ExplodeRidiculous":
-			text = "Explosion";
+			clipToPlay = "Explosion";
 			maxDistance = 100;
 			break;
 		case "ExplodeBreakWall":
-			text = "WallDestroy";
+			clipToPlay = "WallDestroy";
 			break;
 		case "ExplodeBreakWallBig":
-			text = "WallDestroy";
+			clipToPlay = "WallDestroy";
 			maxDistance = 35;
 			break;
 		case "ExplodeBreakWallHuge":
-			text = "WallDestroy";
+			clipToPlay = "WallDestroy";
 			maxDistance = 60;
 			break;
 		case "ExplodeBreakWallRidiculous":
-			text = "WallDestroy";
+			clipToPlay = "WallDestroy";
 			maxDistance = 100;
 			break;
 		case "ExplodeHitSteel":
-			text = "RocketLauncherHitIndestructible";
+			clipToPlay = "RocketLauncherHitIndestructible";
 			break;
 		case "ExplodeHitSteelBig":
-			text = "RocketLauncherHitIndestructible";
+			clipToPlay = "RocketLauncherHitIndestructible";
 			maxDistance = 35;
 			break;
 		case "ExplodeHitSteelHuge":
-			text = "RocketLauncherHitIndestructible";
+			clipToPlay = "RocketLauncherHitIndestructible";
 			maxDistance = 60;
 			break;
 		case "ExplodeHitSteelRidiculous":
-			text = "RocketLauncherHitIndestructible";
+			clipToPlay = "RocketLauncherHitIndestructible";
 			maxDistance = 100;
 			break;
 		case "ExplodeDizzy":
-			text = "ExplosionEMP";
+			clipToPlay = "ExplosionEMP";
 			break;
 		case "ExplodeEMP":
-			text = "ExplosionEMP";
+			clipToPlay = "ExplosionEMP";
 			break;
 		case "IceBreak":
 			twoDSound = true;
@@ -959,7 +959,7 @@ public class AudioHandler : MonoBehaviour
 		case "ArmorBreak":
 			break;
 		case "AmmoOut":
-			text = gc.Choose("AmmoOut1", "AmmoOut2");
+			clipToPlay = gc.Choose("AmmoOut1", "AmmoOut2");
 			break;
 		case "BearTrapSnap":
 			break;
@@ -1007,7 +1007,7 @@ public class AudioHandler : MonoBehaviour
 			vol = Random.Range(0.8f, 1f);
 			break;
 		case "ElectroZap":
-			text = "MeleeHitAgentLarge";
+			clipToPlay = "MeleeHitAgentLarge";
 			break;
 		case "FireHit":
 			pitch = Random.Range(0.95f, 1.05f);
@@ -1028,10 +1028,10 @@ public class AudioHandler : MonoBehaviour
 		case "LungePrepare":
 			break;
 		case "LungeSwing":
-			text = gc.Choose("LungeSwing", "LungeSwing2");
+			clipToPlay = gc.Choose("LungeSwing", "LungeSwing2");
 			break;
 		case "MeleeHitAgentSmall":
-			text = gc.Choose("MeleeHitAgentSmall", "MeleeHitAgentSmall2", "MeleeHitAgentSmall3");
+			clipToPlay = gc.Choose("MeleeHitAgentSmall", "MeleeHitAgentSmall2", "MeleeHitAgentSmall3");
 			pitch = Random.Range(0.85f, 1.15f);
 			vol = Random.Range(0.8f, 1f);
 			break;
@@ -1046,12 +1046,12 @@ public class AudioHandler : MonoBehaviour
 			vol = Random.Range(0.8f, 1f);
 			break;
 		case "MeleeHitMelee":
-			text = gc.Choose("MeleeHitMelee", "MeleeHitMelee2", "MeleeHitMelee3", "MeleeHitMelee4", "MeleeHitMelee5");
+			clipToPlay = gc.Choose("MeleeHitMelee", "MeleeHitMelee2", "MeleeHitMelee3", "MeleeHitMelee4", "MeleeHitMelee5");
 			pitch = Random.Range(0.85f, 1.15f);
 			vol = Random.Range(0.8f, 1f);
 			break;
 		case "MeleeHitMeleeBlade":
-			text = gc.Choose("MeleeHitMeleeBlade", "MeleeHitMeleeBlade2", "MeleeHitMeleeBlade3", "MeleeHitMeleeBlade4");
+			clipToPlay = gc.Choose("MeleeHitMeleeBlade", "MeleeHitMeleeBlade2", "MeleeHitMeleeBlade3", "MeleeHitMeleeBlade4");
 			pitch = Random.Range(0.85f, 1.15f);
 			vol = Random.Range(0.8f, 1f);
 			break;
@@ -1063,7 +1063,7 @@ public class AudioHandler : MonoBehaviour
 			vol = Random.Range(0.8f, 1f);
 			break;
 		case "Punch":
-			text = gc.Choose("Punch1", "Punch2", "Punch3");
+			clipToPlay = gc.Choose("Punch1", "Punch2", "Punch3");
 			break;
 		case "Splat1":
 			pitch = Random.Range(0.85f, 1.15f);
@@ -1085,7 +1085,7 @@ public class AudioHandler : MonoBehaviour
 		case "ChargeIntoSolidWall":
 			break;
 		case "Bite":
-			text = "UseFood";
+			clipToPlay = "UseFood";
 			break;
 		case "BloodSuck":
 			break;
@@ -1154,7 +1154,7 @@ public class AudioHandler : MonoBehaviour
 			select = true;
 			break;
 		case "DialogueTextCrawl":
-			text = "DialogueTextCrawl6";
+			clipToPlay = "DialogueTextCrawl6";
 			vol = 0.6f;
 			select = true;
 			break;
@@ -1176,7 +1176,7 @@ public class AudioHandler : MonoBehaviour
 			select = true;
 			break;
 		case "MenuChangeOption":
-			text = "MenuMove";
+			clipToPlay = "MenuMove";
 			twoDSound = true;
 			select = true;
 			break;
@@ -1185,7 +1185,7 @@ public class AudioHandler : MonoBehaviour
 			select = true;
 			break;
 		case "PickUp":
-			text = gc.Choose("PickUp1", "PickUp2", "PickUp3");
+			clipToPlay = gc.Choose("PickUp1", "PickUp2", "PickUp3");
 			twoDSound = true;
 			select = true;
 			break;
@@ -1212,11 +1212,11 @@ public class AudioHandler : MonoBehaviour
 			select = true;
 			break;
 		case "SelectCharacter":
-			text = gc.Choose("MeleeHitAgentSmall", "MeleeHitAgentSmall2", "MeleeHitAgentSmall3");
+			clipToPlay = gc.Choose("MeleeHitAgentSmall", "MeleeHitAgentSmall2", "MeleeHitAgentSmall3");
 			select = true;
 			break;
 		case "SellItem":
-			text = "BuyItem";
+			clipToPlay = "BuyItem";
 			twoDSound = true;
 			select = true;
 			break;
@@ -1225,7 +1225,7 @@ public class AudioHandler : MonoBehaviour
 			select = true;
 			break;
 		case "SwitchCharacter":
-			text = "MenuMove";
+			clipToPlay = "MenuMove";
 			twoDSound = true;
 			select = true;
 			break;
@@ -1244,13 +1244,13 @@ public class AudioHandler : MonoBehaviour
 		case "QuestFail":
 			twoDSound = true;
 			select = true;
-			yes = true;
+			cancelSameSound = true;
 			break;
 		case "AgentArrest":
 			clearable = true;
 			break;
 		case "AgentDie":
-			text = gc.Choose("AgentDie", "AgentDie1", "AgentDie2", "AgentDie3");
+			clipToPlay = gc.Choose("AgentDie", "AgentDie1", "AgentDie2", "AgentDie3");
 			break;
 		case "AgentAlert":
 			clearable = true;
@@ -1265,17 +1265,17 @@ public class AudioHandler : MonoBehaviour
 			stopOnDeath = true;
 			break;
 		case "AgentGiant":
-			text = gc.Choose("AgentGiant1", "AgentGiant2", "AgentGiant3");
+			clipToPlay = gc.Choose("AgentGiant1", "AgentGiant2", "AgentGiant3");
 			clearable = true;
 			break;
 		case "AgentInvestigate":
-			text = gc.Choose("AgentInvestigate", "AgentInvestigate2", "AgentInvestigate3");
+			clipToPlay = gc.Choose("AgentInvestigate", "AgentInvestigate2", "AgentInvestigate3");
 			clearable = true;
 			pitch = Random.Range(0.95f, 1.05f);
 			stopOnDeath = true;
 			break;
 		case "AgentJoin":
-			text = gc.Choose("AgentJoin", "AgentJoin2", "AgentJoin3");
+			clipToPlay = gc.Choose("AgentJoin", "AgentJoin2", "AgentJoin3");
 			pitch = Random.Range(0.95f, 1.05f);
 			clearable = true;
 			stopOnDeath = true;
@@ -1286,7 +1286,7 @@ public class AudioHandler : MonoBehaviour
 			stopOnDeath = true;
 			break;
 		case "AgentKnockOut":
-			text = gc.Choose("AgentKnockOut", "AgentKnockOut2", "AgentKnockOut3");
+			clipToPlay = gc.Choose("AgentKnockOut", "AgentKnockOut2", "AgentKnockOut3");
 			pitch = Random.Range(0.95f, 1.05f);
 			clearable = true;
 			break;
@@ -1296,7 +1296,7 @@ public class AudioHandler : MonoBehaviour
 			stopOnDeath = true;
 			break;
 		case "AgentOK":
-			text = gc.Choose("AgentOK", "AgentOK2");
+			clipToPlay = gc.Choose("AgentOK", "AgentOK2");
 			pitch = Random.Range(0.95f, 1.05f);
 			clearable = true;
 			stopOnDeath = true;
@@ -1305,7 +1305,7 @@ public class AudioHandler : MonoBehaviour
 			clearable = true;
 			break;
 		case "AgentRuckus":
-			text = gc.Choose("AgentRuckus", "AgentRuckus2", "AgentRuckus3");
+			clipToPlay = gc.Choose("AgentRuckus", "AgentRuckus2", "AgentRuckus3");
 			pitch = Random.Range(0.95f, 1.05f);
 			clearable = true;
 			stopOnDeath = true;
@@ -1315,13 +1315,13 @@ public class AudioHandler : MonoBehaviour
 			break;
 		case "AgentTalk":
 			pitch = Random.Range(0.95f, 1.05f);
-			text = gc.Choose("AgentTalk", "AgentTalk2", "AgentTalk3", "AgentTalk4", "AgentTalk5");
+			clipToPlay = gc.Choose("AgentTalk", "AgentTalk2", "AgentTalk3", "AgentTalk4", "AgentTalk5");
 			clearable = true;
-			yes = true;
+			cancelSameSound = true;
 			stopOnDeath = true;
 			break;
 		case "ChloroformAgent":
-			text = gc.Choose("ChloroformAgent", "ChloroformAgent2");
+			clipToPlay = gc.Choose("ChloroformAgent", "ChloroformAgent2");
 			pitch = Random.Range(0.95f, 1.05f);
 			clearable = true;
 			break;
@@ -1338,12 +1338,12 @@ public class AudioHandler : MonoBehaviour
 			vol *= (float)gc.SFXVolume / 100f;
 		}
 		vol = Mathf.Pow(vol, 2f);
-		if (soundList.Contains(text) || !audioClipList.Contains(text))
+		if (soundList.Contains(clipToPlay) || !audioClipList.Contains(clipToPlay))
 		{
 			return;
 		}
 		bool canPlay = true;
-		if (yes && soundsPlaying.Contains(text))
+		if (cancelSameSound && soundsPlaying.Contains(clipToPlay))
 		{
 			for (int i = 0; i < gc.soundHelperList.Count; i++)
 			{
@@ -1369,10 +1369,10 @@ public class AudioHandler : MonoBehaviour
 		}
 		if (canPlay)
 		{
-			soundList.Add(text);
-			soundsPlaying.Add(text);
-			soundsPlayingRecently.Add(text);
-			StartCoroutine(PlayClipAt(audioClipDic[text], clipName, playfieldObject.tr.position, pitch, vol, yes, twoDSound, select, delayBeforeOthersCanPlay, looping, stopOnDeath, playOnEnd, playOnStop, maxDistance, playfieldObject));
+			soundList.Add(clipToPlay);
+			soundsPlaying.Add(clipToPlay);
+			soundsPlayingRecently.Add(clipToPlay);
+			StartCoroutine(PlayClipAt(audioClipDic[clipToPlay], clipName, playfieldObject.tr.position, pitch, vol, cancelSameSound, twoDSound, select, delayBeforeOthersCanPlay, looping, stopOnDeath, playOnEnd, playOnStop, maxDistance, playfieldObject));
 		}
 	}
 

@@ -131,12 +131,12 @@ public class CapsuleMachine : ObjectReal
 		}
 		else
 		{
-			InvItem InvItem1 = new InvItem();
-			InvItem1.invItemName = gc.randomSelection.RandomSelect("DefaultChallenge","Items");
-			InvItem1.ItemSetup(false);
-			InvItem1.invItemCount = InvItem1.rewardCount;
-			InvItem1.ShowPickingUpText(interactingAgent);
-			interactingAgent.inventory.AddItem(InvItem1);
+			InvItem capsuleItem = new InvItem();
+			capsuleItem.invItemName = gc.randomSelection.RandomSelect("DefaultChallenge","Items");
+			capsuleItem.ItemSetup(false);
+			capsuleItem.invItemCount = capsuleItem.rewardCount;
+			capsuleItem.ShowPickingUpText(interactingAgent);
+			interactingAgent.inventory.AddItem(capsuleItem);
 			animator.Play("MachineOperate",-1,0f);
 			StopInteraction();
 		}

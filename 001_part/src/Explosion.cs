@@ -94,8 +94,8 @@ public class Explosion : PlayfieldObject
 			
 			circleCollider2D.radius = 1.92f;
 			
-			GameObject g7 = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
-			g7.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			GameObject bigEffect = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
+			bigEffect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			
 			gc.spawnerMain.SpawnLightTemp(tr.position, this, "Explosion");
 			
@@ -125,8 +125,8 @@ public class Explosion : PlayfieldObject
 			
 			circleCollider2D.radius = 5.12f;
 
-			GameObject g67 = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
-			g67.transform.localScale = new Vector3(2f, 2f, 2f);
+			GameObject hugeEffect = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
+			hugeEffect.transform.localScale = new Vector3(2f, 2f, 2f);
 			
 			gc.spawnerMain.SpawnLightTemp(tr.position, this, "Explosion");
 			
@@ -155,8 +155,8 @@ public class Explosion : PlayfieldObject
 
 			circleCollider2D.enabled = false;
 
-			GameObject g679 = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
-			g679.transform.localScale = new Vector3(15f, 15f, 15f);
+			GameObject ridiculousEffect = gc.spawnerMain.SpawnParticleEffect("Explosion", tr.position);
+			ridiculousEffect.transform.localScale = new Vector3(15f, 15f, 15f);
 			
 			gc.spawnerMain.SpawnLightTemp(tr.position, this, "Explosion");
 			
@@ -169,8 +169,8 @@ public class Explosion : PlayfieldObject
 
 			circleCollider2D.radius = 1.92f;
 
-			GameObject ge = gc.spawnerMain.SpawnParticleEffect("ExplosionEMP", tr.position);
-			ge.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			GameObject empEffect = gc.spawnerMain.SpawnParticleEffect("ExplosionEMP", tr.position);
+			empEffect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			
 			gc.spawnerMain.SpawnLightTemp(tr.position, this, "Explosion");
 
@@ -187,8 +187,8 @@ public class Explosion : PlayfieldObject
 			
 			circleCollider2D.radius = 1.92f;
 			
-			GameObject gef = gc.spawnerMain.SpawnParticleEffect("ExplosionDizzy", tr.position);
-			gef.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			GameObject dizzyEffect = gc.spawnerMain.SpawnParticleEffect("ExplosionDizzy", tr.position);
+			dizzyEffect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			
 			gc.spawnerMain.SpawnLightTemp(tr.position, this, "Explosion");
 			
