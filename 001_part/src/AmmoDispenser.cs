@@ -170,7 +170,7 @@ public class AmmoDispenser : ObjectReal
 				}
 				else
 				{
-					if (moneySuccess(Mathf.Clamp(determineMoneyCost((int)((item.itemValue - moneyCountAmmo) * (float)storeValuePercent)),0,9999)))
+					if (moneySuccess(Mathf.Clamp(determineMoneyCost((int)((item.itemValue - moneyCountAmmo) * storeValuePercent)),0,9999)))
 					{
 						
 						item.invItemCount = item.maxAmmo;

@@ -66,7 +66,7 @@ public class SpecialAbilityIndicator : MonoBehaviour {
 
 			switch(extraInfo){
 				case "Innocent":
-					image.color = new Color32((byte)255, (byte)128, (byte)128, (byte)255);
+					image.color = new Color32(255, 128, 128, 255);
 					break;
 				case "Guilty":
 					image.color = Color.white;
