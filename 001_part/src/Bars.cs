@@ -15,8 +15,8 @@ public class Bars : ObjectReal
 		noLight = true;
 		interactable = false;
 		bulletsCanPass = true;
-		TileData TDC = gc.tileInfo.GetTileData(tr.position);
-		TDC.wallSide = "Bars";
+		TileData tileData = gc.tileInfo.GetTileData(tr.position);
+		tileData.wallSide = "Bars";
 		damageAccumulates = false;
 		damageThreshold = 30;
 		cantMakeFollowersAttack = true;
@@ -30,7 +30,7 @@ public class Bars : ObjectReal
 	{
 		base.Start ();
 
-		if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Bars") || gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Bars"))
+		if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Bars") || gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Bars"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("BarsNS20"));
 			objectCollider.offset = new Vector2(0, 0);
@@ -106,8 +106,8 @@ public class Bars : ObjectReal
 
 	public override void DestroyMe(PlayfieldObject damagerObject)
 	{
-		TileData TDC = gc.tileInfo.GetTileData(tr.position);
-		TDC.wallMaterial = string.Empty;
+		TileData tileData = gc.tileInfo.GetTileData(tr.position);
+		tileData.wallMaterial = string.Empty;
 		gc.tileInfo.DestroyDoorsWindowsNearWalls(tr.position.x,tr.position.y, lastHitByAgent);
 
 		base.DestroyMe(damagerObject);

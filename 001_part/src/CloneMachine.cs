@@ -136,30 +136,30 @@ public class CloneMachine : ObjectReal
 		Vector3 spawnTilePos = Vector3.zero;
 		
 		// Spawn on a neighbouring tile without a wall
-		Vector3 wallPos = new Vector3(tr.position.x, tr.position.y - 0.64f, tr.position.z);
-		Vector3 wallPosV = new Vector3(tr.position.x, tr.position.y + 0.64f, tr.position.z);
-		Vector3 wallPosH = new Vector3(tr.position.x + 0.64f, tr.position.y, tr.position.z);
-		Vector3 wallPosE = new Vector3(tr.position.x - 0.64f, tr.position.y, tr.position.z);
+		Vector3 southPos = new Vector3(tr.position.x, tr.position.y - TileInfo.tileSize, tr.position.z);
+		Vector3 northPos = new Vector3(tr.position.x, tr.position.y + TileInfo.tileSize, tr.position.z);
+		Vector3 eastPos = new Vector3(tr.position.x + TileInfo.tileSize, tr.position.y, tr.position.z);
+		Vector3 westPos = new Vector3(tr.position.x - TileInfo.tileSize, tr.position.y, tr.position.z);
 		
-		TileData tileDataRec = gc.tileInfo.GetTileData(wallPos);
-		TileData tileDataRecV = gc.tileInfo.GetTileData(wallPosV);
-		TileData tileDataRecH = gc.tileInfo.GetTileData(wallPosH);
-		TileData tileDataRecE = gc.tileInfo.GetTileData(wallPosE);
-		if (tileDataRec.wallMaterial == string.Empty)
+		TileData southTile = gc.tileInfo.GetTileData(southPos);
+		TileData northTile = gc.tileInfo.GetTileData(northPos);
+		TileData eastTile = gc.tileInfo.GetTileData(eastPos);
+		TileData westTile = gc.tileInfo.GetTileData(westPos);
+		if (southTile.wallMaterial == string.Empty)
 		{
-			spawnTilePos = wallPos;
+			spawnTilePos = southPos;
 		}
-		else if (tileDataRecV.wallMaterial == string.Empty)
+		else if (northTile.wallMaterial == string.Empty)
 		{
-			spawnTilePos = wallPosV;
+			spawnTilePos = northPos;
 		}
-		else if (tileDataRecH.wallMaterial == string.Empty)
+		else if (eastTile.wallMaterial == string.Empty)
 		{
-			spawnTilePos = wallPosH;
+			spawnTilePos = eastPos;
 		}
-		else if (tileDataRecE.wallMaterial == string.Empty)
+		else if (westTile.wallMaterial == string.Empty)
 		{
-			spawnTilePos = wallPosE;
+			spawnTilePos = westPos;
 		}
         
 		string agentName = interactingAgent.agentName;

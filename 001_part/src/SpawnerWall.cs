@@ -37,14 +37,14 @@ public class SpawnerWall : Spawner {
             int column = 0;
             float xDistance = maxX - minX;
             float yDistance = maxY - minY;
-            int xTiles = Mathf.RoundToInt(xDistance / .64f);
-            int yTiles = Mathf.RoundToInt(yDistance / .64f);
+            int xTiles = Mathf.RoundToInt(xDistance / TileInfo.tileSize);
+            int yTiles = Mathf.RoundToInt(yDistance / TileInfo.tileSize);
 
             //Iterate through tiles
             bool wallChunk = true;
-            for (float x = minX + .32f; x < maxX; x += .64f){
+            for (float x = minX + .32f; x < maxX; x += TileInfo.tileSize){
 
-                for (float y = minY + .32f; y < maxY; y += .64f){
+                for (float y = minY + .32f; y < maxY; y += TileInfo.tileSize){
 
                     bool border = false;
 
@@ -357,18 +357,18 @@ public class SpawnerWall : Spawner {
         gc.floorPenaltiesDic.Add(gc.floorPenaltiesCount, newPenalty);
 
         Vector3 holePosition = new Vector3(transform.position.x, transform.position.y, -.7f);
-        GameObject obj = (GameObject) Instantiate(gc.spawnerMain.holePrefab, holePosition, Quaternion.Euler(0, 0, 0));
-        Hole hole = obj.GetComponent<Hole>();
-        BoxCollider2D col = obj.GetComponent<BoxCollider2D>();
+        GameObject holeObject = (GameObject) Instantiate(gc.spawnerMain.holePrefab, holePosition, Quaternion.Euler(0, 0, 0));
+        Hole hole = holeObject.GetComponent<Hole>();
+        BoxCollider2D holeCol = holeObject.GetComponent<BoxCollider2D>();
         if(transform.rotation.z > 0){
-            col.size = new Vector2((transform.localScale.y * .64f)-.64f, (transform.localScale.x * .64f )-.48f);
+            holeCol.size = new Vector2((transform.localScale.y * .64f)-.64f, (transform.localScale.x * .64f )-.48f);
         }
         else{
-            col.size = new Vector2((transform.localScale.x * .64f)-.64f, (transform.localScale.y * .64f )-.48f);
+            holeCol.size = new Vector2((transform.localScale.x * .64f)-.64f, (transform.localScale.y * .64f )-.48f);
         }
-        obj.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y + .24f, obj.transform.position.z);
-        BoxCollider2D col2 = obj.transform.FindChild("HoleNoWalkZone").GetComponent<BoxCollider2D>();
-        col2.size = new Vector2(obj.GetComponent<BoxCollider2D>().size.x + .64f, obj.GetComponent<BoxCollider2D>().size.y + .64f);
+        holeObject.transform.position = new Vector3(holeObject.transform.position.x, holeObject.transform.position.y + .24f, holeObject.transform.position.z);
+        BoxCollider2D noWalkZoneCol = holeObject.transform.FindChild("HoleNoWalkZone").GetComponent<BoxCollider2D>();
+        noWalkZoneCol.size = new Vector2(holeObject.GetComponent<BoxCollider2D>().size.x + .64f, holeObject.GetComponent<BoxCollider2D>().size.y + .64f);
         
         gc.spawnerMain.SpawnDanger(hole, "Hole", "HoleSize");
         hole.transform.parent = gc.holesNest.transform;
