@@ -103,48 +103,48 @@ public class Counter : ObjectReal
 	
 	public void SetCounterSprite()
 	{
-		if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + 0.64f, tr.position.y), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - 0.64f, tr.position.y), "ObjectReal", "Counter"))
+		if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterEW"));
 			objectCollider.offset = new Vector2(0f, 0.02f);
 			objectCollider.size = new Vector2(0.64f, 0.12f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterNS"));
 			objectCollider.offset = new Vector2(0f, 0.0f);
 			objectCollider.size = new Vector2(0.36f, 0.64f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + 0.64f, tr.position.y), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterNW"));
 			objectCollider.offset = new Vector2(0f, -0.1f);
 			objectCollider.size = new Vector2(0.36f, 0.36f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - 0.64f, tr.position.y), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterNE"));
 			objectCollider.offset = new Vector2(0f, -0.1f);
 			objectCollider.size = new Vector2(0.36f, 0.36f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + 0.64f, tr.position.y), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterSW"));
 			objectCollider.offset = new Vector2(0f, 0.12f);
 			objectCollider.size = new Vector2(0.36f, 0.32f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - 0.64f, tr.position.y), "ObjectReal", "Counter") && (bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter") && gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterSE"));
 			objectCollider.offset = new Vector2(0f, 0.12f);
 			objectCollider.size = new Vector2(0.36f, 0.32f);
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + 0.64f, tr.position.y), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterEWEndW"));
 			objectCollider.offset = new Vector2(0f, 0.02f);
 			objectCollider.size = new Vector2(0.64f, 0.12f);
-			if ((bool)gc.tileInfo.IsOverlapping(new Vector2(tr.position.x - 0.48f, tr.position.y), "Wall"))
+			if (gc.tileInfo.IsOverlapping(new Vector2(tr.position.x - 0.48f, tr.position.y), "Wall"))
 			{
 				tr.position = new Vector3(tr.position.x - 0.06f, tr.position.y, tr.position.z);
 				spr.SetSprite(spr.GetSpriteIdByName("CounterEWEndWWall"));
@@ -152,12 +152,12 @@ public class Counter : ObjectReal
 				objectCollider.size = new Vector2(0.64f, 0.12f);
 			}
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - 0.64f, tr.position.y), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterEWEndE"));
 			objectCollider.offset = new Vector2(0f, 0.02f);
 			objectCollider.size = new Vector2(0.64f, 0.12f);
-			if ((bool)gc.tileInfo.IsOverlapping(new Vector2(tr.position.x + 0.48f, tr.position.y), "Wall"))
+			if (gc.tileInfo.IsOverlapping(new Vector2(tr.position.x + 0.48f, tr.position.y), "Wall"))
 			{
 				tr.position = new Vector3(tr.position.x + 0.06f, tr.position.y, tr.position.z);
 				spr.SetSprite(spr.GetSpriteIdByName("CounterEWEndEWall"));
@@ -165,24 +165,24 @@ public class Counter : ObjectReal
 				objectCollider.size = new Vector2(0.64f, 0.12f);
 			}
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterNSEndS"));
 			objectCollider.offset = new Vector2(0f, 0.12f);
 			objectCollider.size = new Vector2(0.36f, 0.32f);
-			if ((bool)gc.tileInfo.IsOverlapping(new Vector2(tr.position.x, tr.position.y - 0.64f), "Wall"))
+			if (gc.tileInfo.IsOverlapping(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "Wall"))
 			{
 				spr.SetSprite(spr.GetSpriteIdByName("CounterNSEndSWall"));
 				objectCollider.offset = new Vector2(0f, 0.0f);
 				objectCollider.size = new Vector2(0.36f, 0.64f);
 			}
 		}
-		else if ((bool)gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Counter"))
+		else if (gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Counter"))
 		{
 			spr.SetSprite(spr.GetSpriteIdByName("CounterNSEndN"));
 			objectCollider.offset = new Vector2(0f, -0.1f);
 			objectCollider.size = new Vector2(0.36f, 0.36f);
-			if ((bool)gc.tileInfo.IsOverlapping(new Vector2(tr.position.x, tr.position.y + 0.64f), "Wall"))
+			if (gc.tileInfo.IsOverlapping(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "Wall"))
 			{
 				tr.position = new Vector3(tr.position.x, tr.position.y + 0.06f, tr.position.z);
 				spr.SetSprite(spr.GetSpriteIdByName("CounterNSEndNWall"));
@@ -194,25 +194,25 @@ public class Counter : ObjectReal
 	
 	public override void DestroyMe3()
 	{
-		GameObject counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + 0.64f, tr.position.y), "ObjectReal", "Counter");
+		GameObject counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x + TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter");
 		if (counterObject)
 		{
 			Counter counter = counterObject.GetComponent<Counter>();
 			counter.SetCounterSprite();
 		}
-		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - 0.64f, tr.position.y), "ObjectReal", "Counter");
+		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x - TileInfo.tileSize, tr.position.y), "ObjectReal", "Counter");
 		if (counterObject)
 		{
 			Counter counter = counterObject.GetComponent<Counter>();
 			counter.SetCounterSprite();
 		}
-		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + 0.64f), "ObjectReal", "Counter");
+		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y + TileInfo.tileSize), "ObjectReal", "Counter");
 		if (counterObject)
 		{
 			Counter counter = counterObject.GetComponent<Counter>();
 			counter.SetCounterSprite();
 		}
-		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - 0.64f), "ObjectReal", "Counter");
+		counterObject = gc.tileInfo.IsOverlappingObject(new Vector2(tr.position.x, tr.position.y - TileInfo.tileSize), "ObjectReal", "Counter");
 		if (counterObject)
 		{
 			Counter counter = counterObject.GetComponent<Counter>();

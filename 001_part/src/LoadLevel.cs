@@ -99,7 +99,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			gc.agentList.Add(traveller);
 			gc.playfieldObjectDic[traveller.UID] = traveller;
-			traveller.Teleport(traveller.employer.tr.position + new Vector3(0.64f, 0f, 0f));
+			traveller.Teleport(traveller.employer.tr.position + new Vector3(TileInfo.tileSize, 0f, 0f));
 		}
 		gc.loadComplete = true;
 	}
@@ -260,7 +260,7 @@ public class LoadLevel : MonoBehaviour
 				door.prisonDoor = 1;
 				door.locked = true;
 				door.wasLocked = true;
-				gc.spawnerMain.SpawnAgent(door.tr.position + new Vector3(-0.64f, 0f, 0f), null, "Slave");
+				gc.spawnerMain.SpawnAgent(door.tr.position + new Vector3(-TileInfo.tileSize, 0f, 0f), null, "Slave");
 			}
 			if (objectReal is Counter)
 			{

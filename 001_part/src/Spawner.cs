@@ -38,7 +38,7 @@ public class Spawner : MonoBehaviour
 		if (GetComponent<Renderer>() == null)
 		{
 			SpriteRenderer area = gameObject.AddComponent<SpriteRenderer>();
-			area.localBounds = new Bounds(Vector3.zero, new Vector3(0.64f, 0.64f, 0f));
+			area.localBounds = new Bounds(Vector3.zero, new Vector3(TileInfo.tileSize, TileInfo.tileSize, 0f));
 		}
 	}
 //---

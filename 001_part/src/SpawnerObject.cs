@@ -566,22 +566,22 @@ public class SpawnerObject : Spawner
                     switch (dirFinal)
                     {
                         case "N":
-                            doorHelper1Position = new Vector3(transform.position.x, transform.position.y + 0.64f, newObjectReal.transform.position.z + 20f);
+                            doorHelper1Position = new Vector3(transform.position.x, transform.position.y + TileInfo.tileSize, newObjectReal.transform.position.z + 20f);
                             doorHelper2Position = new Vector3(transform.position.x, transform.position.y + 0.26f, newObjectReal.transform.position.z + 20f);
                             break;
 
                         case "S":
-                            doorHelper1Position = new Vector3(transform.position.x, transform.position.y - 0.64f, newObjectReal.transform.position.z + 20f);
+                            doorHelper1Position = new Vector3(transform.position.x, transform.position.y - TileInfo.tileSize, newObjectReal.transform.position.z + 20f);
                             doorHelper2Position = new Vector3(transform.position.x, transform.position.y, newObjectReal.transform.position.z + 20f);
                             break;
 
                         case "E":
-                            doorHelper1Position = new Vector3(transform.position.x + 0.64f, transform.position.y, newObjectReal.transform.position.z + 20f);
+                            doorHelper1Position = new Vector3(transform.position.x + TileInfo.tileSize, transform.position.y, newObjectReal.transform.position.z + 20f);
                             doorHelper2Position = new Vector3(transform.position.x + 0.14f, transform.position.y, newObjectReal.transform.position.z + 20f);
                             break;
 
                         case "W":
-                            doorHelper1Position = new Vector3(transform.position.x - 0.64f, transform.position.y, newObjectReal.transform.position.z + 20f);
+                            doorHelper1Position = new Vector3(transform.position.x - TileInfo.tileSize, transform.position.y, newObjectReal.transform.position.z + 20f);
                             doorHelper2Position = new Vector3(transform.position.x - 0.14f, transform.position.y, newObjectReal.transform.position.z + 20f);
                             break;
                     }
