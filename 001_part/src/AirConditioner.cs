@@ -132,16 +132,16 @@ public class AirConditioner : ObjectReal
 			{
 				if (startingChunk == pair.Value.startingChunk)
 				{
-					GasVent GV = (GasVent)pair.Value;
+					GasVent gasVent = (GasVent)pair.Value;
 
 					if (item.invItemName == "Syringe" || item.invItemName == "Cocktail")
 					{
-						GV.contents.Add(item.contents[0]);
-						GV.syringe = item;
+						gasVent.contents.Add(item.contents[0]);
+						gasVent.syringe = item;
 					}
 					else if (item.itemType == "Consumable" && item.Categories.Contains("Drugs"))
 					{
-						GV.contents.Add(item.statusEffect);
+						gasVent.contents.Add(item.statusEffect);
 					}
 				}
 			}

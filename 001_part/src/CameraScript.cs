@@ -224,7 +224,7 @@ public class CameraScript : MonoBehaviour {
                     myAgent.mainGUI.invInterface.cursorTextBackgroundImage2.color = myAgent.mainGUI.invInterface.backgroundColorGreen;
                 }
                 myAgent.target.targetOffset = 1f;
-                float closestObject = 100000;
+                float closestDistance = 100000;
                 foreach (System.Collections.Generic.KeyValuePair<int, PlayfieldObject> playfieldObject in gc.playfieldObjectDic) {
                     PlayfieldObject p = playfieldObject.Value;
                     bool targetObj = false;
@@ -249,10 +249,10 @@ public class CameraScript : MonoBehaviour {
                     if (targetObj) {
                         float distance = Vector2.Distance(myAgent.targetImage.tr.position, p.tr.position);
                         if (distance < 0.64f) {
-                            if (distance < closestObject) {
+                            if (distance < closestDistance) {
                                 myAgent.target.playfieldObject = p;
                                 foundObject = true;
-                                closestObject = distance;
+                                closestDistance = distance;
                                 continue;
                             }
                         }

@@ -155,8 +155,6 @@ public class InvInterface : MonoBehaviour {
 	public bool cursorHighlightTargetAnywhere;
 	public bool cursorHighlightTargetObjects;
 
-	static Dictionary<string, int> arv;
-
 	void Awake () {
 		gc = GameController.gameController;
 		database = GetComponentInParent<MainGUI>().agent.GetComponent <InvDatabase>();
@@ -1083,18 +1081,18 @@ public class InvInterface : MonoBehaviour {
 				if (item.itemType == "Consumable" || item.itemType == "Food") {
 					tooltipText1[tooltipSetter].text += "\n";
 
-					int tempNum = item.itemFunctions.DetermineHealthChange (item, mainGUI.agent);
-					if (tempNum != 0 || (item.statusEffect != string.Empty && item.statusEffect != null) || item.invItemName == "Syringe" || item.invItemName == "Cocktail") {
+					int healthChange = item.itemFunctions.DetermineHealthChange (item, mainGUI.agent);
+					if (healthChange != 0 || (item.statusEffect != string.Empty && item.statusEffect != null) || item.invItemName == "Syringe" || item.invItemName == "Cocktail") {
 						tooltipText1[tooltipSetter].text += "\n<color=cyan>" + bonusesName + ":</color>";
 					}
 					string syringeText = AddSyringeText (item, false);	//non title slightly different formatting string
 					if (syringeText != string.Empty) {
 						tooltipText1[tooltipSetter].text += " " + syringeText;
 					}
-					if (tempNum > 0) {
-						tooltipText1[tooltipSetter].text += " +" + tempNum + " Health";
-					} else if (tempNum < 0) {
-						tooltipText1[tooltipSetter].text += " -" + (-tempNum) + " Health";
+					if (healthChange > 0) {
+						tooltipText1[tooltipSetter].text += " +" + healthChange + " Health";
+					} else if (healthChange < 0) {
+						tooltipText1[tooltipSetter].text += " -" + (-healthChange) + " Health";
 					}
 					if (item.statusEffect != string.Empty && item.statusEffect != null) {
 						tooltipText1[tooltipSetter].text += " " + gc.nameDB.GetName (item.statusEffect, "StatusEffect");
@@ -1419,8 +1417,8 @@ public class InvInterface : MonoBehaviour {
 
 	public void ShowTarget2 () {
 		if (mainGUI.targetItem != null) {
-			foreach (KeyValuePair<int, ObjectReal> myGameObject in gc.objectRealDic) {
-				ObjectReal myObject = myGameObject.Value;
+			foreach (KeyValuePair<int, ObjectReal> pair in gc.objectRealDic) {
+				ObjectReal myObject = pair.Value;
 				if (myObject.objectSprite != null) {	// player has been deactivated!
 					myObject.objectSprite.useWithItem2 [mainGUI.agent.isPlayer - 1] = false;
 				}
@@ -1438,8 +1436,8 @@ public class InvInterface : MonoBehaviour {
 			}
 		} else {	// targeting agent or object
 			if (mainGUI.targetObject != null) {
-				foreach (KeyValuePair<int, PlayfieldObject> myGameObject in gc.playfieldObjectDic) {
-					PlayfieldObject myObject = myGameObject.Value;
+				foreach (KeyValuePair<int, PlayfieldObject> pair in gc.playfieldObjectDic) {
+					PlayfieldObject myObject = pair.Value;
 					if (mainGUI.targetObject.TargetObject (myObject, string.Empty)) {
 						myObject.objectSprite.SetHighlight ("Target", mainGUI.agent);
 					}
@@ -1460,8 +1458,8 @@ public class InvInterface : MonoBehaviour {
 		cursorHighlight = false;
 		cursorHighlightTargetAnywhere = false;
 
-		foreach (KeyValuePair<int, PlayfieldObject> myGameObject in gc.playfieldObjectDic) {
-			PlayfieldObject myObject = myGameObject.Value;
+		foreach (KeyValuePair<int, PlayfieldObject> pair in gc.playfieldObjectDic) {
+			PlayfieldObject myObject = pair.Value;
 			try {	// if this is a dropped item, it may have no sprite
 				if (myObject.objectSprite.bigHighlight [mainGUI.agent.isPlayer - 1] != "BigHighlightOff") {
 					myObject.objectSprite.SetHighlight ("BigHighlightOff", mainGUI.agent);
@@ -1517,18 +1515,18 @@ public class InvInterface : MonoBehaviour {
 						bool doCloseThis = false;
 						for (int i = 0; i < gc.agentList.Count; i++) {
 							Agent myAgent = gc.agentList [i];
-							bool doIt = false;
+							bool sendAgent = false;
 							if (mainGUI.agent.target.targetType == "AllGoHere") {
 								if (myAgent.employer != null && myAgent.employer == mainGUI.agent || myAgent.commander != null && myAgent.commander == mainGUI.agent) {
 									if (myAgent.CanCommandStandGuard (myAgent, mainGUI.agent)) {
-										doIt = true;
+										sendAgent = true;
 									}
 								}
 							} else if (myAgent == (Agent)mainGUI.targetObject) {	// just this guy
-								doIt = true;
+								sendAgent = true;
 							}
 
-							if (doIt) {	// we found one, let's go to it...
+							if (sendAgent) {	// we found one, let's go to it...
 								myAgent.job = "GoHere";
 								myAgent.jobBig = "GoHere";
 								myAgent.assignedPos = myPos;
@@ -1773,15 +1771,15 @@ public class InvInterface : MonoBehaviour {
 	}
 
 	public bool RightClickInvInterface () {
-		bool doIt = true;
+		bool canRightClick = true;
 
 		if (gc.mainGUI.openedQuestSheet || Time.timeScale == 0) {
-			doIt = false;
+			canRightClick = false;
 		}
 		if (gc.coopMode && gc.mainGUI2.openedQuestSheet) {
-			doIt = false;
+			canRightClick = false;
 		}
-		if (doIt) {
+		if (canRightClick) {
 			if (gc.playerControl.mouseButtonDown (1) && mainGUI.agent.controllerType == "Keyboard" && draggedItem.activeSelf) {	// stop dragging something
 				if (draggedInvItem != null) {
 					draggedInvItem.autoSortToolbarSlot = -1;
@@ -1957,17 +1955,17 @@ public class InvInterface : MonoBehaviour {
 			if (mainGUI.agent.controllerType == "Keyboard" && !onCoop2QuestSheet) {
 				mousePosition = Input.mousePosition;
 			} else {
-				bool doStuff = false;
+				bool onQuestSheet = false;
 				if (gc.mainGUI.openedQuestSheet) {
 					mousePosition = interfaceTarget.tr.position;
-					doStuff = true;
+					onQuestSheet = true;
 				} else if (gc.coopMode) {
 					if (gc.mainGUI2.openedQuestSheet) {
 						mousePosition = interfaceTarget.tr.position;
-						doStuff = true;
+						onQuestSheet = true;
 					}
 				}
-				if (!doStuff) {
+				if (!onQuestSheet) {
 					mousePosition = mainGUI.agent.agentCamera.originalCamera.WorldToScreenPoint (mainGUI.agent.targetImage.tr.position);
 				}
 			}

@@ -79,7 +79,6 @@ public class InvItem : System.IComparable<InvItem> {
 	public bool reactOnTouch; // LandMines
 	public int treasureVal;
 	public bool identifiedContents;
-	private static Dictionary<string, int> asn;
 	public int tiedToItemCode; // Used for zombie reanimator
 	public bool cantDrop;
 	public string hitSoundType;

@@ -34,7 +34,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				gc.audioHandler.Play (agent, "UseFood");
 				UseItemAnim (item, agent);
@@ -44,7 +44,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				item.database.AddItemOrDrop ("BananaPeel", 1);
 				gc.audioHandler.Play (agent, "UseFood");
@@ -55,7 +55,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				gc.audioHandler.Play (agent, "UseDrink");
 				UseItemAnim (item, agent);
@@ -172,7 +172,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth2");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				gc.audioHandler.Play (agent, "Heal");
 				UseItemAnim (item, agent);
@@ -224,7 +224,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				gc.audioHandler.Play (agent, "UseFood");
 				UseItemAnim (item, agent);
@@ -420,16 +420,16 @@ public class ItemFunctions {
 			UseItemAnim (item, agent);
 			break;
         case "TimeBomb":
-			Item newItem2 = agent.inventory.DropItemAmount (item, 1);
-			newItem2.timer = 10;
-			newItem2.SetCantPickUp (true);
-			newItem2.danger = gc.spawnerMain.SpawnDanger (newItem2, "Major", "Huge");
-			newItem2.dangerPenaltyAmount = 100000;
-			newItem2.objectSprite.flashingRepeatedly = true;
-			newItem2.timeCountdownClock = (int)newItem2.timer;
-			newItem2.InvokeRepeating ("TimeCountdown", 0.01f, 1);
-			newItem2.makeObjectsHaveColliders = true;
-			gc.objectModifyEnvironmentList.Add (newItem2);
+			Item timeBomb = agent.inventory.DropItemAmount (item, 1);
+			timeBomb.timer = 10;
+			timeBomb.SetCantPickUp (true);
+			timeBomb.danger = gc.spawnerMain.SpawnDanger (timeBomb, "Major", "Huge");
+			timeBomb.dangerPenaltyAmount = 100000;
+			timeBomb.objectSprite.flashingRepeatedly = true;
+			timeBomb.timeCountdownClock = (int)timeBomb.timer;
+			timeBomb.InvokeRepeating ("TimeCountdown", 0.01f, 1);
+			timeBomb.makeObjectsHaveColliders = true;
+			gc.objectModifyEnvironmentList.Add (timeBomb);
 			break;	
 		case "VisionDetector":
 			break;
@@ -471,7 +471,7 @@ public class ItemFunctions {
 			if (agent.statusEffects.hasTrait ("BloodRestoresHealth")){
 				agent.SayDialogue ("OnlyBloodGivesHealth");
 				} else {
-				agent.statusEffects.ChangeHealth ((float)DetermineHealthChange (item, agent));
+				agent.statusEffects.ChangeHealth (DetermineHealthChange (item, agent));
 				item.database.SubtractFromItemCount (item, 1);
 				gc.audioHandler.Play (agent, "UseDrink");
 				UseItemAnim (item, agent);

@@ -116,9 +116,9 @@ public class MeleeHitbox : MonoBehaviour
                     hitWallDist = Vector2.Distance(myMelee.agent.tr.position, hit.collider.transform.position);
                 }
             } else if(hit.collider.CompareTag("ObjectReal")){
-                ObjectReal hhit = hit.collider.GetComponent<ObjectReal>();
-                if(hhit != playfieldObject){
-                    if(hhit.objectName == "Door" || hhit.objectName == "Bars"){
+                ObjectReal hitObject = hit.collider.GetComponent<ObjectReal>();
+                if(hitObject != playfieldObject){
+                    if(hitObject.objectName == "Door" || hitObject.objectName == "Bars"){
                         if(Vector2.Distance(myMelee.agent.tr.position, hit.collider.transform.position) < hitWallDist){
                             hitWallDist = Vector2.Distance(myMelee.agent.tr.position, hit.collider.transform.position);
                         }

@@ -28,18 +28,18 @@ public class SpawnerObject : Spawner
             thisChunk = transform.parent.transform.parent.GetComponent<Chunk>();
         }
 
-        int tempInt = 0;
+        int existingCount = 0;
 
         foreach (KeyValuePair<int, ObjectReal> pair in gc.objectRealDic)
         {
 
-            if (pair.Value.objectName == objectRealName) { tempInt += 1; }
+            if (pair.Value.objectName == objectRealName) { existingCount += 1; }
 
         }
 
         objectRealPrefab = Resources.Load<GameObject>(objectRealName);
 
-        if (tempInt < objectRealPrefab.GetComponent<ObjectReal>().maxCount)
+        if (existingCount < objectRealPrefab.GetComponent<ObjectReal>().maxCount)
         {
 
             Vector3 newPosition = new Vector3(transform.position.x, transform.position.y, -0.7f);

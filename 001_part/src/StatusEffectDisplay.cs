@@ -104,7 +104,7 @@ public class StatusEffectDisplay : MonoBehaviour {
 	
 	public void AddDisplayPiece ( StatusEffect myStatusEffect, Trait myTrait ){
 		GameObject newPiece;
-		newPiece = (GameObject)gc.spawnerMain.statusEffectDisplayPiecePrefab.Spawn(tr.position, tr.rotation);
+		newPiece = gc.spawnerMain.statusEffectDisplayPiecePrefab.Spawn(tr.position, tr.rotation);
 		
 		StatusEffectDisplayPiece newDisplayPiece = new StatusEffectDisplayPiece();
 		newDisplayPiece.go = newPiece;
