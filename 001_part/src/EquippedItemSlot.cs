@@ -27,128 +27,123 @@ public class EquippedItemSlot : MonoBehaviour
 
 	public bool flashing;
 
-	public EquippedItemSlot()
-	{
-	}
-
 	private void Awake()
 	{
-		this.gc = GameController.gameController;
-		this.itemImage = base.gameObject.transform.GetChild(0).GetComponent<Image>();
-		this.countText = base.gameObject.transform.GetChild(1).GetComponent<Text>();
-		this.extraSlotImage = base.gameObject.transform.GetChild(2).GetComponent<Image>();
+		gc = GameController.gameController;
+		itemImage = gameObject.transform.GetChild(0).GetComponent<Image>();
+		countText = gameObject.transform.GetChild(1).GetComponent<Text>();
+		extraSlotImage = gameObject.transform.GetChild(2).GetComponent<Image>();
 	}
 
 	private void Start()
 	{
-		this.slotType = base.name;
-		this.agent = base.transform.parent.transform.parent.GetComponentInParent<NonClickableGUI>().agent;
-		this.database = this.agent.GetComponent<InvDatabase>();
-		this.invInterface = this.agent.mainGUI.invInterface;
-		if (this.agent.controllerType != "Keyboard" && this.gc.demoMode)
+		slotType = name;
+		agent = transform.parent.transform.parent.GetComponentInParent<NonClickableGUI>().agent;
+		database = agent.GetComponent<InvDatabase>();
+		invInterface = agent.mainGUI.invInterface;
+		if (agent.controllerType != "Keyboard" && gc.demoMode)
 		{
-			if (this.slotType == "SpecialAbilitySlot")
+			if (slotType == "SpecialAbilitySlot")
 			{
-				this.extraSlotImage.gameObject.SetActive(true);
-				this.extraSlotImage.sprite = Resources.Load<Sprite>("ButtonLT");
+				extraSlotImage.gameObject.SetActive(true);
+				extraSlotImage.sprite = Resources.Load<Sprite>("ButtonLT");
 			}
-			else if (this.slotType == "WeaponSlot")
+			else if (slotType == "WeaponSlot")
 			{
-				this.extraSlotImage.gameObject.SetActive(true);
-				this.extraSlotImage.sprite = Resources.Load<Sprite>("ButtonRT");
+				extraSlotImage.gameObject.SetActive(true);
+				extraSlotImage.sprite = Resources.Load<Sprite>("ButtonRT");
 			}
 		}
 	}
 
 	public IEnumerator itemCountFlash()
 	{
-		this.countText.color = Color.white;
-		this.flashing = true;
+		countText.color = Color.white;
+		flashing = true;
 		yield return null;
 		yield return null;
-		this.countText.color = Color.red;
-		this.flashing = false;
-		yield break;
+		countText.color = Color.red;
+		flashing = false;
 	}
 
 	public void MakeNotUsable()
 	{
-		this.itemImage.color = new Color32(255, 255, 255, 128);
+		itemImage.color = new Color32(255, 255, 255, 128);
 	}
 
 	public void MakeUsable()
 	{
-		this.itemImage.color = Color.white;
+		itemImage.color = Color.white;
 	}
 
 	private void LateUpdate()
 	{
-		if (this.database.equippedWeapon != null)
+		if (database.equippedWeapon != null)
 		{
-			switch (this.slotType)
+			switch (slotType)
 			{
 				case "WeaponSlot":
-					this.item = this.database.equippedWeapon;
+					item = database.equippedWeapon;
 					break;
 				case "ArmorSlot":
-					this.item = this.database.equippedArmor;
+					item = database.equippedArmor;
 					break;
 				case "ArmorHeadSlot":
-					this.item = this.database.equippedArmorHead;
+					item = database.equippedArmorHead;
 					break;
 				case "SpecialAbilitySlot":
-					this.item = this.database.equippedSpecialAbility;
+					item = database.equippedSpecialAbility;
 					break;
 			}
-			this.itemImage.enabled = this.item.invItemName != null;
-			this.itemImage.sprite = this.item.itemIcon;
-			if (this.slotType == "WeaponSlot" && ((this.item.itemType == "WeaponProjectile" || this.item.itemType == "WeaponThrown" || this.item.itemType == "WeaponMelee") && this.item.invItemName != "Fist") || this.slotType == "ArmorSlot" && this.item.isArmor || this.slotType == "ArmorHeadSlot" && this.item.isArmorHead || this.slotType == "SpecialAbilitySlot" && this.item.stackable)
+			itemImage.enabled = item.invItemName != null;
+			itemImage.sprite = item.itemIcon;
+			if (slotType == "WeaponSlot" && ((item.itemType == "WeaponProjectile" || item.itemType == "WeaponThrown" || item.itemType == "WeaponMelee") && item.invItemName != "Fist") || slotType == "ArmorSlot" && item.isArmor || slotType == "ArmorHeadSlot" && item.isArmorHead || slotType == "SpecialAbilitySlot" && item.stackable)
 			{
-				if (this.item.invItemCount != this.previousCount || !this.countText.enabled)
+				if (item.invItemCount != previousCount || !countText.enabled)
 				{
-					this.countText.text = this.item.invItemCount.ToString();
+					countText.text = item.invItemCount.ToString();
 				}
-				if (this.item.invItemName == "TossItem")
+				if (item.invItemName == "TossItem")
 				{
-					this.countText.text = string.Empty;
+					countText.text = string.Empty;
 				}
-				this.countText.enabled = true;
-				if (this.item.lowCountThreshold < this.item.invItemCount)
+				countText.enabled = true;
+				if (item.lowCountThreshold < item.invItemCount)
 				{
-					if (!this.flashing)
+					if (!flashing)
 					{
-						this.countText.color = Color.white;
+						countText.color = Color.white;
 					}
-					this.countText.rectTransform.localScale = new Vector3(0.15f, 0.15f, 1f);
+					countText.rectTransform.localScale = new Vector3(0.15f, 0.15f, 1f);
 				}
-				else if (this.slotType == "SpecialAbilitySlot" && this.item.invItemCount == 0)
+				else if (slotType == "SpecialAbilitySlot" && item.invItemCount == 0)
 				{
-					this.countText.rectTransform.localScale = new Vector3(0f, 0f, 0f);
+					countText.rectTransform.localScale = new Vector3(0f, 0f, 0f);
 				}
 				else
 				{
-					if (!this.flashing)
+					if (!flashing)
 					{
-						this.countText.color = Color.red;
+						countText.color = Color.red;
 					}
-					this.countText.rectTransform.localScale = new Vector3(0.2f, 0.2f, 1f);
-					if (this.item.invItemCount < this.previousCount && this.slotType != "SpecialAbilitySlot")
+					countText.rectTransform.localScale = new Vector3(0.2f, 0.2f, 1f);
+					if (item.invItemCount < previousCount && slotType != "SpecialAbilitySlot")
 					{
-						base.StartCoroutine(this.itemCountFlash());
+						StartCoroutine(itemCountFlash());
 					}
 				}
 			}
 			else
 			{
-				this.countText.enabled = false;
+				countText.enabled = false;
 			}
-			this.previousCount = this.item.invItemCount;
+			previousCount = item.invItemCount;
 		}
 		else
 		{
-			this.item = null;
-			this.itemImage.enabled = false;
-			this.countText.enabled = false;
+			item = null;
+			itemImage.enabled = false;
+			countText.enabled = false;
 		}
 	}
 }

@@ -105,7 +105,7 @@ public class Melee : PlayfieldObject
         meleeContainerTr = transform.parent.transform.parent.transform;
         meleeContainerMovement = transform.parent.transform.parent.GetComponent<Movement>();
         meleeHitbox = GetComponentInChildren<MeleeHitbox>();
-        hitParticles = (arm1Sprite.transform.FindChild("HitParticles") as Transform).gameObject;
+        hitParticles = arm1Sprite.transform.FindChild("HitParticles").gameObject;
         hitParticlesTr = hitParticles.transform;
         heldItemScale = new Vector3(0.7f, 0.7f, 1);
         diminutiveScale = new Vector3(1.5f, 1.5f, 1);
@@ -214,17 +214,17 @@ public class Melee : PlayfieldObject
     public void Attack(bool specialAbility)
     {
         bool attack = false;
-        InvItem attackType = null;
+        InvItem attackItem = null;
         agent.statusEffects.ExitBox();
         if (specialAbility == true)
         {
-            attackType = agent.inventory.equippedSpecialAbility;
+            attackItem = agent.inventory.equippedSpecialAbility;
         }
         else
         {
-            attackType = agent.inventory.equippedWeapon;
+            attackItem = agent.inventory.equippedWeapon;
         }
-        if (attackType.invItemCount > 0)
+        if (attackItem.invItemCount > 0)
         {
             attack = true;
         }
@@ -333,7 +333,7 @@ public class Melee : PlayfieldObject
                 }
             }
 
-            switch (attackType.invItemName)
+            switch (attackItem.invItemName)
             {
                 case "Fist":
                     SetWeaponCooldown(1);
@@ -721,7 +721,7 @@ public class Melee : PlayfieldObject
                 float particleScale = agent.spr.transform.localScale.x;
                 particles.transform.localScale = new Vector3(particleScale, particleScale, particleScale);
             }
-            nonLethal = attackType.nonLethal;
+            nonLethal = attackItem.nonLethal;
             if (specialLunge == true)
             {
                 meleeContainerAnim.speed *= 0.8f;
@@ -735,7 +735,7 @@ public class Melee : PlayfieldObject
             }
             if (agent.isPlayer > 0)
             {
-                if (attackType.invItemName != "Fist")
+                if (attackItem.invItemName != "Fist")
                 {
                     gc.stats.meleeUsed[agent.isPlayer] = true;
                 }
@@ -745,14 +745,14 @@ public class Melee : PlayfieldObject
 
     public void ShowMelee(bool specialAbility)
     {
-        InvItem showType = null;
+        InvItem shownItem = null;
         if (specialAbility == true)
         {
-            showType = agent.inventory.equippedSpecialAbility;
+            shownItem = agent.inventory.equippedSpecialAbility;
         }
         else
         {
-            showType = agent.inventory.equippedWeapon;
+            shownItem = agent.inventory.equippedWeapon;
         }
         attackAnimPlaying = true;
         meshRendererMelee.enabled = true;
@@ -762,18 +762,18 @@ public class Melee : PlayfieldObject
         {
             agent.agentHitboxScript.heldItem.GetComponent<Renderer>().enabled = false;
         }
-        if (showType.specialMeleeTexture == true)
+        if (shownItem.specialMeleeTexture == true)
         {
-            meleeSprite.SetSprite(meleeSprite.GetSpriteIdByName(showType.invItemName + "Melee"));
+            meleeSprite.SetSprite(meleeSprite.GetSpriteIdByName(shownItem.invItemName + "Melee"));
             meshRendererArm1.enabled = false;
             meshRendererArm2.enabled = false;
             meleeSprite.transform.localScale = new Vector3(1.5f, 1.5f, 1);
         }
         else
         {
-            if ((showType.invItemName != "Fist" && throwing == false) && (specialLunge == false || (showType.itemType != "WeaponThrown" && showType.itemType != "WeaponProjectile")))
+            if ((shownItem.invItemName != "Fist" && throwing == false) && (specialLunge == false || (shownItem.itemType != "WeaponThrown" && shownItem.itemType != "WeaponProjectile")))
             {
-                meleeSprite.SetSprite(meleeSprite.GetSpriteIdByName(showType.invItemName));
+                meleeSprite.SetSprite(meleeSprite.GetSpriteIdByName(shownItem.invItemName));
                 meleeSprite.transform.localScale = new Vector3(1, 1, 1);
             }
             else
@@ -783,7 +783,7 @@ public class Melee : PlayfieldObject
             }
         }
         visibleTime = 100;
-        visibleMelee = showType;
+        visibleMelee = shownItem;
     }
 
     public void HideMelee()
