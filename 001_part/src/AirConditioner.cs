@@ -4,10 +4,6 @@ using System.Linq;
 
 public class AirConditioner : ObjectReal
 {
-	public AirConditioner()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -5,10 +5,6 @@ public class AmmoDispenser : ObjectReal
 	public int hacked;
 	private float animationCountdown = 0f;
 
-	public AmmoDispenser()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -5,10 +5,6 @@ public class ArcadeGame : ObjectReal
 {
 	private bool isHighVolume;
 
-	public ArcadeGame()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

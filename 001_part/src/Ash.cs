@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Ash : ObjectReal
 {
-	public Ash()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

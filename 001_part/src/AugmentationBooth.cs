@@ -7,10 +7,6 @@ public class AugmentationBooth : ObjectReal
 	public List<string> potentialTraitList = new List<string>();
 	public List<string> finalTraitList = new List<string>();
 
-	public AugmentationBooth()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

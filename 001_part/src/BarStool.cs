@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class BarStool : ObjectReal
 {
-	public BarStool()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

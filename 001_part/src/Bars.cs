@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 public class Bars : ObjectReal
 {
-	public Bars()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Bathtub : ObjectReal
 {
-	public Bathtub()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -4,10 +4,6 @@ public class Bed : ObjectReal
 {
 	public Agent sleeperAgent;
 
-	public Bed()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

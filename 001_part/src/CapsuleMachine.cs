@@ -7,10 +7,6 @@ public class CapsuleMachine : ObjectReal
 	public int hackedPrice;
 	public int myPrice;
 
-	public CapsuleMachine()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

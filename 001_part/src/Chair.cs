@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Chair : ObjectReal
 {
-	public Chair()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ChallengeSetter : ObjectReal
 {
-	public ChallengeSetter()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ChestBasic : ObjectReal
 {
-	public ChestBasic()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake ();

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 public class ItemFunctions {
 	GameController gc;
 
-	public ItemFunctions (){
-	}
-
 
 	public void MyStart (){
 		if (gc == null){
